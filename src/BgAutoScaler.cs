@@ -1,0 +1,54 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BgAutoScaler : MonoBehaviour
+{
+	public Image image;
+	public bool auto = true;
+	/// <summary>
+	/// Overscan factor: the smallest scale applied, and the 2% margin an image must exceed to be
+	/// left alone.
+	/// </summary>
+	float r0 = 1.02f;
+	// Use this for initialization
+	void Start ()
+	{
+		if ( ! auto )
+		{
+			return;
+		}
+
+		if (image == null)
+		{
+			return;
+		}
+		int screenW = Screen.width;
+		int screenH = Screen.height;
+		float imgW = image.rectTransform.rect.width;
+		float imgH = image.rectTransform.rect.height;
+		Debug.Log ("screen =" + screenW + "x"+ screenH);
+		Debug.Log ("image =" + imgW + "x" + imgH);
+
+		// Runs once at Start, so a later screen size change is not handled.
+		if (imgW >= screenW * r0 && imgH >= screenH * r0)
+		{
+			return;
+		}
+
+		float scaleW = (float)screenW / imgW;
+		float scaleH = (float)screenH / imgH;
+		float scale = 1;
+		// The larger ratio makes the image cover both dimensions. Example: screen 1920x1080, image
+		// 1600x1000 gives 1.2 and 1.08, so 1.2.
+		if (scaleW >= scaleH)
+		{
+			scale = scaleW < r0 ? r0 : scaleW;
+		}
+		else
+		{
+			scale = scaleH < r0 ? r0 : scaleH;
+		}
+		Debug.Log ("背景图缩放比例 = " + scale);
+		image.rectTransform.localScale = new Vector3 ( scale, scale, 1f );
+	}
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public class HotCashCreator : MonoBehaviour
+{
+    public Transform reel;
+    public Transform prefab;
+    public int count;
+    public int height;
+    public int padding;
+    public int offset;
+
+    private List<GameObject> items = new List<GameObject>();
+
+
+    [ContextMenu("Create")]
+    public void Create()
+    {
+        items.ForEach(delegate(GameObject item)
+        {
+            Object.Destroy(item);
+        });
+
+        items.Clear();
+
+        for (int i = 0; i < this.count; i++)
+        {
+            Transform transform = Object.Instantiate(this.prefab);
+            transform.gameObject.SetActive(true);
+            transform.SetParent(this.reel);
+            transform.gameObject.transform.localScale = Vector3.one;
+            transform.transform.localPosition = new Vector3(0, this.offset + ((i - 1) * this.height) + ((i - 1) * this.padding), 0);
+            items.Add(transform.gameObject);
+        }
+
+
+    }
+
+}

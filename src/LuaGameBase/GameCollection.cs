@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using UnityEngine;
+using System.Text;
+
+namespace LuaGameBase
+{
+    public class GameCollection
+    {
+
+        /// <summary>
+        /// Returns num empty slots. No GameObjects are created.
+        /// </summary>
+        public static GameObject[] GetGOArray(int num)
+        {
+            GameObject[] go = new GameObject[num];
+            return go;
+        }
+
+        public static byte[] JsonToBytes(string json)
+        {
+            byte[] dat = Encoding.UTF8.GetBytes(json);
+            return dat;
+        }
+
+        /// <summary>
+        /// Builds a new map on each call, so callers may add headers without affecting others.
+        /// </summary>
+        public static Dictionary<string, string> GetJsonHeader()
+        {
+            Dictionary<string, string> headers = new Dictionary<string, string>();
+            headers.Add("Content-Type", "application/json");
+            return headers;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class cutTest : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+ 
+    // Update is called once per frame
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Space)) {
+            StartCoroutine(ScreenShoot());
+        }
+    }
+ 
+    IEnumerator ScreenShoot() {
+        // ReadPixels copies the active render target, so capture only after the frame is fully
+        // drawn.
+        yield return new WaitForEndOfFrame();
+ 
+        Rect rect = new Rect(0, 0, Screen.width, Screen.height);
+        Texture2D tex = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+        tex.ReadPixels(rect, 0, 0);
+        // Uploads the read pixels so the sprite displays them.
+        tex.Apply();
+ 
+        Sprite spr = Sprite.Create(tex, rect, new Vector2(0,0));
+        this.GetComponent<Image>().sprite = spr;
+    }
+}
