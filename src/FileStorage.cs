@@ -1,6 +1,8 @@
 using System.IO;
 using UnityEngine;
 
+namespace FileStorage
+{
 /// <summary>
 /// 文件存储信息
 /// </summary>
@@ -200,4 +202,5 @@ public class FileStorage
         }
         storageInfo.Clear();
     }
+}
 }

@@ -83,7 +83,7 @@ public class GameStartupWorkflow
     /// A task must call this exactly once; it removes itself and starts the next, so a second call
     /// would add its share twice.
     /// </summary>
-    public void OnTaskFinish(StartupTask t, bool isSkip)
+    public void OnTaskFinish(StartupTask t, bool isSkip = false)
     {
         if (isSkip)
             Debug.Log(">>>跳过:" + t.task_name);

@@ -1,0 +1,8 @@
+/// <summary>
+/// Kind of a download error.
+/// </summary>
+public enum DownloadErrorType
+{
+    Other,
+    Net
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace LuaFramework
+{
+    /// <summary>
+    /// Base of the framework's manager components.
+    /// </summary>
+    public class Manager : MonoBehaviour
+    {
+    }
+}

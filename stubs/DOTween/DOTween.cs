@@ -1,0 +1,142 @@
+// Stand-in for DOTween (DG.Tweening): tweens that interpolate on the engine stand-in's frames.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic }
+    public enum LoopType { Restart, Yoyo, Incremental }
+
+    public delegate void TweenCallback();
+    public delegate void TweenCallback<in T>(T value);
+
+    public abstract class Tween
+    {
+        internal float duration, delay, elapsed;
+        internal Ease ease = Ease.OutQuad;
+        internal int loops = 1, loopsDone;
+        internal LoopType loopType;
+        internal bool killed, speedBased;
+        public object target;
+        public TweenCallback onUpdate, onComplete, onKill;
+
+        public bool IsActive() { return !killed; }
+        public bool IsPlaying() { return !killed; }
+        public float Duration() { return duration; }
+
+        public void Kill(bool complete = false)
+        {
+            if (killed) return;
+            if (complete) { Apply(1f); onComplete?.Invoke(); }
+            killed = true;
+            onKill?.Invoke();
+        }
+
+        public void Complete() { Kill(true); }
+
+        internal abstract void Apply(float t);
+        internal virtual void Begin() { }
+
+        /// <summary>Advances by dt seconds; returns false once finished or killed.</summary>
+        internal bool Advance(float dt)
+        {
+            if (killed) return false;
+            if (elapsed == 0f && delay <= 0f) Begin();
+            if (delay > 0f) { delay -= dt; if (delay > 0f) return true; dt = -delay; delay = 0f; Begin(); }
+            elapsed += dt;
+            bool last = loops >= 0 && loopsDone >= loops - 1;
+            float t = duration <= 0f ? 1f : Math.Min(elapsed / duration, 1f);
+            bool back = loopType == LoopType.Yoyo && loopsDone % 2 == 1;
+            Apply(Eval(back ? 1f - t : t));
+            onUpdate?.Invoke();
+            if (t < 1f) return true;
+            if (!last) { loopsDone++; elapsed = 0f; return true; }
+            killed = true;
+            onComplete?.Invoke();
+            return false;
+        }
+
+        float Eval(float t)
+        {
+            switch (ease)
+            {
+                case Ease.Linear: return t;
+                case Ease.InSine: return 1f - (float)Math.Cos(t * Math.PI / 2);
+                case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
+                case Ease.InOutSine: return -((float)Math.Cos(Math.PI * t) - 1f) / 2f;
+                case Ease.InQuad: return t * t;
+                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - (float)Math.Pow(-2 * t + 2, 2) / 2;
+                case Ease.InCubic: return t * t * t;
+                case Ease.OutCubic: return 1 - (float)Math.Pow(1 - t, 3);
+                case Ease.InOutCubic: return t < 0.5f ? 4 * t * t * t : 1 - (float)Math.Pow(-2 * t + 2, 3) / 2;
+                default: return 1 - (1 - t) * (1 - t);
+            }
+        }
+    }
+
+    public class Tweener : Tween
+    {
+        internal Action<float> apply;
+        internal Action begin;
+        internal override void Apply(float t) { apply(t); }
+        internal override void Begin() { begin?.Invoke(); begin = null; }
+    }
+
+    public static class DOTween
+    {
+        static readonly List<Tween> tweens = new List<Tween>();
+        public static float defaultDuration = 1f;
+
+        static void Update()
+        {
+            foreach (var t in tweens.ToArray())
+                if (!t.Advance(Time.deltaTime)) tweens.Remove(t);
+        }
+
+        /// <summary>Starts a tween from the value read at its start to end, written through set.</summary>
+        internal static Tweener Play<T>(Func<T> get, Action<T> set, T end, float duration, Func<T, T, float, T> lerp, object target = null)
+        {
+            var tw = new Tweener { duration = duration, target = target };
+            T from = default(T);
+            tw.begin = () => from = get();
+            tw.apply = t => set(lerp(from, end, t));
+            Player.AddHook(Update);
+            tweens.Add(tw);
+            return tw;
+        }
+
+        public static int Kill(object targetOrId, bool complete = false)
+        {
+            int n = 0;
+            foreach (var t in tweens.ToArray())
+                if (Equals(t.target, targetOrId)) { t.Kill(complete); tweens.Remove(t); n++; }
+            return n;
+        }
+
+        public static void KillAll(bool complete = false)
+        {
+            foreach (var t in tweens.ToArray()) t.Kill(complete);
+            tweens.Clear();
+        }
+    }
+
+    public static class TweenSettingsExtensions
+    {
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
+        public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
+        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
+        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
+        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
+        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
+        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
+    }
+
+    public static class ShortcutExtensions
+    {
+        public static Tweener DOValue(this UnityEngine.UI.Slider target, float endValue, float duration, bool snapping = false)
+        {
+            return DOTween.Play(() => target.value, v => target.value = snapping ? Mathf.Round(v) : v, endValue, duration, Mathf.LerpUnclamped, target);
+        }
+    }
+}
