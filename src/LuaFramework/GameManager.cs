@@ -10,6 +10,11 @@ namespace LuaFramework
     /// </summary>
     public class GameManager : MonoBehaviour
     {
+        /// <summary>
+        /// Logged when the resources are ready and the game goes on in Lua.
+        /// </summary>
+        public const string HandOffLog = "资源初始化完成";
+
         private GameStartupWorkflow workflow;
 
         /// <summary>
@@ -61,7 +66,7 @@ namespace LuaFramework
         /// </summary>
         public void OnResInitFinish()
         {
-            Debug.Log("资源初始化完成");
+            Debug.Log(HandOffLog);
         }
     }
 }

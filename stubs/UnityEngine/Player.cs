@@ -90,6 +90,7 @@ namespace UnityEngine
             pendingDestroy.Clear();
             while (mainThread.TryDequeue(out _)) { }
             QuitRequested = false;
+            MainThreadId = Environment.CurrentManagedThreadId;
             Time.Reset();
             SceneManagement.SceneManager.Reset();
         }
