@@ -16,13 +16,13 @@ namespace BestHTTP
 
     public delegate void OnRequestFinishedDelegate(HTTPRequest originalRequest, HTTPResponse response);
 
-    public static class HTTPManager
+    public static partial class HTTPManager
     {
         public static byte MaxConnectionPerServer = 4;
         internal static readonly HttpClient Client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
     }
 
-    public class HTTPRequest : IDisposable
+    public partial class HTTPRequest : IDisposable
     {
         readonly OnRequestFinishedDelegate callback;
         readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
@@ -123,7 +123,7 @@ namespace BestHTTP
         }
     }
 
-    public class HTTPResponse
+    public partial class HTTPResponse
     {
         readonly Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         internal List<byte[]> fragments;

@@ -11,7 +11,7 @@ namespace DG.Tweening
     public delegate void TweenCallback();
     public delegate void TweenCallback<in T>(T value);
 
-    public abstract class Tween
+    public abstract partial class Tween
     {
         internal float duration, delay, elapsed;
         internal Ease ease = Ease.OutQuad;
@@ -75,7 +75,7 @@ namespace DG.Tweening
         }
     }
 
-    public class Tweener : Tween
+    public partial class Tweener : Tween
     {
         internal Action<float> apply;
         internal Action begin;
@@ -83,7 +83,7 @@ namespace DG.Tweening
         internal override void Begin() { begin?.Invoke(); begin = null; }
     }
 
-    public static class DOTween
+    public static partial class DOTween
     {
         static readonly List<Tween> tweens = new List<Tween>();
         public static float defaultDuration = 1f;
@@ -121,7 +121,7 @@ namespace DG.Tweening
         }
     }
 
-    public static class TweenSettingsExtensions
+    public static partial class TweenSettingsExtensions
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
@@ -132,7 +132,7 @@ namespace DG.Tweening
         public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
     }
 
-    public static class ShortcutExtensions
+    public static partial class ShortcutExtensions
     {
         public static Tweener DOValue(this UnityEngine.UI.Slider target, float endValue, float duration, bool snapping = false)
         {

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's asset bundles: blank placeholders.
 namespace UnityEngine
 {
-    public class AssetBundle : Object
+    public partial class AssetBundle : Object
     {
     }
 }

@@ -17,7 +17,7 @@ namespace UnityEngine
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
-    public static class Debug
+    public static partial class Debug
     {
         static readonly object consoleLock = new object();
         public static bool isDebugBuild = true;
@@ -44,7 +44,7 @@ namespace UnityEngine
         }
     }
 
-    public static class Application
+    public static partial class Application
     {
         static readonly string root = Path.Combine(Path.GetTempPath(), "unity-player");
         public static string persistentDataPath { get; set; } = Path.Combine(root, "persistent");
@@ -91,7 +91,7 @@ namespace UnityEngine
         }
     }
 
-    public static class PlayerPrefs
+    public static partial class PlayerPrefs
     {
         static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
         public static void SetInt(string key, int value) { prefs[key] = value; }
@@ -106,7 +106,7 @@ namespace UnityEngine
         public static void Save() { }
     }
 
-    public static class JsonUtility
+    public static partial class JsonUtility
     {
         static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
         public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, options); }

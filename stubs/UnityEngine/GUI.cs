@@ -5,11 +5,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class GUIStyle { public int fontSize { get; set; } }
-    public class GUISkin { public GUIStyle label { get; } = new GUIStyle(); public GUIStyle button { get; } = new GUIStyle(); }
-    public sealed class GUILayoutOption { }
+    public partial class GUIStyle { public int fontSize { get; set; } }
+    public partial class GUISkin { public GUIStyle label { get; } = new GUIStyle(); public GUIStyle button { get; } = new GUIStyle(); }
+    public sealed partial class GUILayoutOption { }
 
-    public static class GUI
+    public static partial class GUI
     {
         public static GUISkin skin { get; } = new GUISkin();
         public static Color color { get; set; } = Color.white;
@@ -29,7 +29,7 @@ namespace UnityEngine
         public static bool Button(Rect position, string text) { return Pressed(text); }
     }
 
-    public static class GUILayout
+    public static partial class GUILayout
     {
         public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
         public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
@@ -38,13 +38,13 @@ namespace UnityEngine
         public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { return scrollPosition; }
         public static void EndScrollView() { }
 
-        public class VerticalScope : IDisposable
+        public partial class VerticalScope : IDisposable
         {
             public VerticalScope(params GUILayoutOption[] options) { }
             public void Dispose() { }
         }
 
-        public class HorizontalScope : IDisposable
+        public partial class HorizontalScope : IDisposable
         {
             public HorizontalScope(params GUILayoutOption[] options) { }
             public void Dispose() { }

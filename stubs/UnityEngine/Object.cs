@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class Object
+    public partial class Object
     {
         static int lastId;
         readonly int id = System.Threading.Interlocked.Increment(ref lastId);
@@ -91,7 +91,7 @@ namespace UnityEngine
 
     [Flags] public enum HideFlags { None = 0, HideAndDontSave = 61 }
 
-    public sealed class GameObject : Object
+    public sealed partial class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool keepOnLoad;
@@ -234,7 +234,7 @@ namespace UnityEngine
         }
     }
 
-    public class Component : Object
+    public partial class Component : Object
     {
         GameObject go;
         internal void Attach(GameObject g) { go = g; }
@@ -255,7 +255,7 @@ namespace UnityEngine
         public bool CompareTag(string t) { return go.tag == t; }
     }
 
-    public class Behaviour : Component
+    public partial class Behaviour : Component
     {
         bool enabledField = true;
         internal bool awoken, onEnabled, started;
@@ -302,7 +302,7 @@ namespace UnityEngine
         internal void ResetLife() { awoken = onEnabled = started = false; }
     }
 
-    public class MonoBehaviour : Behaviour
+    public partial class MonoBehaviour : Behaviour
     {
         internal override void Message(string name) { Player.Send(this, name); }
 
@@ -335,7 +335,7 @@ namespace UnityEngine
         public static void print(object message) { Debug.Log(message); }
     }
 
-    public class Transform : Component, IEnumerable
+    public partial class Transform : Component, IEnumerable
     {
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentField;
@@ -425,7 +425,7 @@ namespace UnityEngine
         }
     }
 
-    public class RectTransform : Transform
+    public partial class RectTransform : Transform
     {
         public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);

@@ -9,14 +9,14 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single, Additive }
 
-    public struct Scene
+    public partial struct Scene
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
         public bool IsValid() { return name != null; }
     }
 
-    public static class SceneManager
+    public static partial class SceneManager
     {
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static Scene active = new Scene { name = "", buildIndex = -1 };
@@ -72,5 +72,5 @@ namespace UnityEngine.SceneManagement
 namespace UnityEngine.Networking
 {
     /// <summary>Web requests go through WWW and BestHTTP here; this only gives the namespace its type.</summary>
-    public class UnityWebRequest { }
+    public partial class UnityWebRequest { }
 }

@@ -4,41 +4,41 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
-    public abstract class Graphic : MonoBehaviour
+    public abstract partial class Graphic : MonoBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
         public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
 
-    public abstract class MaskableGraphic : Graphic { }
+    public abstract partial class MaskableGraphic : Graphic { }
 
-    public class Text : MaskableGraphic
+    public partial class Text : MaskableGraphic
     {
         public virtual string text { get; set; } = "";
         public int fontSize { get; set; } = 14;
     }
 
-    public class Image : MaskableGraphic
+    public partial class Image : MaskableGraphic
     {
         public Sprite sprite { get; set; }
         public float fillAmount { get; set; } = 1f;
     }
 
-    public class Selectable : MonoBehaviour
+    public partial class Selectable : MonoBehaviour
     {
         public bool interactable { get; set; } = true;
     }
 
-    public class Button : Selectable
+    public partial class Button : Selectable
     {
-        public class ButtonClickedEvent : UnityEvent { }
+        public partial class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
     }
 
-    public class Slider : Selectable
+    public partial class Slider : Selectable
     {
-        public class SliderEvent : UnityEvent<float> { }
+        public partial class SliderEvent : UnityEvent<float> { }
         float valueField;
         public float minValue { get; set; } = 0f;
         public float maxValue { get; set; } = 1f;
@@ -60,7 +60,7 @@ namespace UnityEngine.UI
 namespace UnityEngine
 {
     /// <summary>Blank placeholder: sprites have a name and a rect, no pixels.</summary>
-    public class Sprite : Object
+    public partial class Sprite : Object
     {
         public Rect rect { get; set; }
     }
