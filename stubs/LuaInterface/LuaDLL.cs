@@ -8,12 +8,12 @@ namespace LuaInterface
     public delegate int LuaCSFunction(IntPtr L);
 
     [AttributeUsage(AttributeTargets.Method)]
-    public sealed class MonoPInvokeCallbackAttribute : Attribute
+    public sealed partial class MonoPInvokeCallbackAttribute : Attribute
     {
         public MonoPInvokeCallbackAttribute(Type type) { }
     }
 
-    public static class LuaDLL
+    public static partial class LuaDLL
     {
         public static int lua_gettop(IntPtr L) { return ToLua.Lua(L).GetTop(); }
 

@@ -8,7 +8,7 @@ using KeraLua;
 namespace LuaInterface
 {
     /// <summary>A registry reference to a Lua value; Dispose (or garbage collection) releases it.</summary>
-    public abstract class LuaBaseRef : IDisposable
+    public abstract partial class LuaBaseRef : IDisposable
     {
         internal readonly LuaState state;
         int reference;
@@ -43,7 +43,7 @@ namespace LuaInterface
     /// Calls run in protected mode: a Lua error becomes a LuaException. After the state is disposed,
     /// calls do nothing and return null.
     /// </summary>
-    public class LuaFunction : LuaBaseRef
+    public partial class LuaFunction : LuaBaseRef
     {
         readonly IntPtr function;
         int pcallTop = -1;
@@ -108,7 +108,7 @@ namespace LuaInterface
     }
 
     /// <summary>A Lua table; the indexers read and write raw (no metamethods), values as in ToLua.ToVarObject.</summary>
-    public class LuaTable : LuaBaseRef
+    public partial class LuaTable : LuaBaseRef
     {
         internal LuaTable(LuaState state, Lua l, int pos) : base(state, l, pos) { }
 
@@ -176,7 +176,7 @@ namespace LuaInterface
         }
     }
 
-    public class LuaDictTable<K, V> : IEnumerable<LuaDictEntry<K, V>>
+    public partial class LuaDictTable<K, V> : IEnumerable<LuaDictEntry<K, V>>
     {
         readonly List<LuaDictEntry<K, V>> entries;
 
@@ -187,7 +187,7 @@ namespace LuaInterface
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
-    public struct LuaDictEntry<K, V>
+    public partial struct LuaDictEntry<K, V>
     {
         public K Key { get; }
         public V Value { get; }

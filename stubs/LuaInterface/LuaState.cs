@@ -12,7 +12,7 @@ using KeraLua;
 namespace LuaInterface
 {
     /// <summary>A Lua error seen from C#: the Lua message and, when it came from a call, the Lua traceback.</summary>
-    public class LuaException : Exception
+    public partial class LuaException : Exception
     {
         public string Traceback { get; }
         public LuaException(string message, string traceback = null) : base(message) { Traceback = traceback; }
@@ -31,7 +31,7 @@ namespace LuaInterface
     /// by returning a sentinel and the message, and the closure raises error(message, 2) in Lua.
     /// Lua errors of DoString/DoFile/Require/LuaFunction.Call come back as LuaException.
     /// </summary>
-    public class LuaState : IDisposable
+    public partial class LuaState : IDisposable
     {
         const string Boot = @"
 local E, log, gc, tostr = ...

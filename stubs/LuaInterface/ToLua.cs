@@ -16,23 +16,23 @@ namespace LuaInterface
     /// project's DelegateFactory.Register() calls it for each delegate type; ToLua.CheckDelegate,
     /// TypeChecker and LuaFunction.ToDelegate use it. An unregistered type is a Lua error.
     /// </summary>
-    public static class DelegateTraits<T> where T : Delegate
+    public static partial class DelegateTraits<T> where T : Delegate
     {
         public static void Init(Func<LuaFunction, T> create) { ToLua.factories[typeof(T)] = f => create(f); }
     }
 
     /// <summary>An optional type check the wraps set for their enums; TypeChecker.CheckTypes uses it.</summary>
-    public static class TypeTraits<T>
+    public static partial class TypeTraits<T>
     {
         public static Func<IntPtr, int, bool> Check;
     }
 
-    public static class StackTraits<T>
+    public static partial class StackTraits<T>
     {
         public static Action<IntPtr, T> Push;
     }
 
-    public static class TypeChecker
+    public static partial class TypeChecker
     {
         public static bool CheckTypes<T1, T2>(IntPtr L, int pos) { return Check<T1>(L, pos) && Check<T2>(L, pos + 1); }
 
@@ -60,7 +60,7 @@ namespace LuaInterface
         }
     }
 
-    public static class ToLua
+    public static partial class ToLua
     {
         internal static readonly Dictionary<Type, Func<LuaFunction, Delegate>> factories = new Dictionary<Type, Func<LuaFunction, Delegate>>();
 
