@@ -67,6 +67,7 @@ namespace LuaFramework
         public void OnResInitFinish()
         {
             Debug.Log(HandOffLog);
+            gameObject.AddComponent<LuaManager>().InitStart();
         }
     }
 }

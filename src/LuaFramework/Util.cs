@@ -11,6 +11,8 @@ namespace LuaFramework
     /// </summary>
     public class Util
     {
+        private static LuaManager luaMgr;
+
         /// <summary>
         /// Writable data folder, ending with "/": persistentDataPath plus the app name in lower
         /// case.
@@ -119,6 +121,20 @@ namespace LuaFramework
         public static bool GetDevMode()
         {
             return AppConst.DevMode || PlayerPrefs.GetString("log_switch", "false") == "true";
+        }
+
+        /// <summary>
+        /// Calls module.func in Lua with args; does nothing and gives null before Lua starts or
+        /// after it stops.
+        /// </summary>
+        public static object[] CallMethod(string module, string func, params object[] args)
+        {
+            if (luaMgr == null)
+            {
+                luaMgr = UnityEngine.Object.FindObjectOfType<LuaManager>();
+                if (luaMgr == null) return null;
+            }
+            return luaMgr.CallFunction(module + "." + func, args);
         }
     }
 }
