@@ -36,6 +36,7 @@ public class MachineReel : MonoBehaviour {
                 newState = new ReelRollingStoppingState();
                 break;
             case ReelStateEnum.RollingBack:
+                newState = new ReelRollingBackState();
                 break;
             default:
                 break;

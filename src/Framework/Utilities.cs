@@ -1,0 +1,4 @@
+// The namespace MachineLit, MachineReel and ReelRollingUnits import; they call nothing from it.
+namespace Framework.Utilities
+{
+}

@@ -1,0 +1,4 @@
+// The namespace MachineLit imports; it calls nothing from it.
+namespace MyGame.Configs
+{
+}
