@@ -4,8 +4,9 @@ using UnityEngine;
 namespace LuaFramework
 {
     /// <summary>
-    /// Owns the Lua state: binds the C# classes, finds scripts under Util.DataPath + "lua/" and
-    /// then in the package, runs main.lua and calls its Main.
+    /// Owns the Lua state: binds the C# classes, adds the sound and socket managers and sets the
+    /// globals ResManager, SoundManager and SocketManager, finds scripts under Util.DataPath +
+    /// "lua/" and then in the package, runs main.lua and calls its Main.
     /// </summary>
     public class LuaManager : Manager
     {
@@ -15,6 +16,11 @@ namespace LuaFramework
         {
             lua = new LuaState();
             LuaBinder.Bind(lua);
+            // The manager components Lua reaches, as globals.
+            LuaTable globals = lua.GetTable("_G");
+            globals["ResManager"] = ResManager;
+            globals["SoundManager"] = gameObject.AddComponent<SoundManager>();
+            globals["SocketManager"] = gameObject.AddComponent<SocketManager>();
             lua.AddSearchPath(Util.DataPath + "lua");
             lua.AddSearchPath(Util.ReadonlyAssetsPath() + "lua");
             lua.DoFile("main.lua");
