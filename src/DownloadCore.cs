@@ -216,7 +216,7 @@ public class DownloadCore
                         {
                             // Progress at or below the paused value is dropped, so listeners never
                             // see progress go backwards after a resume.
-                            if (arg.Progress > progressWhenPaused)
+                            if (arg.Progress > progressWhenPaused && snapShot.UpdateHandler != null)
                             {
                                 snapShot.UpdateHandler(arg);
                             }
@@ -341,7 +341,7 @@ public class DownloadCore
                 snapShot.Priority,
                 (arg) =>
                 {
-                    if (arg.Progress > progressWhenPaused)
+                    if (arg.Progress > progressWhenPaused && snapShot.UpdateHandler != null)
                     {
                         snapShot.UpdateHandler(arg);
                     }
@@ -365,6 +365,7 @@ public class DownloadCore
                 // int.MaxValue puts the worker at the tail of the waiting queue, which is the end
                 // StartDownloadIfAnyThreadIsAvailable takes from first.
                 targetWorker.Priority = int.MaxValue;
+                if (this.waitingWorkersQueue.Remove(targetWorker)) this.AddWorkerToWaitingQueue(targetWorker);
                 // Pause all;
                 foreach (var worker in this.runningWorkersQueue)
                 {

@@ -153,8 +153,8 @@ public class HttpJob : IJob
             httpRequest.Proxy = null;
             httpRequest.Timeout = 60000;
             httpRequest.ReadWriteTimeout = 60000;
-            // HTTP ranges are inclusive, so this asks for endPisition - startPosition + 1 bytes.
-            httpRequest.AddRange(startPosition, endPisition);
+            // HTTP ranges are inclusive, so the last byte asked for is endPisition - 1.
+            httpRequest.AddRange(startPosition, endPisition - 1);
             response = (HttpWebResponse)httpRequest.GetResponse();
             totalSize = (int)response.ContentLength;
             // A missing Content-Length makes ContentLength -1, and that is also treated as done.

@@ -3,7 +3,7 @@ using System;
 
 namespace U3D.Threading.Tasks
 {
-    public class Task
+    public partial class Task
     {
         readonly System.Threading.Tasks.Task impl;
         Task(System.Threading.Tasks.Task impl) { this.impl = impl; }
