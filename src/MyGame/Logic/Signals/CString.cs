@@ -1,4 +1,4 @@
-// The namespace that MachineLit, LoadingScene and DownloadTest import; MachineLit calls nothing from it.
+// Imported by DownloadTest, LoadingScene and MachineLit, none of which uses a member of it yet.
 namespace MyGame.Logic.Signals.CString
 {
 }
