@@ -13,11 +13,7 @@ public class ButtonEventController : MonoBehaviour, IPointerDownHandler, IPointe
 
 	private bool isPointerDown;				 //指针是否已经按下
 	private float timePointerDown;			 //指针按下的时间
-	/// <summary>
-	/// Stays 0 until RegLongPressCallback sets it; then the first Update after a press already
-	/// counts as a long press, so no click is sent.
-	/// </summary>
-	private float longPressTriggerTime;		 //长按触发时间
+	private float longPressTriggerTime = 0.5f;		 //长按触发时间
 	private bool isLongPressState;			 //长按状态
 	private Button button;
 

@@ -47,9 +47,9 @@ public class SortingOrderOffset : MonoBehaviour
 			canvas.sortingOrder = canvas.sortingOrder + offset;
 		}
 
-		// SpriteRenderer is a Renderer, so the offset applied above is added a second time here.
+		// SpriteRenderer is a Renderer, so one already shifted above is not shifted again.
 		var spriteRenderer = this.transform.GetComponent<SpriteRenderer>();
-		if(spriteRenderer)
+		if(spriteRenderer && spriteRenderer != rd)
 		{
 			spriteRenderer.sortingOrder = spriteRenderer.sortingOrder + offset;
 		}

@@ -74,7 +74,7 @@ public class TransformController : MonoBehaviour {
 
 	private void DoHeight(){
 		float height = Mathf.Lerp(startHeight, targetHeight, t);
-		t += Time.deltaTime;
+		t += Time.deltaTime / duration;
 		
 		SetHeight(height);
 		if(Mathf.Abs(targetHeight - rect.rect.size.y) <= zero){
@@ -84,7 +84,7 @@ public class TransformController : MonoBehaviour {
 
 	private void DoWidth(){
 		float width = Mathf.Lerp(startWidth, targetWidth, t);
-		t += Time.deltaTime;
+		t += Time.deltaTime / duration;
 		SetWidth(width);
 		if(Mathf.Abs(targetWidth - rect.rect.size.x) <= zero){
 			ChangeState(TRANSFORM_STATE.NONE);

@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>A fresh engine and a 1920x1080 screen for each UI test, objects made in one line, and the log kept.</summary>
+public sealed class UIStage : IDisposable
+{
+    public readonly List<string> Log = new List<string>();
+
+    public UIStage()
+    {
+        Player.Reset();
+        Player.RealTimePacing = 0f;
+        Screen.width = 1920;
+        Screen.height = 1080;
+        Screen.orientation = ScreenOrientation.LandscapeLeft;
+        Application.logMessageReceived += OnLog;
+    }
+
+    void OnLog(string text, string stack, LogType type) { Log.Add(text); }
+
+    public static GameObject Go(string name, Transform parent, params Type[] components)
+    {
+        var go = new GameObject(name, components);
+        go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    public static T Add<T>(string name, Transform parent = null) where T : Component { return Go(name, parent).AddComponent<T>(); }
+
+    /// <summary>On an inactive object, so that fields are set before Awake, as a scene's values are.</summary>
+    public static T Sleeping<T>(string name) where T : Component
+    {
+        var go = Go(name, null);
+        go.SetActive(false);
+        return go.AddComponent<T>();
+    }
+
+    /// <summary>Sets a serialized private field, as the editor does.</summary>
+    public static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+    }
+
+    public static Sprite MakeSprite(string name, float size) { return new Sprite { name = name, rect = new Rect(0, 0, size, size) }; }
+    public static UIVertex V(float x, float y) { return new UIVertex { position = new Vector3(x, y) }; }
+    public static List<UIVertex> Stream(VertexHelper vh) { var l = new List<UIVertex>(); vh.GetUIVertexStream(l); return l; }
+    public static void Near(Vector2 expected, Vector2 actual) { Assert.True((expected - actual).magnitude < 0.01f, expected + " != " + actual); }
+
+    public void Dispose()
+    {
+        Application.logMessageReceived -= OnLog;
+        Player.Reset();
+    }
+}
