@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Scalers, sizes, positions and the mesh effects.</summary>
-public class LayoutTests
+public class UILayoutTests
 {
     [Fact]
     public void ScalersCoverTheScreenPastTheTwoPercentMargin()

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Buttons, sprite holders, keys, progress bars and the FPS label.</summary>
-public class WidgetTests
+public class UIWidgetTests
 {
     [Fact]
     public void LazyButtonTakesClicksOnlyAfterItsDelayEachTimeItIsShown()

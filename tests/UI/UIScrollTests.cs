@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The scroll windows and lists, moved by drags and by their content's position.</summary>
-public class ScrollTests
+public class UIScrollTests
 {
     static RectTransform Cell(AutoScrollWindow window, int i) { return (RectTransform)window.transform.GetChild(i); }
 

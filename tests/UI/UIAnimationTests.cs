@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Fades, UV scrolls, moves, timers and the scene loader, on the frames.</summary>
-public class AnimationTests
+public class UIAnimationTests
 {
     static Renderer Fading(string name, float time)
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Sorting orders of renderers and canvases: offsets, batches, the comparer and the layer.</summary>
-public class SortingTests
+public class UISortingTests
 {
     static T Part<T>(SortingOrderBase root, string name, int offset) where T : Component
     {
