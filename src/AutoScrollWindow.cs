@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using LuaInterface;
 
 /// <summary>
 /// A paged scroll window. Its children are cells of CellSize in a row along MoveAxis, Spacing
@@ -25,6 +26,7 @@ public class AutoScrollWindow : UIBehaviour, IBeginDragHandler, IInitializePoten
 	public int LoopDir = 1;
 	public bool Drag = true;
 	public Action<int> OnIndexChange;
+	public LuaFunction OnIndexChangeLua;
 
 	private float offset;			//沿移动轴的滚动距离，0 为第一个格子
 	private float tweenFrom;
@@ -159,6 +161,10 @@ public class AutoScrollWindow : UIBehaviour, IBeginDragHandler, IInitializePoten
 		if (OnIndexChange != null)
 		{
 			OnIndexChange(currentIndex);
+		}
+		if (OnIndexChangeLua != null)
+		{
+			OnIndexChangeLua.Call(currentIndex);
 		}
 	}
 

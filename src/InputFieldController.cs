@@ -10,8 +10,8 @@ public class InputFieldController : MonoBehaviour
 
 	public string text
 	{
-		get	{ return field.text; }
-		set	{ field.text = value; }
+		get	{ return this.field.text; }
+		set	{ this.field.text = value; }
 	}
 
 	void Awake()

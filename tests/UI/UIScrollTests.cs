@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LuaInterface;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -24,6 +25,7 @@ public class UIScrollTests
     public void AutoScrollWindowSnapsToCellsInStepsAndLoopsByItself()
     {
         using (new UIStage())
+        using (var lua = new LuaState())
         {
             var window = UIStage.Add<AutoScrollWindow>("banner");
             ((RectTransform)window.transform).sizeDelta = new Vector2(200, 100);
@@ -32,6 +34,7 @@ public class UIScrollTests
             window.TweenStepCount = 4;
             var changes = new List<int>();
             window.OnIndexChange = changes.Add;
+            window.OnIndexChangeLua = UIStage.Recorder(lua, "paged");
             for (int i = 0; i < 3; i++) window.AddChild((RectTransform)UIStage.Go("page" + i, null).transform);
             Assert.Equal((3, new Vector2(440, 0), new Vector2(200, 100)), (window.CellCount, Cell(window, 2).anchoredPosition, Cell(window, 2).sizeDelta));
 
@@ -62,6 +65,7 @@ public class UIScrollTests
             window.AutoLoop = true;
             Assert.True(Player.RunUntil(() => changes.Count == 5, 60));
             Assert.Equal(new[] { 2, 1, 2, 0, 1 }, changes);
+            Assert.Equal(changes.Select(i => "paged(" + i + ")"), UIStage.Calls(lua));
             Assert.NotNull(window.GetComponent<RectMask2D>());
         }
     }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
+using LuaInterface;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -49,6 +51,15 @@ public sealed class UIStage : IDisposable
     public static UIVertex V(float x, float y) { return new UIVertex { position = new Vector3(x, y) }; }
     public static List<UIVertex> Stream(VertexHelper vh) { var l = new List<UIVertex>(); vh.GetUIVertexStream(l); return l; }
     public static void Near(Vector2 expected, Vector2 actual) { Assert.True((expected - actual).magnitude < 0.01f, expected + " != " + actual); }
+
+    /// <summary>A Lua function that logs each call as name(args) in the global list calls.</summary>
+    public static LuaFunction Recorder(LuaState lua, string name)
+    {
+        lua.DoString("calls = calls or {} function " + name + "(...) local a = {} for i = 1, select('#', ...) do a[i] = tostring(select(i, ...)) end calls[#calls + 1] = '" + name + "(' .. table.concat(a, ',') .. ')' end");
+        return lua.GetFunction(name);
+    }
+
+    public static string[] Calls(LuaState lua) { return lua.GetTable("calls").ToArray().Cast<string>().ToArray(); }
 
     public void Dispose()
     {
