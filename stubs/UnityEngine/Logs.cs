@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine parts the log viewer calls: Camera, Canvas, render textures and a
-// blank PNG screenshot, InputField, RectTransform sizing, and the legacy log callback.
+// blank PNG screenshot, and the legacy log callback.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -21,10 +21,6 @@ namespace UnityEngine
         public Camera worldCamera { get; set; }
     }
 
-    public enum TextureFormat { RGB24 = 3 }
-
-    public partial class Texture : Object { }
-
     public partial class RenderTexture : Texture
     {
         public RenderTexture(int width, int height, int depth) { }
@@ -34,27 +30,21 @@ namespace UnityEngine
     /// <summary>Blank placeholder: no pixels are kept; EncodeToPNG gives a black image of its size.</summary>
     public partial class Texture2D : Texture
     {
-        readonly int blankWidth, blankHeight;
-
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) { blankWidth = width; blankHeight = height; }
-
-        public void ReadPixels(Rect source, int destX, int destY) { }
-
         public byte[] EncodeToPNG()
         {
             var png = new MemoryStream();
             png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
             var head = new byte[13];
-            PutInt(head, 0, blankWidth);
-            PutInt(head, 4, blankHeight);
+            PutInt(head, 0, width);
+            PutInt(head, 4, height);
             head[8] = 8;
             head[9] = 2;
             Chunk(png, "IHDR", head);
             var pixels = new MemoryStream();
             using (var z = new ZLibStream(pixels, CompressionLevel.Fastest, true))
             {
-                var row = new byte[1 + 3 * blankWidth];
-                for (int y = 0; y < blankHeight; y++) z.Write(row, 0, row.Length);
+                var row = new byte[1 + 3 * width];
+                for (int y = 0; y < height; y++) z.Write(row, 0, row.Length);
             }
             Chunk(png, "IDAT", pixels.ToArray());
             Chunk(png, "IEND", new byte[0]);
@@ -80,16 +70,6 @@ namespace UnityEngine
         }
     }
 
-    public partial class RectTransform
-    {
-        public enum Axis { Horizontal, Vertical }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
-        }
-    }
-
     public static partial class Application
     {
         static LogCallback legacyLogCallback;
@@ -104,10 +84,3 @@ namespace UnityEngine
     }
 }
 
-namespace UnityEngine.UI
-{
-    public partial class InputField : Selectable
-    {
-        public string text { get; set; } = "";
-    }
-}
