@@ -10,8 +10,8 @@ public class InputFieldController : MonoBehaviour
 
 	public string text
 	{
-		get	{ return this.field.text; }
-		set	{ this.field.text = value; }
+		get	{ return field.text; }
+		set	{ field.text = value; }
 	}
 
 	void Awake()
