@@ -31,15 +31,18 @@ public static class Package
     }
 
     /// <summary>
-    /// Writes the hot-update zip: the new version file and every file under the example's update
-    /// folder (the Lua scripts).
+    /// Writes the hot-update zip: the new version file, lua/config.lua with the server's URL, and
+    /// every file under the example's update folder (the Lua scripts); and beside the zip, the
+    /// file that the main script downloads (files/hello.txt).
     /// </summary>
-    public static void MakeUpdateZip(string zipPath, int version)
+    public static void MakeUpdateZip(string zipPath, int version, string serverUrl)
     {
         Directory.CreateDirectory(Path.GetDirectoryName(zipPath));
+        File.WriteAllText(Path.Combine(Path.GetDirectoryName(zipPath), "hello.txt"), "Hello from the server");
         using (var zip = new ZipOutputStream(File.Create(zipPath)))
         {
             Add(zip, "main_version_temp.txt", Encoding.UTF8.GetBytes(CryptUtil.Encrypt(VersionJson(version))));
+            Add(zip, "lua/config.lua", Encoding.UTF8.GetBytes("SERVER_URL = \"" + serverUrl + "\"\n"));
             var updateDir = Path.Combine(AppContext.BaseDirectory, "update");
             if (Directory.Exists(updateDir))
             {

@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// Runs the game as a player would, twice: a first run on a new install, which unpacks the package
-/// and applies the hot update from the server stand-in, then a second run on the same data.
+/// and applies the hot update from the server stand-in, then a second run on the same data, then a quit.
 /// Prints what the player would see: progress, tips, version, dialogs and the log.
 /// </summary>
 public static class Program
@@ -20,17 +20,19 @@ public static class Program
         Application.dataPath = Path.Combine(root, "Assets");
         Application.temporaryCachePath = Path.Combine(root, "cache");
         Package.MakePackage(Application.streamingAssetsPath, 1);
-        Package.MakeUpdateZip(Path.Combine(root, "server", "update.zip"), 2);
 
         using (var server = new Server(Path.Combine(root, "server"), new VersionSettings { bigVersion = Application.version, smallVersion = 2, package = "update.zip" }))
         {
             server.Start();
             AppConst.HTTP_SERVER_IP = server.BaseUrl;
+            Package.MakeUpdateZip(Path.Combine(root, "server", "update.zip"), 2, server.BaseUrl);
             Console.WriteLine("server stand-in on " + server.BaseUrl);
             Console.WriteLine("==== first run");
             Run();
             Console.WriteLine("==== second run");
             Run();
+            Console.WriteLine("==== the player leaves the game");
+            Application.Quit();
         }
         return 0;
     }

@@ -2,6 +2,7 @@ using System;
 using LuaInterface;
 using UnityEngine;
 
+namespace FileStorage {
 /// <summary>
 /// Exposes FileStorage to Lua through ToLua. Each callback returns how many values it pushed onto
 /// the Lua stack.
@@ -290,4 +291,5 @@ public class FileStorageWrap
 		}
 		return result;
 	}
+}
 }

@@ -24,9 +24,9 @@ public sealed class PlayerRun : IDisposable
         Application.version = "1.0";
         Application.OpenedUrls.Clear();
         Package.MakePackage(Application.streamingAssetsPath, 1);
-        Package.MakeUpdateZip(Path.Combine(Root, "server", "update.zip"), serverVersion);
         Server = new Server(Path.Combine(Root, "server"), new VersionSettings { bigVersion = "1.0", smallVersion = serverVersion, package = "update.zip" });
         Server.Start();
+        Package.MakeUpdateZip(Path.Combine(Root, "server", "update.zip"), serverVersion, Server.BaseUrl);
         AppConst.HTTP_SERVER_IP = Server.BaseUrl;
         Application.logMessageReceived += OnLog;
     }

@@ -29,6 +29,7 @@ namespace LuaFramework
             gameObject.AddComponent<AssetsManager>();
             gameObject.AddComponent<DownloadManager>();
             gameObject.AddComponent<UnzipManager>();
+            gameObject.AddComponent<AppPauseManager>();
             FirebaseHelper.FirebaseInitAsync();
             AppFlyerHelper.Init();
         }

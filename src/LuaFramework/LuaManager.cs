@@ -14,6 +14,7 @@ namespace LuaFramework
         public void InitStart()
         {
             lua = new LuaState();
+            DelegateFactory.Init();
             LuaBinder.Bind(lua);
             lua.AddSearchPath(Util.DataPath + "lua");
             lua.AddSearchPath(Util.ReadonlyAssetsPath() + "lua");

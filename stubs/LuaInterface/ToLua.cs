@@ -128,7 +128,7 @@ namespace LuaInterface
             var l = Lua(L);
             if (l.IsNoneOrNil(pos))
                 return null;
-            if (l.Type(pos) != LuaType.String)
+            if (!l.IsStringOrNumber(pos))
                 throw ArgError(L, pos, "string");
             return l.ToString(pos, false);
         }
