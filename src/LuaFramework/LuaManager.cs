@@ -15,6 +15,7 @@ namespace LuaFramework
         public void InitStart()
         {
             lua = new LuaState();
+            DelegateFactory.Init();
             LuaBinder.Bind(lua);
             // The manager components Lua reaches, as globals.
             LuaTable globals = lua.GetTable("_G");

@@ -1,15 +1,9 @@
-// Stand-in for DOTween (DG.Tweening): the generic To tweens, the transform, sprite and canvas-group
-// shortcuts, paths and speed-based tweens; they interpolate on the engine stand-in's frames.
+// Stand-in for DOTween (DG.Tweening): the whole-number To tween, the transform and canvas-group
+// shortcuts, paths, speed-based tweens and the option types; tweens interpolate on the frames.
 using System;
 using System.Linq;
 using DG.Tweening.Core;
 using UnityEngine;
-
-namespace DG.Tweening.Core
-{
-    public delegate T DOGetter<out T>();
-    public delegate void DOSetter<in T>(T pNewValue);
-}
 
 namespace DG.Tweening
 {
@@ -19,11 +13,6 @@ namespace DG.Tweening
 
     public static partial class DOTween
     {
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-        {
-            return Play(() => getter(), x => setter(x), endValue, duration, Mathf.LerpUnclamped);
-        }
-
         /// <summary>Whole numbers: each step is rounded.</summary>
         public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
         {
@@ -95,11 +84,6 @@ namespace DG.Tweening
             if (type == PathType.Linear) return Vector3.LerpUnclamped(p[i], p[i + 1], u);
             Vector3 a = p[Math.Max(i - 1, 0)], b = p[i], c = p[i + 1], d = p[Math.Min(i + 2, n)];
             return 0.5f * (2f * b + (c - a) * u + (2f * a - 5f * b + 4f * c - d) * (u * u) + (3f * b - a - 3f * c + d) * (u * u * u));
-        }
-
-        public static Tweener DOColor(this SpriteRenderer target, Color endValue, float duration)
-        {
-            return DOTween.Play(() => target.color, c => target.color = c, endValue, duration, Color.Lerp, target);
         }
 
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)

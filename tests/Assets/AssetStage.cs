@@ -49,7 +49,7 @@ public sealed class AssetStage : IDisposable
     /// <summary>A Lua state whose delegates are made as the game's are.</summary>
     public static LuaState Lua()
     {
-        DelegateTraits<DG.Tweening.TweenCallback>.Init(f => () => f.Call());
+        DelegateFactory.Init();
         return new LuaState();
     }
 

@@ -87,4 +87,40 @@ public class ResourceTests
             Assert.Null(res.LoadPrefabOnLoadedAssertBundle("broken", "Thing"));
         }
     }
+
+    [Fact]
+    public void LuaReachesTheManagersAndTheTweenOptionsThroughTheBinder()
+    {
+        using (var s = new AssetStage())
+        {
+            s.StartLua(@"
+Test = {}
+function Main()
+  ResManager:LoadPrefab('ui', { 'Panel', 'Gone' }, function(objs) Test.prefabs = objs end)
+  ResManager:LoadAudioClip('audio', 'click', function(objs) Test.clip = objs[0] end)
+  ResManager:UnloadAssetBundle('ui')
+  ResManager:PrintLoadedAssertBundleNames()
+  local ok, err = pcall(ResManager.LoadAudioClip, ResManager, 'audio', 1, 2)
+  local o = DG.Tweening.Plugins.Options.ColorOptions.New()
+  o.alphaOnly = true
+  local alpha = o.alphaOnly
+  o:Reset()
+  DG.Tweening.Plugins.Options.NoOptions.New():Reset()
+  Test.results = { ResManager.IsInitialized, ResManager:GetLoadedAssetBundle('ui') == nil, err, alpha, o.alphaOnly, SoundManager, SocketManager }
+end
+function Test.Results() return Test.prefabs, Test.clip, Test.results end");
+            var r = Util.CallMethod("Test", "Results");
+            var prefabs = (Object[])r[0];
+            Assert.Equal("Panel", prefabs[0].name);
+            Assert.Null(prefabs[1]);
+            Assert.Equal("click", ((AudioClip)r[1]).name);
+            var results = ((LuaInterface.LuaTable)r[2]).ToArray();
+            Assert.Equal(new object[] { true, true, true, false }, new[] { results[0], results[1], results[3], results[4] });
+            Assert.Contains("invalid arguments to method: LuaFramework.ResourceManager.LoadAudioClip", (string)results[2]);
+            Assert.Same(s.Manager.GetComponent<SoundManager>(), results[5]);
+            Assert.Same(s.Manager.GetComponent<SocketManager>(), results[6]);
+            Assert.True(s.Logged("Loaded AssetBundle: audio (1)"));
+            Assert.False(s.Logged("Loaded AssetBundle: ui"));
+        }
+    }
 }

@@ -16,10 +16,10 @@ public class SocketTests
 Network = { codes = {}, bodies = {} }
 function Network.OnSocket(code, buffer)
   table.insert(Network.codes, code)
+  if code == 101 and Network.OnConnect then Network.OnConnect() end
   if code == 104 then table.insert(Network.bodies, buffer) end
 end
 function Network.Events() return Network.codes, Network.bodies end
-function Main() end
 ";
 
     /// <summary>The event codes and the message bodies ("code:text") Lua's handler got.</summary>
@@ -31,19 +31,18 @@ function Main() end
     }
 
     [Fact]
-    public void SentMessagesComeBackToTheLuaHandler()
+    public void LuaConnectsSendsTwoMessagesAndGetsBothBack()
     {
         using (var server = new Server(System.IO.Path.GetTempPath(), null))
         using (var s = new AssetStage())
         {
             server.Start();
             Player.RealTimePacing = 0.03f;
-            s.StartLua(Handler);
-            var socket = s.Manager.GetComponent<SocketManager>();
-            socket.SendConnect("127.0.0.1", server.TcpPort);
-            Assert.True(Player.RunUntil(() => Events().Item1.Length == 1, 3000));
-            socket.SendMessage(1, "hello");
-            socket.SendMessage(2, "wörld");
+            s.StartLua(Handler + @"
+function Main()
+  Network.OnConnect = function() SocketManager:SendMessage(1, 'hello') SocketManager:SendMessage(2, 'wörld') end
+  SocketManager:SendConnect('127.0.0.1', " + server.TcpPort + @")
+end");
             Assert.True(Player.RunUntil(() => Events().Item2.Length == 2, 3000));
             Assert.Equal(new[] { Protocal.Connect, Protocal.Message, Protocal.Message }, Events().Item1);
             Assert.Equal(new[] { "1:hello", "2:wörld" }, Events().Item2);
@@ -62,7 +61,7 @@ function Main() end
         using (var s = new AssetStage())
         {
             Player.RealTimePacing = 0.03f;
-            s.StartLua(Handler);
+            s.StartLua(Handler + "function Main() end");
             var socket = s.Manager.GetComponent<SocketManager>();
             socket.SendMessage(1, "early");
             Assert.True(s.Logged("Socket not connected: message 1 not sent"));
