@@ -10,7 +10,7 @@ public class UIAnimationTests
 {
     static Renderer Fading(string name, float time)
     {
-        var go = UIStage.Go(name, null, typeof(MeshRenderer));
+        var go = Stage.Go(name, null, typeof(MeshRenderer));
         go.AddComponent<FadeIn>().time = time;
         return go.GetComponent<Renderer>();
     }
@@ -34,7 +34,7 @@ public class UIAnimationTests
 
     static FadeInFadeOut Glow(string name)
     {
-        var fade = UIStage.Go(name, null, typeof(SpriteRenderer), typeof(FadeInFadeOut)).GetComponent<FadeInFadeOut>();
+        var fade = Stage.Go(name, null, typeof(SpriteRenderer), typeof(FadeInFadeOut)).GetComponent<FadeInFadeOut>();
         fade.renderer = fade.GetComponent<SpriteRenderer>();
         (fade.colorBegin, fade.colorMid, fade.colorEnd) = (Color.clear, Color.green, new Color(1, 0, 0, 0));
         (fade.delay, fade.fadeInTime, fade.midTime, fade.fadeOutTime) = (0.2f, 0.3f, 0.3f, 0.3f);
@@ -67,13 +67,13 @@ public class UIAnimationTests
     {
         using (new UIStage())
         {
-            var water = UIStage.Go("water", null, typeof(MeshRenderer), typeof(UVAnimation));
+            var water = Stage.Go("water", null, typeof(MeshRenderer), typeof(UVAnimation));
             water.GetComponent<UVAnimation>().speed = new Vector4(1, 0.5f, 0, -3);
-            var own = UIStage.Go("own", null, typeof(Image), typeof(ImageUVAnimation));
+            var own = Stage.Go("own", null, typeof(Image), typeof(ImageUVAnimation));
             own.GetComponent<Image>().material = new Material();
             own.GetComponent<ImageUVAnimation>().speed = new Vector2(1, 0);
-            UIStage.Go("shared", null, typeof(Image), typeof(ImageUVAnimation)).GetComponent<ImageUVAnimation>().speed = new Vector2(0, 2);
-            var bystander = UIStage.Add<Image>("bystander");
+            Stage.Go("shared", null, typeof(Image), typeof(ImageUVAnimation)).GetComponent<ImageUVAnimation>().speed = new Vector2(0, 2);
+            var bystander = Stage.Add<Image>("bystander");
             Player.RunFrames(6);
             var offset = water.GetComponent<Renderer>().material.GetVector("_Offset");
             Assert.Equal(0.2f, offset.x, 3);
@@ -86,7 +86,7 @@ public class UIAnimationTests
 
     static AutoMove Mover(string name, Vector3 change, float duration)
     {
-        var mover = UIStage.Add<AutoMove>(name);
+        var mover = Stage.Add<AutoMove>(name);
         (mover.positionChange, mover.duration, mover.delay) = (change, duration, 0.2f);
         return mover;
     }
@@ -120,7 +120,7 @@ public class UIAnimationTests
             var hide = UIStage.Sleeping<DelayDisable>("toast");
             hide.deadTime = 0.4f;
             hide.gameObject.SetActive(true);
-            var release = UIStage.Add<DeleteMeOnReleaseEdition>("debug panel");
+            var release = Stage.Add<DeleteMeOnReleaseEdition>("debug panel");
             Player.Frame();
             Assert.False(release.gameObject.activeSelf);
             Player.RunFrames(7);
@@ -139,14 +139,14 @@ public class UIAnimationTests
     {
         using (new UIStage())
         {
-            var delay = UIStage.Add<Delay>("reward");
+            var delay = Stage.Add<Delay>("reward");
             delay.delayTime = 0.3f;
-            var star = UIStage.Go("star", delay.transform);
-            var multi = UIStage.Add<MultiDelay>("rows");
-            var rows = new[] { UIStage.Go("row1", null), UIStage.Go("row2", null) };
+            var star = Stage.Go("star", delay.transform);
+            var multi = Stage.Add<MultiDelay>("rows");
+            var rows = new[] { Stage.Go("row1", null), Stage.Go("row2", null) };
             multi.monos = rows;
             multi.delay_sceond_list = new List<float> { 0.1f, 0.3f };
-            UIStage.Add<MultiDelay>("unset");
+            Stage.Add<MultiDelay>("unset");
             Player.Frame();
             Assert.Equal((false, false, false, false), (delay.gameObject.activeSelf, star.activeSelf, rows[0].activeSelf, rows[1].activeSelf));
             Player.RunFrames(4);
@@ -161,8 +161,8 @@ public class UIAnimationTests
     {
         using (new UIStage())
         {
-            SceneManager.Register("testLoad1", () => UIStage.Add<LoadingScene>("loader"));
-            SceneManager.Register("testLoad2", () => UIStage.Go("lobby", null));
+            SceneManager.Register("testLoad1", () => Stage.Add<LoadingScene>("loader"));
+            SceneManager.Register("testLoad2", () => Stage.Go("lobby", null));
             SceneManager.LoadScene("testLoad1");
             Player.Frame();
             Assert.NotNull(GameObject.Find("lobby"));

@@ -17,18 +17,18 @@ public class UILayoutTests
             var scaled = new List<(Transform bg, Transform rect)>();
             foreach (var (w, h, _) in cases)
             {
-                var image = UIStage.Add<Image>("bg");
+                var image = Stage.Add<Image>("bg");
                 image.rectTransform.sizeDelta = new Vector2(w, h);
                 image.gameObject.AddComponent<BgAutoScaler>().image = image;
-                var rect = (RectTransform)UIStage.Go("rect", null).transform;
+                var rect = (RectTransform)Stage.Go("rect", null).transform;
                 rect.sizeDelta = new Vector2(w, h);
                 rect.gameObject.AddComponent<RectAutoScaler>().rectTransform = rect;
                 scaled.Add((image.transform, rect));
             }
-            var off = UIStage.Add<BgAutoScaler>("off");
+            var off = Stage.Add<BgAutoScaler>("off");
             off.image = off.gameObject.AddComponent<Image>();
             off.auto = false;
-            UIStage.Go("unset", null, typeof(BgAutoScaler), typeof(RectAutoScaler));
+            Stage.Go("unset", null, typeof(BgAutoScaler), typeof(RectAutoScaler));
             Player.Frame();
             for (int i = 0; i < cases.Length; i++)
             {
@@ -44,7 +44,7 @@ public class UILayoutTests
     {
         using (var stage = new UIStage())
         {
-            var scaler = UIStage.Add<TextAutoScaler>("label");
+            var scaler = Stage.Add<TextAutoScaler>("label");
             scaler.textComp = scaler.gameObject.AddComponent<Text>();
             scaler.length = 5;
             scaler.scaleSmall = 0.8f;
@@ -53,7 +53,7 @@ public class UILayoutTests
             Assert.Equal(1.1f, scaler.transform.localScale.x, 3);
             scaler.text = "123456";
             Assert.Equal(("123456", 0.8f), (scaler.text, scaler.transform.localScale.y));
-            UIStage.Add<TextAutoScaler>("bare").text = "x";
+            Stage.Add<TextAutoScaler>("bare").text = "x";
             Assert.Contains("TextAutoScaler未挂载Text组件", stage.Log);
         }
     }
@@ -79,7 +79,7 @@ public class UILayoutTests
     {
         using (new UIStage())
         {
-            var panel = UIStage.Add<TransformController>("panel");
+            var panel = Stage.Add<TransformController>("panel");
             var rect = (RectTransform)panel.transform;
             Player.Frame();
             panel.SmoothHeightTo(300, 0.5f);
@@ -99,7 +99,7 @@ public class UILayoutTests
     {
         using (new UIStage())
         {
-            var go = UIStage.Go("tip", null);
+            var go = Stage.Go("tip", null);
             var rect = (RectTransform)go.transform;
             rect.anchoredPosition = new Vector2(10, 20);
             var fixer = go.AddComponent<UIPositionTempFixer>();
@@ -128,7 +128,7 @@ public class UILayoutTests
     {
         using (var stage = new UIStage())
         {
-            var text = UIStage.Add<Text>("label");
+            var text = Stage.Add<Text>("label");
             text.text = "ab\ncd";
             var spacing = text.gameObject.AddComponent<TextSpacing>();
             spacing._textSpacing = 2;
@@ -152,7 +152,7 @@ public class UILayoutTests
     {
         using (new UIStage())
         {
-            var gradient = UIStage.Add<Gradient>("title");
+            var gradient = Stage.Add<Gradient>("title");
             var vh = new VertexHelper();
             vh.AddUIVertexTriangleStream(new List<UIVertex> { UIStage.V(0, 0), UIStage.V(0, 40), UIStage.V(10, 40), UIStage.V(10, 40), UIStage.V(10, 10), UIStage.V(0, 0) });
             gradient.ModifyMesh(vh);
@@ -171,11 +171,11 @@ public class UILayoutTests
     {
         using (new UIStage())
         {
-            var probe = UIStage.Add<TestWorldToScreen>("probe");
-            probe.cam = UIStage.Add<Camera>("camera");
-            probe.cube = UIStage.Go("cube", null);
-            probe.text = UIStage.Add<Text>("label");
-            probe.canvas = UIStage.Add<Canvas>("canvas");
+            var probe = Stage.Add<TestWorldToScreen>("probe");
+            probe.cam = Stage.Add<Camera>("camera");
+            probe.cube = Stage.Go("cube", null);
+            probe.text = Stage.Add<Text>("label");
+            probe.canvas = Stage.Add<Canvas>("canvas");
             ((RectTransform)probe.canvas.transform).sizeDelta = new Vector2(1920, 1080);
             probe.cube.transform.position = new Vector3(5f * 16 / 9 / 2, 2.5f, 10);
             Player.Frame();
@@ -188,7 +188,7 @@ public class UILayoutTests
 
     static Animator Culled(string name, RectMask2D mask, Vector3 position)
     {
-        var go = UIStage.Go(name, null, typeof(Animator), typeof(CullAnimator));
+        var go = Stage.Go(name, null, typeof(Animator), typeof(CullAnimator));
         go.GetComponent<CullAnimator>().mask = mask;
         go.transform.position = position;
         return go.GetComponent<Animator>();
@@ -199,7 +199,7 @@ public class UILayoutTests
     {
         using (new UIStage())
         {
-            var mask = UIStage.Add<RectMask2D>("mask");
+            var mask = Stage.Add<RectMask2D>("mask");
             var inside = Culled("in", mask, new Vector3(10, 10));
             var outside = Culled("out", mask, new Vector3(80, 0));
             Player.Frame();

@@ -15,7 +15,7 @@ public class UILuaTests
         using (var stage = new UIStage())
         using (var lua = new LuaState())
         {
-            var button = UIStage.Go("bet", null, typeof(Button), typeof(ButtonEventController)).GetComponent<ButtonEventController>();
+            var button = Stage.Go("bet", null, typeof(Button), typeof(ButtonEventController)).GetComponent<ButtonEventController>();
             IPointerDownHandler down = button;
             IPointerUpHandler up = button;
             var data = new PointerEventData(null);
@@ -48,7 +48,7 @@ public class UILuaTests
         using (new UIStage())
         using (var lua = new LuaState())
         {
-            var input = UIStage.Go("name", null, typeof(InputField), typeof(InputFieldController)).GetComponent<InputFieldController>();
+            var input = Stage.Go("name", null, typeof(InputField), typeof(InputFieldController)).GetComponent<InputFieldController>();
             var field = input.GetComponent<InputField>();
             input.SetCallback(UIStage.Recorder(lua, "done"));
             input.SetCallback(UIStage.Recorder(lua, "done"));
@@ -68,7 +68,7 @@ public class UILuaTests
         using (new UIStage())
         using (var lua = new LuaState())
         {
-            var chest = UIStage.Add<ClickScript>("chest");
+            var chest = Stage.Add<ClickScript>("chest");
             lua.DoString("hits = {} function hit(go) hits[#hits + 1] = go end");
             chest.AddOnMouseDownListener(lua.GetFunction("hit"));
             chest.AddOnMouseDownListener(lua.GetFunction("hit"));
@@ -95,8 +95,8 @@ public class UILuaTests
         using (var stage = new UIStage())
         using (var lua = new LuaState())
         {
-            var rect = UIStage.Add<ScrollRect>("lobby");
-            rect.content = (RectTransform)UIStage.Go("content", rect.transform).transform;
+            var rect = Stage.Add<ScrollRect>("lobby");
+            rect.content = (RectTransform)Stage.Go("content", rect.transform).transform;
             var scroller = rect.gameObject.AddComponent<InfiniteScroller>();
             Player.Frame();
             rect.content.anchoredPosition = new Vector2(-30, 0);
@@ -126,7 +126,7 @@ public class UILuaTests
         using (new UIStage())
         using (var lua = new LuaState())
         {
-            var pages = UIStage.Add<ScrollRectDragListener>("pages");
+            var pages = Stage.Add<ScrollRectDragListener>("pages");
             pages.AddOnEndDragListener(UIStage.Recorder(lua, "ended"));
             var removed = UIStage.Recorder(lua, "removed");
             pages.AddOnEndDragListener(removed);
@@ -143,12 +143,12 @@ public class UILuaTests
         using (new UIStage())
         using (var lua = new LuaState())
         {
-            var reuse = UIStage.Go("mail", null, typeof(ScrollRect), typeof(ScrollReuse)).GetComponent<ScrollReuse>();
-            var content = (RectTransform)UIStage.Go("content", reuse.transform).transform;
+            var reuse = Stage.Go("mail", null, typeof(ScrollRect), typeof(ScrollReuse)).GetComponent<ScrollReuse>();
+            var content = (RectTransform)Stage.Go("content", reuse.transform).transform;
             reuse.GetComponent<ScrollRect>().content = content;
             reuse.m_Rect = content;
             reuse.m_ItemPosY = 100;
-            var rows = Enumerable.Range(0, 12).Select(i => UIStage.Go("mail" + i, content)).ToArray();
+            var rows = Enumerable.Range(0, 12).Select(i => Stage.Go("mail" + i, content)).ToArray();
             var table = (LuaTable)lua.DoString("return {}")[0];
             for (int i = 0; i < rows.Length; i++) table[i + 1] = rows[i];
             reuse.SetChildItem(table);

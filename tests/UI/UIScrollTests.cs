@@ -27,7 +27,7 @@ public class UIScrollTests
         using (new UIStage())
         using (var lua = new LuaState())
         {
-            var window = UIStage.Add<AutoScrollWindow>("banner");
+            var window = Stage.Add<AutoScrollWindow>("banner");
             ((RectTransform)window.transform).sizeDelta = new Vector2(200, 100);
             window.CellSize = new Vector2(200, 100);
             window.Spacing = new Vector2(20, 0);
@@ -35,7 +35,7 @@ public class UIScrollTests
             var changes = new List<int>();
             window.OnIndexChange = changes.Add;
             window.OnIndexChangeLua = UIStage.Recorder(lua, "paged");
-            for (int i = 0; i < 3; i++) window.AddChild((RectTransform)UIStage.Go("page" + i, null).transform);
+            for (int i = 0; i < 3; i++) window.AddChild((RectTransform)Stage.Go("page" + i, null).transform);
             Assert.Equal((3, new Vector2(440, 0), new Vector2(200, 100)), (window.CellCount, Cell(window, 2).anchoredPosition, Cell(window, 2).sizeDelta));
 
             window.MoveToIndex(2);
@@ -77,9 +77,9 @@ public class UIScrollTests
     {
         using (new UIStage())
         {
-            var list = UIStage.Go("list", null, typeof(ScrollRect), typeof(UnlimitScroll));
-            var content = (RectTransform)UIStage.Go("content", list.transform).transform;
-            UIStage.Go("row", content);
+            var list = Stage.Go("list", null, typeof(ScrollRect), typeof(UnlimitScroll));
+            var content = (RectTransform)Stage.Go("content", list.transform).transform;
+            Stage.Go("row", content);
             list.GetComponent<ScrollRect>().content = content;
             list.GetComponent<UnlimitScroll>().m_Content = content;
             Player.Frame();

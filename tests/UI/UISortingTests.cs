@@ -7,7 +7,7 @@ public class UISortingTests
 {
     static T Part<T>(SortingOrderBase root, string name, int offset) where T : Component
     {
-        var go = UIStage.Go(name, root.transform, typeof(T));
+        var go = Stage.Go(name, root.transform, typeof(T));
         go.AddComponent<SortingOrderOffset>().offset = offset;
         return go.GetComponent<T>();
     }
@@ -17,7 +17,7 @@ public class UISortingTests
     {
         using (new UIStage())
         {
-            var root = UIStage.Add<SortingOrderBase>("popup");
+            var root = Stage.Add<SortingOrderBase>("popup");
             var mesh = Part<MeshRenderer>(root, "mesh", 1);
             var canvas = Part<Canvas>(root, "canvas", 2);
             var sprite = Part<SpriteRenderer>(root, "sprite", 3);
@@ -36,15 +36,15 @@ public class UISortingTests
     {
         using (var stage = new UIStage())
         {
-            var batch = UIStage.Add<SortingOrderBatch>("reel");
+            var batch = Stage.Add<SortingOrderBatch>("reel");
             var rends = new[] { 3, 8, 5 }.Select((order, i) =>
             {
-                Renderer r = UIStage.Add<MeshRenderer>("r" + i, batch.transform);
+                Renderer r = Stage.Add<MeshRenderer>("r" + i, batch.transform);
                 r.sortingOrder = order;
                 return r;
             }).ToList();
             rends[2].gameObject.SetActive(false);
-            var canvas = UIStage.Add<Canvas>("ui", batch.transform);
+            var canvas = Stage.Add<Canvas>("ui", batch.transform);
             canvas.sortingOrder = 4;
             batch.NormalizeSortingOrderToBot();
             Assert.Equal(new[] { 0, 5, 2, 1 }, rends.Select(r => r.sortingOrder).Append(canvas.sortingOrder));
@@ -57,7 +57,7 @@ public class UISortingTests
             rends.Sort(new RendererComparer());
             Assert.Equal(new[] { "r0", "r2", "r1" }, rends.Select(r => r.name));
 
-            var logo = UIStage.Go("logo", null, typeof(MeshRenderer), typeof(SortingLayer));
+            var logo = Stage.Go("logo", null, typeof(MeshRenderer), typeof(SortingLayer));
             logo.GetComponent<SortingLayer>().sortingOrder = 7;
             Player.Frame();
             Assert.Equal(7, logo.GetComponent<MeshRenderer>().sortingOrder);

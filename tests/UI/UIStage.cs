@@ -24,19 +24,10 @@ public sealed class UIStage : IDisposable
 
     void OnLog(string text, string stack, LogType type) { Log.Add(text); }
 
-    public static GameObject Go(string name, Transform parent, params Type[] components)
-    {
-        var go = new GameObject(name, components);
-        go.transform.SetParent(parent, false);
-        return go;
-    }
-
-    public static T Add<T>(string name, Transform parent = null) where T : Component { return Go(name, parent).AddComponent<T>(); }
-
     /// <summary>On an inactive object, so that fields are set before Awake, as a scene's values are.</summary>
     public static T Sleeping<T>(string name) where T : Component
     {
-        var go = Go(name, null);
+        var go = Stage.Go(name, null);
         go.SetActive(false);
         return go.AddComponent<T>();
     }

@@ -13,7 +13,7 @@ public class UIWidgetTests
     {
         using (new UIStage())
         {
-            var go = UIStage.Go("ok", null);
+            var go = Stage.Go("ok", null);
             go.SetActive(false);
             var image = go.AddComponent<Image>();
             go.AddComponent<Button>().targetGraphic = image;
@@ -36,12 +36,12 @@ public class UIWidgetTests
     {
         using (new UIStage())
         {
-            var button = UIStage.Go("gem", null, typeof(Image), typeof(MeshButton)).GetComponent<MeshButton>();
+            var button = Stage.Go("gem", null, typeof(Image), typeof(MeshButton)).GetComponent<MeshButton>();
             button.transform.position = new Vector3(500, 300);
             button.transform.localScale = new Vector3(2, 2, 1);
             Assert.True(button.IsRaycastLocationValid(new Vector2(0, 0), null));
             button.image.sprite = UIStage.MakeSprite("gem", 100);
-            button.mask = UIStage.Add<MeshMask>("outline", button.transform);
+            button.mask = Stage.Add<MeshMask>("outline", button.transform);
             button.mask.transform.localPosition = new Vector3(10, 0);
             button.mask.vertices = new List<Vector2> { new Vector2(0, 50), new Vector2(50, 0), new Vector2(0, -50), new Vector2(-50, 0) };
             Assert.True(button.IsRaycastLocationValid(new Vector2(560, 340), null));
@@ -57,7 +57,7 @@ public class UIWidgetTests
         using (new UIStage())
         {
             Sprite a = UIStage.MakeSprite("a", 20), b = UIStage.MakeSprite("b", 30), none = UIStage.MakeSprite("default", 10);
-            var icon = UIStage.Go("icon", null, typeof(Image), typeof(ImageSpritesContainer)).GetComponent<ImageSpritesContainer>();
+            var icon = Stage.Go("icon", null, typeof(Image), typeof(ImageSpritesContainer)).GetComponent<ImageSpritesContainer>();
             icon.sprites = new[] { a, b };
             icon.defSprite = none;
             icon.autoNativeSize = true;
@@ -67,7 +67,7 @@ public class UIWidgetTests
             icon.ShowSprite("missing");
             Assert.Equal((none, a), (image.sprite, icon.GetAsIndex(0)));
 
-            var toggle = UIStage.Go("sound", null, typeof(Image), typeof(SpriteToggle)).GetComponent<SpriteToggle>();
+            var toggle = Stage.Go("sound", null, typeof(Image), typeof(SpriteToggle)).GetComponent<SpriteToggle>();
             UIStage.Set(toggle, "toggleOn", a);
             UIStage.Set(toggle, "toggleOff", b);
             toggle.On = true;
@@ -79,7 +79,7 @@ public class UIWidgetTests
 
     static Button Pressing(string name, List<string> pressed)
     {
-        var button = UIStage.Add<Button>(name);
+        var button = Stage.Add<Button>(name);
         button.onClick.AddListener(() => pressed.Add(name));
         return button;
     }
@@ -90,7 +90,7 @@ public class UIWidgetTests
         using (new UIStage())
         {
             var pressed = new List<string>();
-            var keys = UIStage.Add<WindowsInputController>("keys");
+            var keys = Stage.Add<WindowsInputController>("keys");
             keys.btnSpin = Pressing("spin", pressed);
             keys.btnDecrease = Pressing("decrease", pressed);
             keys.btnIncrease = Pressing("increase", pressed);
@@ -108,7 +108,7 @@ public class UIWidgetTests
                 Assert.Equal(new[] { "spin", "increase", "decrease" }, pressed);
             }
             finally { Application.platform = RuntimePlatform.LinuxPlayer; }
-            var elsewhere = UIStage.Add<WindowsInputController>("linux");
+            var elsewhere = Stage.Add<WindowsInputController>("linux");
             Player.Frame();
             Assert.False(elsewhere.isOn);
         }
@@ -119,9 +119,9 @@ public class UIWidgetTests
     {
         using (var stage = new UIStage())
         {
-            var bar = UIStage.Add<CommonProgressBar>("bar");
-            var fill = UIStage.Add<Image>("fill", bar.transform);
-            var label = UIStage.Add<Text>("label", bar.transform);
+            var bar = Stage.Add<CommonProgressBar>("bar");
+            var fill = Stage.Add<Image>("fill", bar.transform);
+            var label = Stage.Add<Text>("label", bar.transform);
             UIStage.Set(bar, "imgFill", fill);
             UIStage.Set(bar, "textProgress", label);
             bar.ShowProgressWithPercent(0.456f);
@@ -137,9 +137,9 @@ public class UIWidgetTests
 
     static LoadingPanelAnim Panel()
     {
-        var panel = UIStage.Add<LoadingPanelAnim>("loading");
-        panel.m_LoadingSlider = UIStage.Add<Slider>("bar", panel.transform);
-        panel.m_LoadingPercentText = UIStage.Add<Text>("percent", panel.transform);
+        var panel = Stage.Add<LoadingPanelAnim>("loading");
+        panel.m_LoadingSlider = Stage.Add<Slider>("bar", panel.transform);
+        panel.m_LoadingPercentText = Stage.Add<Text>("percent", panel.transform);
         return panel;
     }
 
@@ -168,7 +168,7 @@ public class UIWidgetTests
         using (new UIStage())
         {
             AppConst.ShowFps = true;
-            var fps = UIStage.Go("fps", null, typeof(Text), typeof(FPSShower)).GetComponent<Text>();
+            var fps = Stage.Go("fps", null, typeof(Text), typeof(FPSShower)).GetComponent<Text>();
             Assert.Equal(100, Application.targetFrameRate);
             Player.RunFrames(12);
             Assert.StartsWith("FPS:", fps.text);
@@ -187,7 +187,7 @@ public class UIWidgetTests
     {
         using (new UIStage())
         {
-            var image = UIStage.Go("shot", null, typeof(Image), typeof(cutTest)).GetComponent<Image>();
+            var image = Stage.Go("shot", null, typeof(Image), typeof(cutTest)).GetComponent<Image>();
             Player.RunFrames(2);
             Assert.Null(image.sprite);
             Screen.width = 1280;
