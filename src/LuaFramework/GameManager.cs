@@ -31,6 +31,7 @@ namespace LuaFramework
             gameObject.AddComponent<UnzipManager>();
             FirebaseHelper.FirebaseInitAsync();
             AppFlyerHelper.Init();
+            MyMopub.Init();
         }
 
         void Start()

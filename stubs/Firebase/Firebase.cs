@@ -8,7 +8,7 @@ namespace Firebase
 {
     public enum DependencyStatus { Available, UnavailableDisabled, UnavailableInvalid, UnavilableMissing, UnavailablePermission, UnavailableUpdating, UnavailableUpdaterequired, UnavailableOther }
 
-    public class FirebaseApp
+    public partial class FirebaseApp
     {
         /// <summary>What the dependency check answers; a test may set another status.</summary>
         public static DependencyStatus Status = DependencyStatus.Available;
@@ -51,7 +51,7 @@ namespace Firebase.RemoteConfig
 {
     public class ConfigSettings { public bool IsDeveloperMode { get; set; } }
 
-    public static class FirebaseRemoteConfig
+    public static partial class FirebaseRemoteConfig
     {
         public static ConfigSettings Settings { get; set; }
         public static Task FetchAsync() { FirebaseApp.Record("FetchAsync"); return Task.CompletedTask; }
@@ -69,7 +69,7 @@ namespace Firebase.Messaging
 
     public class MessageReceivedEventArgs : EventArgs { }
 
-    public static class FirebaseMessaging
+    public static partial class FirebaseMessaging
     {
         public static event EventHandler<TokenReceivedEventArgs> TokenReceived;
         public static event EventHandler<MessageReceivedEventArgs> MessageReceived;
