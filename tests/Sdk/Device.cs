@@ -17,7 +17,7 @@ public sealed class Device : IDisposable
         Player.Reset();
         Player.RealTimePacing = 0f;
         Application.platform = RuntimePlatform.Android;
-        Application.persistentDataPath = Root;
+        Application.persistentDataPath = Directory.CreateDirectory(Root).FullName;
         Application.logMessageReceivedThreaded += OnLog;
     }
 
