@@ -26,10 +26,18 @@ namespace LuaFramework
             UnzipManagerWrap.Register(L);
             FileStorage.FileStorageWrap.Register(L);
             LuaHttpRequestWrap.Register(L);
+            FacebookUtilWrap.Register(L);
+            FirebaseHelperWrap.Register(L);
+            IAPUtilWrap.Register(L);
             SingletonWrap<DownloadManager>.Register(L);
             SingletonWrap<UnzipManager>.Register(L);
             L.BeginModule("LuaFramework");
             LuaFramework_UtilWrap.Register(L);
+            L.EndModule();
+            L.BeginModule("Facebook");
+            L.BeginModule("Unity");
+            Facebook_Unity_AccessTokenWrap.Register(L);
+            L.EndModule();
             L.EndModule();
             L.EndModule();
         }

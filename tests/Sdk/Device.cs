@@ -36,6 +36,15 @@ public sealed class Device : IDisposable
         Player.RunUntil(() => Logged(GameManager.HandOffLog), 300);
     }
 
+    /// <summary>A Lua state with the game's classes bound, as LuaManager makes it.</summary>
+    public static LuaState BoundLua()
+    {
+        var lua = new LuaState();
+        DelegateFactory.Init();
+        LuaBinder.Bind(lua);
+        return lua;
+    }
+
     /// <summary>
     /// A global Lua function name(...) that counts its calls in name_n and keeps the last
     /// call's arguments in name_args.

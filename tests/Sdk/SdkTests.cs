@@ -17,6 +17,7 @@ public class SdkTests
     public void FirebaseStartsTracksReadsRemoteConfigAndStopsListening()
     {
         using (var device = new Device())
+        using (var lua = Device.BoundLua())
         {
             // A failed dependency check counts as started, but starts nothing else.
             FirebaseApp.Status = DependencyStatus.UnavailableOther;
@@ -30,13 +31,13 @@ public class SdkTests
             FirebaseApp.Status = DependencyStatus.Available;
             FirebaseMessaging.Reset();
             FirebaseRemoteConfig.Values["bonus"] = "500";
-            FirebaseHelper.FirebaseInitAsync();
+            lua.DoString("FirebaseHelper.FirebaseInitAsync()");
             Assert.True(Device.WaitFor(() =>
             {
                 FirebaseMessaging.ReceiveToken("t1");
-                return device.Logged("Received Registration Token: t1") && AppsFlyer.Calls.Contains("updateServerUninstallToken t1");
+                return device.Logged("Received Registration Token: t1") && AppsFlyer.Calls.Contains("updateServerUninstallToken t1")
+                    && device.Logged("Instance ID Token local-instance-token");
             }));
-            Assert.True(device.Logged("Instance ID Token local-instance-token"));
             Assert.Contains("ActivateFetched", FirebaseApp.Calls);
             Assert.Equal("500", SdkUtil.FirebaseReadRemoteConfig("bonus"));
             Assert.Equal("", SdkUtil.FirebaseReadRemoteConfig("missing"));
@@ -50,16 +51,18 @@ public class SdkTests
             FirebaseHelper.TrackEvent_reward_video();
             FirebaseHelper.TrackEvent_interstitial_video();
             FirebaseHelper.TrackEvent_reward_video_loaded();
-            FirebaseHelper.TrackEvent_interstitial_video_loaded();
+            lua.DoString("FirebaseHelper.TrackEvent_interstitial_video_loaded() FirebaseHelper.TrackEvent('lua_spin') FirebaseHelper.SetUserProperty('level', '9')");
             SdkUtil.Revenue("gold_1", "shop", "0.99", "USD");
+            lua.DoString("FirebaseHelper.Revenue('gold_2', 'shop', '1.99', 'EUR')");
             Assert.Equal(new[] { "LogEvent spin", "LogEvent win line=3,bet=100", "LogEvent empty", "SetUserProperty vip=2",
                 "LogEvent reward_video", "LogEvent interstitial_video", "LogEvent reward_video_loaded", "LogEvent interstitial_video_loaded",
-                "LogEvent gold_1 category=shop,money=0.99,currency=USD" }, FirebaseApp.Calls);
+                "LogEvent lua_spin", "SetUserProperty level=9", "LogEvent gold_1 category=shop,money=0.99,currency=USD",
+                "LogEvent gold_2 category=shop,money=1.99,currency=EUR" }, FirebaseApp.Calls);
             Assert.Equal(new[] { "trackRichEvent af_revenue af_content_id=gold_1,af_content_type=shop,af_revenue=0.99,af_currency=USD" }, AppsFlyer.Calls);
 
             // Destroy (twice is harmless) detaches Firebase's own listener; AppsFlyer's stays.
             FirebaseHelper.Destroy();
-            FirebaseHelper.Destroy();
+            Assert.Equal(true, lua.DoString("FirebaseHelper.Destroy() return FirebaseHelper.IsFirebaseInited()")[0]);
             FirebaseMessaging.ReceiveToken("t2");
             Assert.False(device.Logged("Received Registration Token: t2"));
             Assert.Contains("updateServerUninstallToken t2", AppsFlyer.Calls);
@@ -92,7 +95,7 @@ public class SdkTests
     public void PurchasesAreUnpaidUnlessTheStoreIsToldOtherwise()
     {
         using (var device = new Device())
-        using (var lua = new LuaState())
+        using (var lua = Device.BoundLua())
         {
             var iap = IAPUtil.Instance;
             iap.RegisterCallback(Device.Recorder(lua, "paid"));
@@ -135,6 +138,16 @@ public class SdkTests
             iap.BuyProductId("gold_1", "p5");
             Assert.Equal(new object[] { false, "gold_1" }, Device.Args(lua, "paid"));
             Assert.Equal(5, Device.Calls(lua, "paid"));
+
+            // The same from a script: paid as the store was told, then unpaid; an unknown product unanswered.
+            UnityPurchasing.PayNext("GPA.2", "receipt-2", "USD");
+            lua.DoString(@"local iap = IAPUtil.Instance
+                iap:RegisterProducts({ gold_1 = 'Consumable' }) iap:RegisterCallback(paid) iap:InitializePurchasing()
+                iap:BuyProductId('vip', 'lua1') iap:BuyProductId('ruby', 'lua2')");
+            Assert.Equal(new object[] { true, "vip", "GPA.2", "receipt-2", "USD" }, Device.Args(lua, "paid"));
+            lua.DoString("IAPUtil.Instance:BuyProductId('gold_1', 'lua3')");
+            Assert.Equal(new object[] { false, "gold_1" }, Device.Args(lua, "paid"));
+            Assert.Equal(7, Device.Calls(lua, "paid"));
         }
     }
 
@@ -215,6 +228,7 @@ function SDK.Take() local s = table.concat(SDK.log, ',') SDK.log = {} return s e
             panel.SwitchLog();
             Assert.Equal(("external", "false"), (PlayerPrefs.GetString("GameNet"), PlayerPrefs.GetString("log_switch")));
             Assert.Equal(("当前网络:外网", "当前日志:关闭"), (panel.txt_net.text, panel.txt_log.text));
+            Assert.Equal("external", Util.GetGameNet());
             Assert.False(Util.GetDevMode());
 
             // Next start: out of dev mode the panel hides; an unknown stored net stays external.
