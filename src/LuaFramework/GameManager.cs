@@ -32,6 +32,7 @@ namespace LuaFramework
             gameObject.AddComponent<AppPauseManager>();
             FirebaseHelper.FirebaseInitAsync();
             AppFlyerHelper.Init();
+            MyMopub.Init();
         }
 
         void Start()

@@ -26,6 +26,9 @@ namespace LuaFramework
             UnzipManagerWrap.Register(L);
             FileStorage.FileStorageWrap.Register(L);
             LuaHttpRequestWrap.Register(L);
+            FacebookUtilWrap.Register(L);
+            FirebaseHelperWrap.Register(L);
+            IAPUtilWrap.Register(L);
             SingletonWrap<DownloadManager>.Register(L);
             SingletonWrap<UnzipManager>.Register(L);
             L.BeginModule("LuaFramework");
@@ -41,6 +44,11 @@ namespace LuaFramework
             DG_Tweening_Plugins_Options_NoOptionsWrap.Register(L);
             L.EndModule();
             L.EndModule();
+            L.EndModule();
+            L.EndModule();
+            L.BeginModule("Facebook");
+            L.BeginModule("Unity");
+            Facebook_Unity_AccessTokenWrap.Register(L);
             L.EndModule();
             L.EndModule();
             L.EndModule();
