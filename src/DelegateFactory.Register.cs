@@ -13,6 +13,8 @@ public partial class DelegateFactory
         DelegateTraits<Action>.Init(f => () => f.Call());
         DelegateTraits<Action<string>>.Init(f => s => f.Call(s));
         DelegateTraits<Action<float>>.Init(f => x => f.Call(x));
+        DelegateTraits<Action<int>>.Init(f => x => f.Call(x));
+        DelegateTraits<Action<float, bool>>.Init(f => (x, b) => f.Call(x, b));
         DelegateTraits<Action<DownloadProgressChangedEventArg>>.Init(f => arg => f.Call(arg));
         DelegateTraits<Action<DownloadSuccessedEventArg>>.Init(f => arg => f.Call(arg));
         DelegateTraits<Action<DownloadFailedEventArg>>.Init(f => arg => f.Call(arg));

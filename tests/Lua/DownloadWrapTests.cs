@@ -115,4 +115,72 @@ public class DownloadWrapTests
             Assert.Contains("int64 expected, got string", lua.Error("FileStorage.New('c', 'x')"));
         }
     }
+
+    [Fact]
+    public void ScriptPausesResumesStopsAndReplacesCallbacks()
+    {
+        using (var lua = new LuaScript())
+        using (var server = new Server(lua.Root + "server", null))
+        {
+            Directory.CreateDirectory(lua.Root + "server");
+            foreach (var name in new[] { "a.zip", "b.zip", "c.zip" })
+                File.WriteAllBytes(lua.Root + "server/" + name, new byte[100000]);
+            server.Start();
+            var go = new GameObject("managers");
+            go.AddComponent<DownloadManager>();
+            string files = server.BaseUrl + "files/";
+            Assert.Equal(true, lua.Get(@"local files, dir = ...
+                done = {}
+                for _, name in ipairs({'a.zip', 'b.zip', 'c.zip'}) do
+                    DownloadManager.Instance:Download(files, name, dir .. name, 0, nil, function(e) done[#done + 1] = name end,
+                        function(e) done[#done + 1] = 'failed ' .. name end)
+                end
+                return DownloadManager.Instance:RepalceCallBackOfDownload(files .. 'b.zip', nil, function(e) done[#done + 1] = 'new b.zip' end)",
+                files, lua.Root + "got/"));
+            Player.RunFrames(1);
+            var r = lua.Run(@"local files, dm = ..., DownloadManager.Instance
+                dm:PauseDownload(files .. 'a.zip')
+                dm:StopDownload(files .. 'c.zip')
+                local found, q = dm:QueryDownloadState(files .. 'a.zip', nil)
+                return found, q.State == WorkerState.Paused, dm:QueryDownloadState(files .. 'c.zip', nil)", files);
+            Assert.Equal(new object[] { true, true, false, null }, r);
+            Assert.True(Player.RunUntil(() => (double)lua.Get("return #done") == 1));
+            Player.RunFrames(10);
+            lua.Run("DownloadManager.Instance:ResumeDownload((...) .. 'a.zip')", files);
+            Assert.True(Player.RunUntil(() => (double)lua.Get("return #done") == 2));
+            Assert.Equal(new object[] { "new b.zip", "a.zip" }, lua.Run("return done[1], done[2]"));
+
+            var debugger = go.AddComponent<DownloadDebugger>();
+            lua.Run("DownloadManager.Instance.debugger = ...\nDownloadManager.Instance:ShowOrHideDebuggerGUI()", debugger);
+            Assert.False(debugger.showGUI);
+            Assert.Contains("wrong number of arguments", lua.Error("DownloadManager.Instance:StartImmediately('a')"));
+            Assert.Contains("string expected, got table", lua.Error("DownloadManager.Instance:PauseDownload({})"));
+        }
+    }
+
+    [Fact]
+    public void ScriptGetsUnzipProgressAndAFailureWithItsMessage()
+    {
+        using (var lua = new LuaScript())
+        {
+            Directory.CreateDirectory(lua.Root);
+            using (var zip = new ZipOutputStream(File.Create(lua.Root + "big.zip")))
+            {
+                zip.PutNextEntry(new ZipEntry("big.bin"));
+                zip.Write(new byte[8000000], 0, 8000000);
+            }
+            new GameObject("managers").AddComponent<UnzipManager>();
+            lua.Run(@"local dir = ...
+                done, progress = {}, {}
+                for _, name in ipairs({'big.zip', 'none.zip'}) do
+                    UnzipManager.Instance:Unzip(dir .. name, dir .. 'out/', function() done[#done + 1] = name end,
+                        function(e) done[#done + 1] = e end, function(p) progress[#progress + 1] = p end)
+                end", lua.Root);
+            Assert.True(Player.RunUntil(() => (double)lua.Get("return #done") == 2));
+            var r = lua.Run("return done[1], done[2], #progress > 0, type(progress[1])");
+            Assert.Equal(new object[] { "big.zip", true, "number" }, new[] { r[0], r[2], r[3] });
+            Assert.Contains("none.zip", (string)r[1]);
+            Assert.Equal(8000000, new FileInfo(lua.Root + "out/big.bin").Length);
+        }
+    }
 }
