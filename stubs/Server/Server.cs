@@ -182,6 +182,8 @@ namespace GameServer {
                 }
                 if (fail) {
                     response.OutputStream.Flush();
+                    // The client gets time to read the half it was sent before the connection drops.
+                    System.Threading.Thread.Sleep(200);
                     response.Abort();
                 } else {
                     response.Close();
