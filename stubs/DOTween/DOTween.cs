@@ -22,7 +22,6 @@ namespace DG.Tweening
         public TweenCallback onUpdate, onComplete, onKill;
 
         public bool IsActive() { return !killed; }
-        public bool IsPlaying() { return !killed; }
         public float Duration() { return duration; }
 
         public void Kill(bool complete = false)
@@ -86,7 +85,6 @@ namespace DG.Tweening
     public static partial class DOTween
     {
         static readonly List<Tween> tweens = new List<Tween>();
-        public static float defaultDuration = 1f;
 
         static void Update()
         {
@@ -112,12 +110,6 @@ namespace DG.Tweening
             foreach (var t in tweens.ToArray())
                 if (Equals(t.target, targetOrId)) { t.Kill(complete); tweens.Remove(t); n++; }
             return n;
-        }
-
-        public static void KillAll(bool complete = false)
-        {
-            foreach (var t in tweens.ToArray()) t.Kill(complete);
-            tweens.Clear();
         }
     }
 

@@ -14,7 +14,6 @@ namespace UnityEngine
         public static GUISkin skin { get; } = new GUISkin();
         public static Color color { get; set; } = Color.white;
         public static Color contentColor { get; set; } = Color.white;
-        public static Color backgroundColor { get; set; } = Color.white;
         /// <summary>The texts drawn in this frame's OnGUI pass.</summary>
         public static readonly List<string> Shown = new List<string>();
         static readonly List<string> clicks = new List<string>();

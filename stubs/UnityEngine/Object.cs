@@ -16,9 +16,7 @@ namespace UnityEngine
 
         string nameField = "";
         public virtual string name { get { return nameField; } set { nameField = value; } }
-        public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() { return id; }
         internal Object Clone() { return (Object)MemberwiseClone(); }
 
         public static bool operator ==(Object a, Object b)
@@ -89,7 +87,6 @@ namespace UnityEngine
         }
     }
 
-    [Flags] public enum HideFlags { None = 0, HideAndDontSave = 61 }
 
     public sealed partial class GameObject : Object
     {
@@ -252,7 +249,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
         public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
-        public bool CompareTag(string t) { return go.tag == t; }
     }
 
     public partial class Behaviour : Component
@@ -372,7 +368,6 @@ namespace UnityEngine
             var local = Quaternion.Inverse(rotation) * (p - position);
             return new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
         }
-        public void Translate(Vector3 v) { localPosition += v; }
         public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
@@ -390,7 +385,6 @@ namespace UnityEngine
         }
 
         public Transform GetChild(int index) { return children[index]; }
-        public int GetSiblingIndex() { return parentField == null ? 0 : parentField.children.IndexOf(this); }
         public void SetSiblingIndex(int index)
         {
             if (parentField == null) return;
@@ -399,8 +393,6 @@ namespace UnityEngine
             list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
         }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentField) if (t == p) return true; return false; }
 
         /// <summary>Finds a child by name, or by a path of names separated by '/', inactive ones included.</summary>
         public Transform Find(string path)

@@ -18,7 +18,6 @@ namespace UnityEngine
         static readonly ConcurrentQueue<Action> mainThread = new ConcurrentQueue<Action>();
         static readonly List<Action> hooks = new List<Action>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        static bool inEndOfFrame;
 
         /// <summary>Seconds of game time that one frame lasts.</summary>
         public static float FrameTime = 1f / 30f;
@@ -153,7 +152,6 @@ namespace UnityEngine
 
         static void StepCoroutines(bool endOfFrame)
         {
-            inEndOfFrame = endOfFrame;
             foreach (var c in coroutines.ToArray())
             {
                 if (c.done || c.startFrame == Time.frameCount && !endOfFrame) continue;
@@ -161,7 +159,6 @@ namespace UnityEngine
                 else if (c.Ready(endOfFrame)) c.Step();
                 if (c.done) coroutines.Remove(c);
             }
-            inEndOfFrame = false;
         }
 
         internal class InvokeEntry
@@ -171,8 +168,6 @@ namespace UnityEngine
             public Action action;
             public float time, rate;
         }
-
-        internal static bool InEndOfFrame { get { return inEndOfFrame; } }
     }
 
     public partial class YieldInstruction { }
@@ -181,13 +176,6 @@ namespace UnityEngine
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-
-    public partial class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
     }
 
     public sealed partial class WaitForEndOfFrame : YieldInstruction { }
@@ -199,20 +187,6 @@ namespace UnityEngine
         public object Current { get { return null; } }
         public bool MoveNext() { return keepWaiting; }
         public void Reset() { }
-    }
-
-    public sealed partial class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed partial class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
     }
 
     public partial class AsyncOperation : YieldInstruction
@@ -272,7 +246,6 @@ namespace UnityEngine
                 if (cur is IEnumerator e2 && !(cur is CustomYieldInstruction)) { stack.Push(e2); continue; }
                 waitFor = cur;
                 if (cur is WaitForSeconds w) waitUntil = Time.time + w.seconds;
-                if (cur is WaitForEndOfFrame && Player.InEndOfFrame) startFrame = Time.frameCount;
                 return;
             }
             done = true;
@@ -284,13 +257,8 @@ namespace UnityEngine
         static float timeField, unscaledField;
         public static float timeScale = 1f;
         public static float time { get { return timeField; } }
-        public static float unscaledTime { get { return unscaledField; } }
         public static float deltaTime { get { return Player.FrameTime * timeScale; } }
-        public static float unscaledDeltaTime { get { return Player.FrameTime; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float realtimeSinceStartup { get { return unscaledField; } }
-        public static float timeSinceLevelLoad { get { return timeField; } }
         public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
