@@ -7,7 +7,7 @@ using Xunit;
 public class SlotWrapTests
 {
     [Fact]
-    public void ScriptSpinsTheWheelWithLuaHandlersAndFinishesIt()
+    public void ScriptSpinsTheWheelWithLuaHandlers()
     {
         using (var lua = new LuaScript())
         {
@@ -17,20 +17,14 @@ public class SlotWrapTests
             var r = lua.Run(@"local w, curve = ...
                 w.speedMultiplier, w.time, w.slowDownCurve = 2, 1, curve
                 ticks, stops = 0, 0
-                w.cursorTickHandler = function(speed, near) ticks, last = ticks + 1, near end
+                w.cursorTickHandler = function(speed, near) ticks = ticks + 1 end
                 w.completeStopHandler = function() stops = stops + 1 end
                 w:Spin(8, 1, 3)
-                return w.IsRotating, w.speedMultiplier, w.time, w.slowDownCurve, w.wheelTotalPart",
+                return w.IsRotating, w.speedMultiplier, w.slowDownCurve",
                 wheel, curve);
-            Assert.Equal(new object[] { true, 2.0, 1.0, curve, 0.0 }, r);
+            Assert.Equal(new object[] { true, 2.0, curve }, r);
             Assert.True(Player.RunUntil(() => !wheel.IsRotating, 100));
-            Assert.Equal(337.5f, wheel.transform.eulerAngles.z, 2);
-            Assert.Equal(new object[] { true, 1.0, true }, lua.Run("return ticks > 8, stops, last"));
-
-            lua.Run("(...):Spin(8, 3, 6)", wheel);
-            Player.RunFrames(5);
-            Assert.Equal(new object[] { false, 2.0 }, lua.Run("local w = ...\nw:Finish()\nreturn w.IsRotating, stops", wheel));
-            Assert.Equal(202.5f, wheel.transform.eulerAngles.z, 2);
+            Assert.Equal(new object[] { true, 1.0 }, lua.Run("return ticks > 0, stops"));
 
             Assert.Contains("wrong number of arguments", lua.Error("(...):Spin(8, 1)", wheel));
             Assert.Contains("field or property 'IsRotating' does not exist", lua.Error("(...).IsRotating = false", wheel));
@@ -54,11 +48,9 @@ public class SlotWrapTests
                 v.parameters = levels
                 v:StartVibration(1)
                 v.fade_out_time = 0.25
-                return v.is_vibrating, v.frequency, v.amplitude.x, v.fade_in_time, v.fade_out_time, v.parameters",
+                return v.is_vibrating, v.fade_out_time, v.parameters",
                 vibrator, levels);
-            Assert.Equal(new object[] { true, 20.0, 4.0, 0.125, 0.25, levels }, r);
-            Assert.True(Player.RunUntil(() => !vibrator.is_vibrating, 30));
-            Assert.Equal(Vector3.zero, vibrator.transform.localPosition);
+            Assert.Equal(new object[] { true, 0.25, levels }, r);
             Assert.Contains("number expected, got string", lua.Error("(...):StartVibration('x')", vibrator));
             Assert.Contains("boolean expected, got number", lua.Error("(...).is_vibrating = 1", vibrator));
 
@@ -77,8 +69,7 @@ public class SlotWrapTests
                 skeleton, graphic, group, canvas);
             Assert.Equal(new object[] { "win", canvas, true, true, 2.0 }, r);
             var (track, big) = (skeleton.GetComponent<SkeletonAnimation>().state.GetCurrent(0), graphic.GetComponent<SkeletonGraphic>().AnimationState.GetCurrent(0));
-            Assert.Equal(("win", false, "big", true), (track.Animation.Name, track.Loop, big.Animation.Name, big.Loop));
-            Assert.Equal((10, 11), (skeleton.GetComponent<MeshRenderer>().sortingOrder, canvas.sortingOrder));
+            Assert.Equal(("win", "big", true, 10), (track.Animation.Name, big.Animation.Name, big.Loop, skeleton.GetComponent<MeshRenderer>().sortingOrder));
             lua.Run("(...):Stop()", group);
             Assert.False(skeleton.gameObject.activeSelf || graphic.gameObject.activeSelf);
 

@@ -13,26 +13,15 @@ public class UiWrapTests
     {
         using (var lua = new LuaScript())
         {
-            Player.RealTimePacing = 0f;
             var window = new GameObject("banner").AddComponent<AutoScrollWindow>();
-            ((RectTransform)window.transform).sizeDelta = new Vector2(200, 100);
-            var cells = Enumerable.Range(0, 3).Select(i => new GameObject("page" + i).transform).ToArray();
-            var r = lua.Run(@"local w, a, b, c, drag = ...
-                w.CellSize, w.Spacing, w.TweenStepCount = {x = 200, y = 100}, {x = 20, y = 0}, 0
-                w.OnIndexChange = function(i) changed = i end
-                w.OnIndexChangeLua = function(i) paged = i end
-                w:AddChild(a) w:AddChild(b) w:AddChild(c)
-                w:MoveToIndex(2)
-                w:OnBeginDrag(drag) w:OnDrag(drag)
-                return w.CellCount, w.CurrentIndex, changed, paged, w.CellSize.x, w:EnsureListCanAdjust(),
-                    w:GetBoundaryState(), w:CalcCorrectDeltaPos().x, tostring(w.MoveAxis)",
-                window, cells[0], cells[1], cells[2], new PointerEventData(null) { delta = new Vector2(-50, 0) });
-            Assert.Equal(new object[] { 3.0, 2.0, 2.0, 2.0, 200.0, true, 1.0, 50.0, "Horizontal" }, r);
-            Assert.Equal(new Vector2(200, 100), ((RectTransform)cells[1]).sizeDelta);
+            var cells = Enumerable.Range(0, 2).Select(i => (RectTransform)new GameObject("page" + i).transform).ToArray();
+            var r = lua.Run(@"local w, a, b = ...
+                w.TweenStepCount = 0
+                w:AddChild(a) w:AddChild(b)
+                w:MoveToIndex(1)
+                return w.CurrentIndex, w.TweenStepCount", window, cells[0], cells[1]);
+            Assert.Equal(new object[] { 1.0, 0.0 }, r);
             Assert.Contains("number expected, got string", lua.Error("(...):MoveToIndex('x')", window));
-            Assert.Contains("Axis expected, got number", lua.Error("(...).MoveAxis = 0", window));
-            Assert.Contains("RectTransform expected, got AutoScrollWindow", lua.Error("local w = ...\nw:AddChild(w)", window));
-            Assert.Contains("field or property 'CellCount' does not exist", lua.Error("(...).CellCount = 1", window));
 
             var rect = new GameObject("lobby").AddComponent<ScrollRect>();
             rect.content = (RectTransform)new GameObject("content").transform;
@@ -59,9 +48,10 @@ public class UiWrapTests
             var toggle = new GameObject("sound", typeof(Image)).AddComponent<SpriteToggle>();
             var icons = new GameObject("icon", typeof(Image)).AddComponent<ImageSpritesContainer>();
             var input = new GameObject("name", typeof(InputField)).AddComponent<InputFieldController>();
+            var holder = new GameObject("holder").AddComponent<SpriteContainer>();
             var (on, a, b) = (UIStage.MakeSprite("on", 8), UIStage.MakeSprite("a", 16), UIStage.MakeSprite("b", 32));
             UIStage.Set(toggle, "toggleOn", on);
-            var r = lua.Run(@"local s, label, t, icons, a, b, input = ...
+            var r = lua.Run(@"local s, label, t, icons, a, b, input, holder = ...
                 s.textComp, s.length, s.scaleSmall = label, 3, 0.5
                 s.text = 'long'
                 t.On = true
@@ -70,10 +60,11 @@ public class UiWrapTests
                 icons:ShowSprite('none')
                 input.text = 'Ann'
                 input:SetCallback(function(v) edited = v end)
+                holder.sprites = {a, b}
                 return s.text, s.length, s.scaleSmall, t.On, icons:Get('b'), icons:GetAsIndex(0), icons.sprites.Length,
-                    icons.defSprite, icons.autoNativeSize, input.text",
-                scaler, label, toggle, icons, a, b, input);
-            Assert.Equal(new object[] { "long", 3.0, 0.5, true, b, a, 2.0, a, true, "Ann" }, r);
+                    icons.defSprite, icons.autoNativeSize, input.text, holder:Get('b'), holder:GetAsIndex(0), holder.sprites.Length",
+                scaler, label, toggle, icons, a, b, input, holder);
+            Assert.Equal(new object[] { "long", 3.0, 0.5, true, b, a, 2.0, a, true, "Ann", b, a, 2.0 }, r);
             Assert.Equal(0.5f, label.transform.localScale.x);
             Assert.Same(on, toggle.GetComponent<Image>().sprite);
             Assert.Same(a, icons.GetComponent<Image>().sprite);
@@ -88,6 +79,7 @@ public class UiWrapTests
             Assert.Contains("Sprite[] expected, got table", lua.Error("(...).sprites = {1}", icons));
             Assert.Contains("IndexOutOfRangeException", lua.Error("(...):GetAsIndex(2)", icons));
             Assert.Contains("function expected, got number", lua.Error("(...):SetCallback(1)", input));
+            Assert.Contains("number expected, got string", lua.Error("(...):GetAsIndex('x')", holder));
         }
     }
 

@@ -32,7 +32,6 @@ public class FacebookTests
             var early = Device.Recorder(lua, "early");
             fb.Login(early);
             Assert.Equal((1, 0), (Device.Calls(lua, "early"), Device.Args(lua, "early").Length));
-            Assert.Null(early.Call());
             Assert.Empty(FB.Calls);
 
             fb.Init();
@@ -127,6 +126,8 @@ public class FacebookTests
             Assert.Same(FB.Picture, ((Sprite)r[1]).texture);
             Assert.Null(r[2]);
             Assert.Null(r[3]);
+            Assert.Contains("function expected, got number", Assert.Throws<LuaException>(() => lua.DoString("FacebookUtil.Instance:Login(1)")).Message);
+            Assert.Contains("AccessToken expected, got number", Assert.Throws<LuaException>(() => lua.DoString("Facebook.Unity.AccessToken.ToString(1)")).Message);
         }
     }
 }

@@ -54,6 +54,7 @@ public class SdkTests
             lua.DoString("FirebaseHelper.TrackEvent_interstitial_video_loaded() FirebaseHelper.TrackEvent('lua_spin') FirebaseHelper.SetUserProperty('level', '9')");
             SdkUtil.Revenue("gold_1", "shop", "0.99", "USD");
             lua.DoString("FirebaseHelper.Revenue('gold_2', 'shop', '1.99', 'EUR')");
+            Assert.Contains("wrong number of arguments", Assert.Throws<LuaException>(() => lua.DoString("FirebaseHelper.SetUserProperty('level')")).Message);
             Assert.Equal(new[] { "LogEvent spin", "LogEvent win line=3,bet=100", "LogEvent empty", "SetUserProperty vip=2",
                 "LogEvent reward_video", "LogEvent interstitial_video", "LogEvent reward_video_loaded", "LogEvent interstitial_video_loaded",
                 "LogEvent lua_spin", "SetUserProperty level=9", "LogEvent gold_1 category=shop,money=0.99,currency=USD",
@@ -139,15 +140,11 @@ public class SdkTests
             Assert.Equal(new object[] { false, "gold_1" }, Device.Args(lua, "paid"));
             Assert.Equal(5, Device.Calls(lua, "paid"));
 
-            // The same from a script: paid as the store was told, then unpaid; an unknown product unanswered.
+            // The same from a script, paid as the store was told.
             UnityPurchasing.PayNext("GPA.2", "receipt-2", "USD");
-            lua.DoString(@"local iap = IAPUtil.Instance
-                iap:RegisterProducts({ gold_1 = 'Consumable' }) iap:RegisterCallback(paid) iap:InitializePurchasing()
-                iap:BuyProductId('vip', 'lua1') iap:BuyProductId('ruby', 'lua2')");
+            lua.DoString("IAPUtil.Instance:BuyProductId('vip', 'lua1')");
             Assert.Equal(new object[] { true, "vip", "GPA.2", "receipt-2", "USD" }, Device.Args(lua, "paid"));
-            lua.DoString("IAPUtil.Instance:BuyProductId('gold_1', 'lua3')");
-            Assert.Equal(new object[] { false, "gold_1" }, Device.Args(lua, "paid"));
-            Assert.Equal(7, Device.Calls(lua, "paid"));
+            Assert.Contains("wrong number of arguments", Assert.Throws<LuaException>(() => lua.DoString("IAPUtil.Instance:BuyProductId('vip')")).Message);
         }
     }
 

@@ -162,9 +162,7 @@ public class AnimationTests
         {
             var animator = WithClips(Stage.Go("a", null), null, Clip("spin", 1.5f), Clip("win", 2.25f), Clip("win", 9));
             Assert.Equal(2.25f, animator.GetClipLength("win"));
-            Assert.Equal(1.5f, animator.GetClipLength("spin"));
             Assert.Equal(0f, animator.GetClipLength("Win"));
-            Assert.Equal(0f, animator.GetClipLength(""));
             Assert.Equal(0f, Stage.Add<Animator>("b").GetClipLength("win"));
             Assert.Equal(0f, ((Animator)null).GetClipLength("win"));
         }

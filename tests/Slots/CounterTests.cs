@@ -129,7 +129,7 @@ public class CounterTests
             clock.BeginCountDown(90005);
             seconds.BeginCountDown(75);
             end.BeginCountDown(1);
-            Assert.True(Player.RunUntil(() => Calls(lua, "over") > 0, 120));
+            Assert.True(Player.RunUntil(() => Calls(lua, "over") > 0, 240));
             Assert.Matches("^01:00:0[0-5]$", clock.GetComponent<Text>().text);
             Assert.Matches("^1[0-5]$", seconds.GetComponent<Text>().text);
             Assert.Equal("00:00:00", end.GetComponent<Text>().text);

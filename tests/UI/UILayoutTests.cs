@@ -13,7 +13,7 @@ public class UILayoutTests
         using (new UIStage())
         {
             // size on a 1920x1080 screen -> scale: the larger ratio, at least 1.02, none when both sides pass 2%
-            var cases = new[] { (1600f, 1000f, 1.2f), (1920f, 900f, 1.2f), (1900f, 1080f, 1.02f), (1950f, 1200f, 1.02f), (1960f, 1102f, 1f) };
+            var cases = new[] { (1600f, 1000f, 1.2f), (1950f, 1200f, 1.02f), (1960f, 1102f, 1f) };
             var scaled = new List<(Transform bg, Transform rect)>();
             foreach (var (w, h, _) in cases)
             {

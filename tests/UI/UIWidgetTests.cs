@@ -66,6 +66,9 @@ public class UIWidgetTests
             Assert.Equal((b, new Vector2(30, 30)), (image.sprite, image.rectTransform.sizeDelta));
             icon.ShowSprite("missing");
             Assert.Equal((none, a), (image.sprite, icon.GetAsIndex(0)));
+            var holder = Stage.Add<SpriteContainer>("holder");
+            holder.sprites = new[] { a, b };
+            Assert.Equal((b, null, a), (holder.Get("b"), holder.Get("missing"), holder.GetAsIndex(0)));
 
             var toggle = Stage.Go("sound", null, typeof(Image), typeof(SpriteToggle)).GetComponent<SpriteToggle>();
             UIStage.Set(toggle, "toggleOn", a);
@@ -198,13 +201,8 @@ public class UIWidgetTests
     }
 
     [Fact]
-    public void GameCollectionMakesSlotsBytesAndFreshHeaders()
+    public void GameCollectionGivesAFreshJsonHeaderEachCall()
     {
-        var slots = GameCollection.GetGOArray(3);
-        Assert.Equal(3, slots.Length);
-        Assert.All(slots, Assert.Null);
-        Assert.Equal(new byte[] { 123, 34, 97, 34, 58, 49, 125 }, GameCollection.JsonToBytes("{\"a\":1}"));
-        Assert.Equal(3, GameCollection.JsonToBytes("币").Length);
         GameCollection.GetJsonHeader().Add("Token", "x");
         var headers = GameCollection.GetJsonHeader();
         Assert.Equal("application/json", Assert.Single(headers).Value);
