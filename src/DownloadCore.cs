@@ -216,7 +216,7 @@ public class DownloadCore
                         {
                             // Progress at or below the paused value is dropped, so listeners never
                             // see progress go backwards after a resume.
-                            if (arg.Progress > progressWhenPaused && snapShot.UpdateHandler != null)
+                            if (arg.Progress > progressWhenPaused)
                             {
                                 snapShot.UpdateHandler(arg);
                             }
@@ -341,7 +341,7 @@ public class DownloadCore
                 snapShot.Priority,
                 (arg) =>
                 {
-                    if (arg.Progress > progressWhenPaused && snapShot.UpdateHandler != null)
+                    if (arg.Progress > progressWhenPaused)
                     {
                         snapShot.UpdateHandler(arg);
                     }

@@ -48,18 +48,13 @@ namespace LuaFramework
             return result;
         }
 
-        public void Close()
+        void OnDestroy()
         {
             if (lua != null)
             {
                 lua.Dispose();
                 lua = null;
             }
-        }
-
-        void OnDestroy()
-        {
-            Close();
         }
     }
 }

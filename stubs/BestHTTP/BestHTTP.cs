@@ -11,7 +11,7 @@ using UnityEngine;
 
 namespace BestHTTP
 {
-    public enum HTTPMethods { Get, Head, Post, Put, Delete, Patch }
+    public enum HTTPMethods { Get, Post }
     public enum HTTPRequestStates { Initial, Queued, Processing, Finished, Error, Aborted, ConnectionTimedOut, TimedOut }
 
     public delegate void OnRequestFinishedDelegate(HTTPRequest originalRequest, HTTPResponse response);
@@ -47,7 +47,7 @@ namespace BestHTTP
         public int StreamFragmentSize { get; set; } = 4096;
         public bool DisableCache { get; set; }
         public int Priority { get; set; }
-        public TimeSpan Timeout { get; set; } = TimeSpan.FromSeconds(60);
+        const int Timeout = 60; // seconds
 
         public void AddField(string name, string value) { fields.Add(new KeyValuePair<string, string>(name, value)); }
         public void AddHeader(string name, string value) { headers[name] = value; }
@@ -79,7 +79,7 @@ namespace BestHTTP
             if (fields.Count > 0) msg.Content = new FormUrlEncodedContent(fields);
             try
             {
-                using (var resp = await HTTPManager.Client.SendAsync(msg, HttpCompletionOption.ResponseHeadersRead, cancel.Token).WaitAsync(Timeout))
+                using (var resp = await HTTPManager.Client.SendAsync(msg, HttpCompletionOption.ResponseHeadersRead, cancel.Token).WaitAsync(TimeSpan.FromSeconds(Timeout)))
                 {
                     var response = new HTTPResponse(resp);
                     var stream = await resp.Content.ReadAsStreamAsync(cancel.Token);

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic }
+    public enum Ease { Unset, Linear, InOutSine }
     public enum LoopType { Restart, Yoyo, Incremental }
 
     public delegate void TweenCallback();
@@ -14,25 +14,19 @@ namespace DG.Tweening
     public abstract partial class Tween
     {
         internal float duration, delay, elapsed;
-        internal Ease ease = Ease.OutQuad;
+        internal Ease ease;
         internal int loops = 1, loopsDone;
         internal LoopType loopType;
         internal bool killed, speedBased;
         public object target;
-        public TweenCallback onUpdate, onComplete, onKill;
-
-        public bool IsActive() { return !killed; }
-        public float Duration() { return duration; }
+        public TweenCallback onUpdate, onComplete;
 
         public void Kill(bool complete = false)
         {
             if (killed) return;
             if (complete) { Apply(1f); onComplete?.Invoke(); }
             killed = true;
-            onKill?.Invoke();
         }
-
-        public void Complete() { Kill(true); }
 
         internal abstract void Apply(float t);
         internal virtual void Begin() { }
@@ -61,14 +55,7 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1f - (float)Math.Cos(t * Math.PI / 2);
-                case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
                 case Ease.InOutSine: return -((float)Math.Cos(Math.PI * t) - 1f) / 2f;
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - (float)Math.Pow(-2 * t + 2, 2) / 2;
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: return 1 - (float)Math.Pow(1 - t, 3);
-                case Ease.InOutCubic: return t < 0.5f ? 4 * t * t * t : 1 - (float)Math.Pow(-2 * t + 2, 3) / 2;
                 default: return 1 - (1 - t) * (1 - t);
             }
         }
@@ -89,7 +76,11 @@ namespace DG.Tweening
         static void Update()
         {
             foreach (var t in tweens.ToArray())
+            {
+                // As in safe mode: a tween whose target was destroyed is killed.
+                if (t.target is UnityEngine.Object o && o == null) t.Kill();
                 if (!t.Advance(Time.deltaTime)) tweens.Remove(t);
+            }
         }
 
         /// <summary>Starts a tween from the value read at its start to end, written through set.</summary>
@@ -120,8 +111,6 @@ namespace DG.Tweening
         public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
-        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
     }
 
     public static partial class ShortcutExtensions

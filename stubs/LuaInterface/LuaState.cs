@@ -22,14 +22,14 @@ namespace LuaInterface
     /// <summary>
     /// One Lua VM. Use: new LuaState(); AddSearchPath(dir) for each script folder; register the
     /// wraps between BeginModule(null) and EndModule() (a class registered inside
-    /// BeginModule("LuaFramework") is LuaFramework.X); DoFile/Require/DoString; GetFunction(name).Call(...);
+    /// BeginModule("LuaFramework") is LuaFramework.X); DoFile/DoString; GetFunction(name).Call(...);
     /// Dispose() at the end. Lua's print goes to UnityEngine.Debug.Log.
     ///
     /// Errors: a Lua error must not unwind through C# frames, so no C# code here calls lua_error.
     /// Every registered C# function is exposed through a Lua closure; the C# side reports an
     /// error (LuaDLL.luaL_throw, LuaDLL.toluaL_exception, failed argument checks, any exception)
     /// by returning a sentinel and the message, and the closure raises error(message, 2) in Lua.
-    /// Lua errors of DoString/DoFile/Require/LuaFunction.Call come back as LuaException.
+    /// Lua errors of DoString/DoFile/LuaFunction.Call come back as LuaException.
     /// </summary>
     public partial class LuaState : IDisposable
     {
@@ -463,15 +463,6 @@ return wrap, finish, handler, getpath, setmetatable({}, { __mode = 'v' })
             if (path == null)
                 throw new LuaException("cannot open " + fileName);
             return Run(File.ReadAllBytes(path), "@" + name);
-        }
-
-        /// <summary>Lua's require(name); returns the module's value.</summary>
-        public object Require(string name)
-        {
-            int top = BeginCall();
-            lua.GetGlobal("require");
-            lua.PushString(name);
-            return PCall(top, 1).FirstOrDefault();
         }
 
         /// <summary>Adds dir + "/?.lua" to package.path; folders added first are searched first.</summary>

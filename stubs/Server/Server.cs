@@ -110,8 +110,6 @@ namespace GameServer {
                     AddLog(line);
                     if (request.HttpMethod == "POST" && path == "/echo") {
                         Answer(response, 200, "text/plain; charset=utf-8", ReadBody(request));
-                    } else if (request.HttpMethod == "GET" && path == "/echo") {
-                        Answer(response, 200, "text/plain; charset=utf-8", request.Url.Query.TrimStart('?'));
                     } else {
                         Answer(response, 404, "text/plain", "not found");
                     }

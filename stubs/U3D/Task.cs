@@ -8,9 +8,6 @@ namespace U3D.Threading.Tasks
         readonly System.Threading.Tasks.Task impl;
         Task(System.Threading.Tasks.Task impl) { this.impl = impl; }
 
-        public bool IsCompleted { get { return impl.IsCompleted; } }
-
         public static Task Run(Action action) { return new Task(System.Threading.Tasks.Task.Run(action)); }
-        public void Wait() { impl.Wait(); }
     }
 }

@@ -7,28 +7,21 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
-    public abstract partial class UnityEventBase
-    {
-        public abstract int GetListenerCount();
-    }
-
-    public partial class UnityEvent : UnityEventBase
+    public partial class UnityEvent
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
-        public override int GetListenerCount() { return listeners.Count; }
     }
 
-    public partial class UnityEvent<T0> : UnityEventBase
+    public partial class UnityEvent<T0>
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke(T0 arg0) { foreach (var l in listeners.ToArray()) l(arg0); }
-        public override int GetListenerCount() { return listeners.Count; }
     }
 }

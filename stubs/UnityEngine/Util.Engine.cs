@@ -11,11 +11,9 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Vibrate() only counts the calls.</summary>
+    /// <summary>Vibrate() does nothing: there is no device.</summary>
     public static partial class Handheld
     {
-        public static int Vibrations;
-
-        public static void Vibrate() { Vibrations++; }
+        public static void Vibrate() { }
     }
 }

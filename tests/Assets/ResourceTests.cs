@@ -93,7 +93,8 @@ public class ResourceTests
     {
         using (var s = new AssetStage())
         {
-            s.StartLua(@"
+            // main.lua is only in the package: LuaManager's second search path finds it.
+            AssetStage.Write(Util.ReadonlyAssetsPath() + "lua/main.lua", @"
 Test = {}
 function Main()
   ResManager:LoadPrefab('ui', { 'Panel', 'Gone' }, function(objs) Test.prefabs = objs end)
@@ -107,8 +108,14 @@ function Main()
   o:Reset()
   DG.Tweening.Plugins.Options.NoOptions.New():Reset()
   Test.results = { ResManager.IsInitialized, ResManager:GetLoadedAssetBundle('ui') == nil, err, alpha, o.alphaOnly, SoundManager, SocketManager }
+  for _, f in ipairs({ function() o.alphaOnly = 1 end, function() DG.Tweening.Plugins.Options.NoOptions.Reset(1) end,
+      function() SocketManager:SendConnect('127.0.0.1', 'x') end }) do
+    table.insert(Test.results, select(2, pcall(f)))
+  end
+  ResManager.IsInitialized = false
 end
 function Test.Results() return Test.prefabs, Test.clip, Test.results end");
+            s.Manager.AddComponent<LuaManager>().InitStart();
             var r = Util.CallMethod("Test", "Results");
             var prefabs = (Object[])r[0];
             Assert.Equal("Panel", prefabs[0].name);
@@ -119,6 +126,10 @@ function Test.Results() return Test.prefabs, Test.clip, Test.results end");
             Assert.Contains("invalid arguments to method: LuaFramework.ResourceManager.LoadAudioClip", (string)results[2]);
             Assert.Same(s.Manager.GetComponent<SoundManager>(), results[5]);
             Assert.Same(s.Manager.GetComponent<SocketManager>(), results[6]);
+            Assert.Contains("boolean expected, got number", (string)results[7]);
+            Assert.Contains("NoOptions expected, got number", (string)results[8]);
+            Assert.Contains("number expected, got string", (string)results[9]);
+            Assert.False(s.Res.IsInitialized);
             Assert.True(s.Logged("Loaded AssetBundle: audio (1)"));
             Assert.False(s.Logged("Loaded AssetBundle: ui"));
         }

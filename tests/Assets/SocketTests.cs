@@ -42,10 +42,18 @@ function Network.Events() return Network.codes, Network.bodies end
 function Main()
   Network.OnConnect = function() SocketManager:SendMessage(1, 'hello') SocketManager:SendMessage(2, 'wörld') end
   SocketManager:SendConnect('127.0.0.1', " + server.TcpPort + @")
-end");
+end
+function Network.Close() SocketManager:Close() SocketManager:SendMessage(3, 'late') end");
             Assert.True(Player.RunUntil(() => Events().Item2.Length == 2, 3000));
             Assert.Equal(new[] { Protocal.Connect, Protocal.Message, Protocal.Message }, Events().Item1);
             Assert.Equal(new[] { "1:hello", "2:wörld" }, Events().Item2);
+
+            // Closed from Lua: nothing more is sent, and no event follows.
+            Util.CallMethod("Network", "Close");
+            Assert.True(s.Logged("Socket not connected: message 3 not sent"));
+            Thread.Sleep(200);
+            Player.RunFrames(5);
+            Assert.Equal(3, Events().Item1.Length);
         }
     }
 

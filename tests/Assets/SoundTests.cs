@@ -47,6 +47,10 @@ public class SoundTests
             sound.TweenOutBGM(0.5f, () => faded = true);
             Assert.True(Player.RunUntil(() => faded, 20));
             Assert.Equal((0f, false), (bgm.volume, sound.IsBGMPlaying()));
+            sound.TweenInBGM(0.5f, () => faded = false);
+            Assert.True(sound.IsBGMPlaying());
+            Assert.True(Player.RunUntil(() => !faded, 20));
+            Assert.Equal(1f, bgm.volume);
 
             // Mixer volume is given 0..80 and set in dB; the Lua callback runs on every update.
             sound.TweenMixerVolume("Music", 40, 0.5f, AssetStage.Recorder(lua, "volume"));

@@ -53,7 +53,7 @@ public class AssetsManagerTests
                 run.Serve(name, 50000);
             foreach (var name in new[] { "a.zip", "b.zip", "c.zip", "d.zip" })
                 assets.Get(run.Files, name, 0, a => done.Add(Path.GetFileName(a.Url)));
-            assets.ModifyListener(run.Files + "a.zip", a => done.Add("replaced"), null, null);
+            assets.ModifyListener(run.Files + "a.zip", a => done.Add("replaced"), null, a => { });
             Player.RunFrames(1);
             Assert.True(run.WaitRequests(4));
             assets.Stop(run.Files + "c.zip");

@@ -27,7 +27,7 @@ public class DownloadManagerTests
             Assert.True(run.WaitRequests(5));
             Thread.Sleep(300);
             // Five slots; the highest priorities go first and, among equals, the newest.
-            var started = run.Server.Log.Select(l => l.Substring("GET /files/".Length)).OrderBy(s => s);
+            var started = run.Gets("").Select(l => l.Substring("GET /files/".Length)).OrderBy(s => s);
             Assert.Equal(new[] { "f0.png", "f2.png", "f3.png", "f5.png", "f6.png" }, started);
 
             Assert.True(Player.RunUntil(() => done.Count == 7));
@@ -135,8 +135,8 @@ public class DownloadManagerTests
             Directory.CreateDirectory(run.Local(""));
             File.WriteAllBytes(run.Local("a.zip") + ".temp", data.Take(1000).ToArray());
             var done = new List<DownloadSuccessedEventArg>();
-            int id = run.Manager.Download(run.Files, "a.zip", run.Local("a.zip"), 7, null, done.Add, null).ID;
-            run.Manager.Download(run.Files, "b.zip", run.Local("b.zip"), 0, null, done.Add, null);
+            int id = run.Manager.Download(run.Files, "a.zip", run.Local("a.zip"), 7, a => { }, done.Add, null).ID;
+            run.Manager.Download(run.Files, "b.zip", run.Local("b.zip"), 0, a => { }, done.Add, null);
             Player.RunFrames(1);
 
             run.Manager.PauseDownload(run.Files + "a.zip");
@@ -193,7 +193,7 @@ public class DownloadManagerTests
             for (int i = 0; i < 11; i++)
             {
                 run.Serve("d" + i + ".zip", 20000);
-                run.Manager.Download(run.Files, "d" + i + ".zip", run.Local("d" + i + ".zip"), 0, null, a => order.Add(Path.GetFileName(a.Url)), null);
+                run.Manager.Download(run.Files, "d" + i + ".zip", run.Local("d" + i + ".zip"), 0, a => { }, a => order.Add(Path.GetFileName(a.Url)), null);
             }
             var target = run.Serve("t.zip", 20000);
             run.Manager.Download(run.Files, "t.zip", run.Local("t.zip"), -1, null, a => order.Add("t.zip"), null);
@@ -250,7 +250,7 @@ public class DownloadManagerTests
             foreach (var name in new[] { "a.zip", "b.zip" })
             {
                 run.Serve(name, 100000);
-                run.Manager.Download(run.Files, name, run.Local(name), 0, null, a => done++, null);
+                run.Manager.Download(run.Files, name, run.Local(name), 0, a => { }, a => done++, null);
             }
             Player.RunFrames(1);
             Assert.Equal(new[] { "a.zip", "0%", "Waiting", "Stop", "Pause", "Resume", "b.zip", "0%", "Waiting", "Stop", "Pause", "Resume" }, GUI.Shown);

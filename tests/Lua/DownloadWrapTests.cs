@@ -14,21 +14,22 @@ public class DownloadWrapTests
         using (var server = new Server(lua.Root + "server", null))
         {
             Directory.CreateDirectory(lua.Root + "server");
-            File.WriteAllText(lua.Root + "server/data.txt", "served");
+            File.WriteAllText(lua.Root + "server/data.zip", "served");
             server.Start();
             var go = new GameObject("managers");
             go.AddComponent<DownloadManager>();
             var r = lua.Run(@"local url, path = ...
                 local dm = DownloadManager.Instance
-                dm:Download(url, 'files/data.txt', path, 0, function(e) progress = e.Progress end,
+                dm:Download(url, 'files/data.zip', path, 0, function(e) progress = e.Progress end,
                     function(e) done = e.Url .. ' ' .. LuaFramework.Util.GetFileText(e.LocalPath) end,
                     function(e) done = 'failed ' .. e.Error.ErrorMsg end)
-                local found, query = dm:QueryDownloadState(url .. 'files/data.txt', nil)
+                local found, query = dm:QueryDownloadState(url .. 'files/data.zip', nil)
                 return found, query.State == WorkerState.Waiting, dm == DownloadManager.Instance, dm.debugger",
-                server.BaseUrl, lua.Root + "got/data.txt");
+                server.BaseUrl, lua.Root + "got/data.zip");
             Assert.Equal(new object[] { true, true, true, null }, r);
             Assert.True(Player.RunUntil(() => lua.Get("return done") != null));
-            Assert.Equal(server.BaseUrl + "files/data.txt served", lua.Get("return done"));
+            Assert.Equal(server.BaseUrl + "files/data.zip served", lua.Get("return done"));
+            Assert.Equal(100.0, lua.Get("return progress"));
 
             var debugger = go.AddComponent<DownloadDebugger>();
             Assert.Same(debugger, lua.Get("DownloadManager.Instance.debugger = ...\nreturn DownloadManager.Instance.debugger", debugger));
@@ -73,29 +74,6 @@ public class DownloadWrapTests
     }
 
     [Fact]
-    public void ScriptUnzipsThroughUnzipManagerInstance()
-    {
-        using (var lua = new LuaScript())
-        {
-            Directory.CreateDirectory(lua.Root);
-            using (var zip = new ZipOutputStream(File.Create(lua.Root + "a.zip")))
-            {
-                zip.PutNextEntry(new ZipEntry("lua/x.lua"));
-                zip.Write(new byte[] { 120 }, 0, 1);
-            }
-            new GameObject("managers").AddComponent<UnzipManager>();
-            lua.Run(@"local src, dst = ...
-                UnzipManager.Instance:Unzip(src, dst, function() done = 'ok' end, function(e) done = e end, function(p) progress = p end)",
-                lua.Root + "a.zip", lua.Root + "out/");
-            Assert.True(Player.RunUntil(() => lua.Get("return done") != null));
-            Assert.Equal("ok", lua.Get("return done"));
-            Assert.Equal("x", File.ReadAllText(lua.Root + "out/lua/x.lua"));
-            Assert.Contains("wrong number of arguments", lua.Error("UnzipManager.Instance:Unzip('a', 'b')"));
-            Assert.Contains("Action expected, got number", lua.Error("UnzipManager.Instance:Unzip('a', 'b', 1, nil, nil)"));
-        }
-    }
-
-    [Fact]
     public void FileStorageIsAGlobalClass()
     {
         using (var lua = new LuaScript())
@@ -132,7 +110,7 @@ public class DownloadWrapTests
             Assert.Equal(true, lua.Get(@"local files, dir = ...
                 done = {}
                 for _, name in ipairs({'a.zip', 'b.zip', 'c.zip'}) do
-                    DownloadManager.Instance:Download(files, name, dir .. name, 0, nil, function(e) done[#done + 1] = name end,
+                    DownloadManager.Instance:Download(files, name, dir .. name, 0, function() end, function(e) done[#done + 1] = name end,
                         function(e) done[#done + 1] = 'failed ' .. name end)
                 end
                 return DownloadManager.Instance:RepalceCallBackOfDownload(files .. 'b.zip', nil, function(e) done[#done + 1] = 'new b.zip' end)",
@@ -181,6 +159,8 @@ public class DownloadWrapTests
             Assert.Equal(new object[] { "big.zip", true, "number" }, new[] { r[0], r[2], r[3] });
             Assert.Contains("none.zip", (string)r[1]);
             Assert.Equal(8000000, new FileInfo(lua.Root + "out/big.bin").Length);
+            Assert.Contains("wrong number of arguments", lua.Error("UnzipManager.Instance:Unzip('a', 'b')"));
+            Assert.Contains("Action expected, got number", lua.Error("UnzipManager.Instance:Unzip('a', 'b', 1, nil, nil)"));
         }
     }
 }

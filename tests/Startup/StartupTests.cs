@@ -26,7 +26,7 @@ public class StartupTests
             Assert.Contains("从母包体中释放脚本资源", run.Log);
             Assert.False(File.Exists(Util.DataPath + "main_version_temp.txt"));
             Assert.Contains(run.Log, l => l.Contains("\"hasUpdate\":true"));
-            Assert.Single(run.Server.Log, l => l.StartsWith("GET /files/update.zip"));
+            lock (run.Server.Log) Assert.Single(run.Server.Log, l => l.StartsWith("GET /files/update.zip"));
             Assert.Equal(2, MyGame.VersionReader.GetLobbyVersion());
             Assert.Equal("V1.0.1", Scenes.Version.text);
             Assert.True(Object.FindObjectOfType<ResourceManager>().IsManifestLoaded());
@@ -34,6 +34,10 @@ public class StartupTests
             Assert.True(run.RunUntil(() => Scenes.Percent.text == "90%", 300));
             Assert.Equal(0.9f, Scenes.Slider.value, 3);
             for (int i = 1; i < progress.Count; i++) Assert.True(progress[i] >= progress[i - 1]);
+            // The tips rotate through the package's loading_tips.txt from its third line on.
+            Assert.True(run.RunUntil(() => Package.Tips.Split('\n').Skip(2).Contains(Scenes.Tips.text), 90));
+            var tasks = new[] { "SdkInit", "ExtractResource", "CheckResVersion", "DownloadRes", "Preload", "StartLuaLogic" };
+            Assert.Equal(tasks.Select(t => "启动流程,开始:" + t), run.Log.Where(l => l.StartsWith("启动流程,开始:")));
         }
     }
 
@@ -64,7 +68,8 @@ public class StartupTests
             run.Server.FailNextFileRequests = 1;
             run.Launch();
             Assert.True(run.RunUntil(() => run.HandedOff));
-            var gets = run.Server.Log.Where(l => l.StartsWith("GET /files/update.zip")).ToList();
+            List<string> gets;
+            lock (run.Server.Log) gets = run.Server.Log.Where(l => l.StartsWith("GET /files/update.zip")).ToList();
             Assert.Equal(2, gets.Count);
             Assert.DoesNotContain("Range", gets[0]);
             Assert.Matches("Range bytes=[1-9][0-9]*-$", gets[1]);
@@ -102,6 +107,7 @@ public class StartupTests
             Assert.Equal("System maintenance, please wait.", Scenes.TipText.text);
             Scenes.TipOk.onClick.Invoke();
             Assert.True(Player.QuitRequested);
+            Player.RunFrames(60);
             Assert.False(run.HandedOff);
         }
     }
@@ -148,6 +154,7 @@ public class StartupTests
             Assert.True(run.RunUntil(() => PlayerRun.Showing(Scenes.TipPanel)));
             Assert.Equal("An error happens when downloading. Please retry.", Scenes.TipText.text);
             Assert.Equal(1, MyGame.VersionReader.GetLobbyVersion());
+            Player.RunFrames(60);
             Assert.False(run.HandedOff);
         }
     }
