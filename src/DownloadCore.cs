@@ -369,8 +369,7 @@ public class DownloadCore
                 // Pause all;
                 foreach (var worker in this.runningWorkersQueue)
                 {
-                    // Workers with canPause false keep running, but the RemoveAll below still
-                    // takes them out of the running queue.
+                    // Workers with canPause false keep running and stay in the running queue.
                     if (worker != targetWorker && worker.canPause)
                     {
                         worker.Stop();
@@ -379,9 +378,9 @@ public class DownloadCore
                         this.pausingSnapshots.Add(snapShot);
                     }
                 }
-                // Paused workers also leave the running queue, so their slots are free for the
-                // target worker.
-                this.runningWorkersQueue.RemoveAll((w) => { return w != targetWorker; });
+                // Paused workers leave the running queue, so their slots are free for the target
+                // worker.
+                this.runningWorkersQueue.RemoveAll((w) => { return w != targetWorker && w.canPause; });
             }
         }
         catch (Exception e)

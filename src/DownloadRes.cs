@@ -86,6 +86,8 @@ public class DownloadRes : StartupTask
         else
         {
             Debug.LogError("大厅包MD5校验失败！");
+            // The bad zip is deleted so that the retry downloads it again rather than reading it from storage.
+            File.Delete(tempFilePath);
             workflow.OnTaskError(this, "An error happens when downloading. Please retry.", () =>
             {
                 DownloadFromServer();

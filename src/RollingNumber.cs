@@ -59,16 +59,17 @@ public class RollingNumber : MonoBehaviour
 			}
 			else
 			{
-				// Can overshoot the target within one frame; the else branch then snaps it back to
-				// the target on the following frame.
 				currentValue = startValue + rollSpeed * (Time.time - startTime);
 			}
+			// The count stops at the target; the else branch completes on the following frame.
+			if(currentValue > targetValue)
+				currentValue = targetValue;
 			UpdateText();
 		}
 		else
 		{
 			isRolling = false;
-			// Snaps to the exact target to drop any overshoot or double rounding before the final
+			// Snaps to the exact target to drop any double rounding before the final
 			// text.
 			currentValue = targetValue;
 			UpdateText();

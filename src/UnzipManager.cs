@@ -93,7 +93,7 @@ public class UnzipManager : Singleton<UnzipManager>
             {
                 // Progress is an estimate and is not capped at 1. A 10,000-byte archive gives
                 // TotalZipSize 15,000, so 30,000 unpacked bytes report 2.0.
-                if (currentZipper.OnUpdate != null)
+                if (currentZipper.OnUpdate != null && currentZipper.TotalZipSize > 0)
                     currentZipper.OnUpdate((float)currentZipper.UnzipSize / (float)currentZipper.TotalZipSize);
             }
         }

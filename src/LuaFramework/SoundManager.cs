@@ -227,7 +227,9 @@ namespace LuaFramework {
                         GetAudioSource(go, assetName, clip, mixType, false);
                         // Only one-shot effects get the auto-recycle coroutine. Looping ones stay
                         // tracked until RemoveSound.
-                        m_DelayDestroyCoroutine.Add(hash, StartCoroutine(AudioEffectAutoDestroy(go, go.name, hash)));
+                        // Without a clip the coroutine recycles the player at once, leaving nothing to track.
+                        Coroutine autoDestroy = StartCoroutine(AudioEffectAutoDestroy(go, go.name, hash));
+                        if (m_SoundEffects.ContainsKey(hash)) m_DelayDestroyCoroutine.Add(hash, autoDestroy);
                     }
                 });
             }

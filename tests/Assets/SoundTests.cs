@@ -123,11 +123,14 @@ public class SoundTests
             Assert.False(sound.IsSoundPlaying(loop));
             Assert.True(player == null);
 
-            // A missing clip logs, and its handle ends at once.
+            // A missing clip logs, and its handle ends at once; the next effect still plays.
             int missing = sound.PlaySound("audio", "nosuch", "SFX");
             Assert.True(s.Logged("加载声音文件失败，abName:audio,assetName:nosuch"));
             Assert.Equal(4, Calls(lua, "over"));
             Assert.False(sound.IsSoundPlaying(missing));
+            int next = sound.PlaySound("audio", "click", "SFX");
+            Assert.Equal(missing, next);
+            Assert.True(sound.GetSoundByHash(next).isPlaying);
         }
     }
 }

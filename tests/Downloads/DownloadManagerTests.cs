@@ -190,6 +190,8 @@ public class DownloadManagerTests
         using (var run = new DlRun())
         {
             var order = new List<string>();
+            run.Serve("p.png", 20000);
+            run.Manager.Download(run.Files, "p.png", run.Local("p.png"), 1, null, a => order.Add("p.png"), null);
             for (int i = 0; i < 11; i++)
             {
                 run.Serve("d" + i + ".zip", 20000);
@@ -200,14 +202,15 @@ public class DownloadManagerTests
             Player.RunFrames(1);
             Assert.True(run.WaitRequests(5));
 
-            // d6..d10 run and are paused; t goes ahead of the six still waiting.
+            // d7..d10 run and are paused, the png can't pause and goes on; t goes ahead of the seven still waiting.
             run.Manager.StartImmediately(run.Files, "t.zip");
             Player.RunFrames(1);
             Assert.True(SpinWait.SpinUntil(() => run.Gets("t.zip").Count == 1, 5000));
-            Assert.True(Player.RunUntil(() => order.Count == 12));
-            Assert.True(order.IndexOf("t.zip") < order.IndexOf("d6.zip"));
+            Assert.True(Player.RunUntil(() => order.Count == 13));
+            Assert.True(order.IndexOf("t.zip") < order.IndexOf("d7.zip"));
             Assert.Equal(target, File.ReadAllBytes(run.Local("t.zip")));
-            for (int i = 0; i < 11; i++) Assert.Equal(i < 6 ? 1 : 2, run.Gets("d" + i + ".zip").Count);
+            Assert.Single(run.Gets("p.png"));
+            for (int i = 0; i < 11; i++) Assert.Equal(i < 7 ? 1 : 2, run.Gets("d" + i + ".zip").Count);
         }
     }
 

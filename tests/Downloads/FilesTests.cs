@@ -34,13 +34,16 @@ public class FilesTests
             var results = new List<string>();
             foreach (var name in new[] { "one", "two", "bad" })
                 unzip.Unzip(run.Local(name + ".zip"), run.Local(name), () => results.Add(name), e => results.Add(name + ": " + e), progress.Add);
-            Assert.True(Player.RunUntil(() => results.Count == 3));
+            // Frames without a pause ask each archive's progress right after it starts.
+            Player.RealTimePacing = 0f;
+            Assert.True(Player.RunUntil(() => results.Count == 3, int.MaxValue));
 
             Assert.Equal(new[] { "one", "two", "bad: Zip entry resolves outside the destination folder: ../outside.txt" }, results);
             Assert.Equal(big, File.ReadAllBytes(run.Local("one/res/big.bin")));
             Assert.Equal(small, File.ReadAllBytes(run.Local("two/small.txt")));
             Assert.False(File.Exists(run.Local("outside.txt")));
             Assert.Contains(progress, p => p > 0f && p < 1f);
+            Assert.DoesNotContain(progress, float.IsNaN);
         }
     }
 

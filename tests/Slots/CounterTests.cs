@@ -69,18 +69,18 @@ public class CounterTests
             number.SetValue(0);
             int changes = Calls(lua, "change");
 
-            // Each mode reaches its target in the asked time (30 frames a second), then calls back once.
+            // Each mode reaches its target in the asked time (30 frames a second) without passing it, then calls back once.
             int frames = 0;
             foreach (var (roll, target, text, seconds) in new (System.Action, long, string, int)[]
             {
                 (() => number.RollByTime(1000, 1f, Callback(lua, "done")), 1000, "1,000", 1),
-                (() => number.RollBySpeed(1500, 250f, Callback(lua, "done")), 1500, "1,500", 2),
+                (() => number.RollBySpeed(1505, 250f, Callback(lua, "done")), 1505, "1,505", 2),
                 (() => number.RollByTimeAcc(3000, 1f, Callback(lua, "done")), 3000, "3,000", 1),
             })
             {
                 roll();
                 frames = 0;
-                while (number.IsRolling() && frames < 200) { Player.Frame(); frames++; }
+                while (number.IsRolling() && frames < 200) { Player.Frame(); frames++; Assert.True(number.GetCurrentValue() <= target); }
                 Assert.InRange(frames, seconds * 30 + 1, seconds * 30 + 3);
                 Assert.Equal((text, target, 1), (number.text, number.GetValue(), Calls(lua, "done")));
             }

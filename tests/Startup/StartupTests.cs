@@ -145,7 +145,7 @@ public class StartupTests
     }
 
     [Fact]
-    public void WrongMd5ShowsTheDownloadErrorDialog()
+    public void WrongMd5ShowsTheDownloadErrorDialogWhoseOkDownloadsAgain()
     {
         using (var run = new PlayerRun())
         {
@@ -155,6 +155,11 @@ public class StartupTests
             Assert.Equal("An error happens when downloading. Please retry.", Scenes.TipText.text);
             Assert.Equal(1, MyGame.VersionReader.GetLobbyVersion());
             Player.RunFrames(60);
+            Assert.False(run.HandedOff);
+
+            Scenes.TipOk.onClick.Invoke();
+            Assert.True(run.RunUntil(() => PlayerRun.Showing(Scenes.TipPanel)));
+            lock (run.Server.Log) Assert.Equal(2, run.Server.Log.Count(l => l.StartsWith("GET /files/update.zip")));
             Assert.False(run.HandedOff);
         }
     }
