@@ -280,7 +280,7 @@ public class RuntimeLog : MonoBehaviour
         }
 
         //发送邮件
-        MailManager.SendEmailWithAttachments("smtp.qq.com", 0, mailTitle, "调试Bug使用", "debug.log@mail.example", "debug.log@mail.example", "SMTP_AUTH_CODE_PLACEHOLDER",
+        MailManager.SendEmailWithAttachments(AppConst.SMTP_HOST, AppConst.SMTP_PORT, mailTitle, "调试Bug使用", "debug.log@mail.example", "debug.log@mail.example", "SMTP_AUTH_CODE_PLACEHOLDER",
         attachments, (success, msg) =>
         {
             Debug.Log("Send Mail :" + success + " Message:" + msg);

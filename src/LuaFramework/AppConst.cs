@@ -60,6 +60,8 @@ namespace LuaFramework
         /// the release address.
         /// </summary>
         public static string HTTP_SERVER_IP = HTTP_SERVER_IP_RELEASE;
+        public static string SMTP_HOST = "smtp.qq.com";         //日志邮件的SMTP服务器
+        public static int SMTP_PORT = 0;                        //0为默认端口
         public static bool DevMode = false;                     //开发模式
         public static bool DebugMode = false;                    //调试模式-用于内部测试
         public static bool DebugResUpdateDisabled = false;       // 是否禁用了更新

@@ -116,25 +116,20 @@ public class LogTests
             Assert.Contains("[0]Logalpha\n", File.ReadAllText(saved));
             Assert.Contains("[1]Warningbeta\n", File.ReadAllText(saved));
 
-            // Sending writes the log and the screenshot, then mails them a frame later; the viewer
-            // is closed before that frame, as its mail server is an outside host.
+            // Sending writes the log and the screenshot, then mails them a frame later to the SMTP
+            // server the settings name, here a listener on this machine.
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var mail = System.Threading.Tasks.Task.Run(() => Smtp(listener));
+            LuaFramework.AppConst.SMTP_HOST = "127.0.0.1";
+            LuaFramework.AppConst.SMTP_PORT = ((IPEndPoint)listener.LocalEndpoint).Port;
             log.txtLogMailTitle.text = "bug report";
             log.OnBtnSendLog();
-            Object.DestroyImmediate(log.gameObject);
             string file = run.Log.Last().Substring("...保存日志成功!".Length);
             string shot = Path.Combine(Application.persistentDataPath, "screenshot.png");
             byte[] png = File.ReadAllBytes(shot);
             Assert.Equal(new byte[] { 137, 80, 78, 71, 0, 0, 7, 128, 0, 0, 4, 56 }, png.Take(4).Concat(png.Skip(16).Take(8)));
-
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var mail = System.Threading.Tasks.Task.Run(() => Smtp(listener));
-            string result = null;
-            MailManager.SendEmailWithAttachments("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, "bug report", "调试Bug使用",
-                "debug.log@mail.example", "debug.log@mail.example", "code", new List<string> { file, shot }, (ok, msg) => result = ok + " " + msg);
-            Assert.True(SpinWait.SpinUntil(() => result != null, 10000));
-            Assert.Equal("True OK", result);
-            Assert.True(mail.Wait(5000));
+            Assert.True(Player.RunUntil(() => mail.IsCompleted));
             Assert.Contains("Subject: bug report", mail.Result);
             Assert.Contains(Path.GetFileName(file), mail.Result);
             Assert.Contains("screenshot.png", mail.Result);
