@@ -132,13 +132,17 @@ return wrap, finish, handler, getpath, setmetatable({}, { __mode = 'v' })
             finishRef = lua.Ref(LuaRegistry.Index);
             wrapRef = lua.Ref(LuaRegistry.Index);
             // Built-in classes, not published: the end of every base chain, arrays (0-based
-            // a[i], a.Length, #a) and delegates (callable).
+            // a[i], a.Length, #a), lists (0-based l[i], l.Count) and delegates (callable).
             BeginClass(typeof(object), null);
             EndClass();
             BeginClass(typeof(Array), typeof(object));
             RegFunction(".geti", ToLua.GetItem);
             RegFunction("__len", ToLua.GetLength);
             RegVar("Length", ToLua.GetLength, null);
+            EndClass();
+            BeginClass(typeof(System.Collections.IList), typeof(object));
+            RegFunction(".geti", ToLua.GetItem);
+            RegVar("Count", ToLua.GetLength, null);
             EndClass();
             BeginClass(typeof(Delegate), typeof(object));
             RegFunction("__call", ToLua.CallDelegate);
@@ -339,7 +343,7 @@ return wrap, finish, handler, getpath, setmetatable({}, { __mode = 'v' })
             {
                 var x = t;
                 while (!classes.TryGetValue(x, out r))
-                    x = x.BaseType ?? typeof(object);
+                    x = x.BaseType == typeof(object) && typeof(System.Collections.IList).IsAssignableFrom(t) ? typeof(System.Collections.IList) : x.BaseType ?? typeof(object);
                 metas[t] = r;
             }
             return r;

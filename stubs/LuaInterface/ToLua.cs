@@ -306,18 +306,18 @@ namespace LuaInterface
             return 1;
         }
 
-        // ---- the built-in Array and Delegate classes ----
+        // ---- the built-in Array, list and Delegate classes ----
 
         internal static int GetItem(IntPtr L)
         {
-            var a = (Array)ToObject(L, 1);
-            Push(L, a.GetValue((int)Lua(L).ToNumber(2)));
+            var a = (System.Collections.IList)ToObject(L, 1);
+            Push(L, a[(int)Lua(L).ToNumber(2)]);
             return 1;
         }
 
         internal static int GetLength(IntPtr L)
         {
-            Lua(L).PushInteger(((Array)ToObject(L, 1)).Length);
+            Lua(L).PushInteger(((System.Collections.ICollection)ToObject(L, 1)).Count);
             return 1;
         }
 

@@ -57,7 +57,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent); }
         public static Object Instantiate(Object original) { return Instantiate(original, null); }
 
-        /// <summary>Copies a GameObject tree (components shallow-copied, references inside the tree remapped).</summary>
+        /// <summary>Copies a GameObject tree (components shallow-copied with their own lists, references inside the tree remapped).</summary>
         public static Object Instantiate(Object original, Transform parent)
         {
             var srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -75,6 +75,8 @@ namespace UnityEngine
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(c) is Object o && map.TryGetValue(o, out var m))
                             f.SetValue(c, m);
+                        else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) != null)
+                            f.SetValue(c, Activator.CreateInstance(f.FieldType, f.GetValue(c)));
             clone.transform.SetParent(parent, false);
             clone.Activate(false, clone.activeSelf);
             return original is Component oc ? map[oc] : clone;

@@ -22,7 +22,8 @@ namespace UnityEngine.UI
     public partial class Image : MaskableGraphic
     {
         public Sprite sprite { get; set; }
-        public float fillAmount { get; set; } = 1f;
+        float fill = 1f;
+        public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
     }
 
     public partial class Selectable : MonoBehaviour

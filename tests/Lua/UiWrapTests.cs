@@ -94,9 +94,13 @@ public class UiWrapTests
             ((RectTransform)tip.transform).anchoredPosition = new Vector2(10, 20);
             var fixer = tip.AddComponent<UIPositionTempFixer>();
             var memory = new GameObject("memory").AddComponent<InstanceMemory>();
+            memory.variables.Add("bet");
+            // A copy keeps its own variables.
+            var copy = Object.Instantiate(memory);
+            copy.variables.Add("lines");
             var (old, vars) = (memory.variables, new List<string> { "coins" });
             Player.Frame();
-            var r = lua.Run(@"local panel, fixer, memory, vars, none = ...
+            var r = lua.Run(@"local panel, fixer, memory, vars, none, copy = ...
                 panel:SetWidth(300)
                 panel:SmoothHeightTo(50, 0.1)
                 local moving = tostring(panel.state)
@@ -104,9 +108,9 @@ public class UiWrapTests
                 fixer:ApplyOffset({x = 5, y = -30})
                 local old = memory.variables
                 memory.variables = vars
-                return moving, tostring(panel.state), old, memory.variables",
-                panel, fixer, memory, vars, TransformController.TRANSFORM_STATE.NONE);
-            Assert.Equal(new object[] { "HEIGHT", "NONE", old, vars }, r);
+                return moving, tostring(panel.state), old, memory.variables, old.Count, old[0], copy.variables.Count, copy.variables[1]",
+                panel, fixer, memory, vars, TransformController.TRANSFORM_STATE.NONE, copy);
+            Assert.Equal(new object[] { "HEIGHT", "NONE", old, vars, 1.0, "bet", 2.0, "lines" }, r);
             Player.RunFrames(10);
             Assert.Equal(new Vector2(300, 100), ((RectTransform)panel.transform).sizeDelta);
             Assert.Equal(new Vector2(15, -10), ((RectTransform)tip.transform).anchoredPosition);

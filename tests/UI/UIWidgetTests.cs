@@ -131,6 +131,8 @@ public class UIWidgetTests
             Assert.Equal((0.456f, "46%"), (fill.fillAmount, label.text));
             bar.ShowProgressWithNum(3, 4);
             Assert.Equal((0.75f, "3/4"), (fill.fillAmount, label.text));
+            bar.ShowProgressWithNum(5, 4);
+            Assert.Equal((1f, "5/4"), (fill.fillAmount, label.text));
             bar.ShowProgressWithText(0.2f, "解压中");
             bar.ShowProgressWithNum(1, 0);
             Assert.Equal((0.2f, "解压中"), (fill.fillAmount, label.text));
