@@ -101,14 +101,12 @@ namespace LuaFramework
                 Debug.LogError("Socket not connected: message " + net + " not sent");
                 return;
             }
-            var body = new ByteBuffer();
-            body.WriteShort(net);
-            body.WriteBytes(Encoding.UTF8.GetBytes(protoName));
-            byte[] bytes = body.ToBytes();
+            byte[] text = Encoding.UTF8.GetBytes(protoName);
             var frame = new ByteBuffer();
-            frame.WriteShort((ushort)bytes.Length);
-            frame.WriteBytes(bytes);
-            bytes = frame.ToBytes();
+            frame.WriteShort((ushort)(2 + text.Length));
+            frame.WriteShort(net);
+            frame.WriteBytes(text);
+            byte[] bytes = frame.ToBytes();
             client.GetStream().Write(bytes, 0, bytes.Length);
         }
 

@@ -57,7 +57,7 @@ namespace LuaFramework
         {
             using (var md5 = MD5.Create())
             {
-                return ToHex(md5.ComputeHash(Encoding.UTF8.GetBytes(source)));
+                return MyGame.CryptUtil.bytesToHexString(md5.ComputeHash(Encoding.UTF8.GetBytes(source)));
             }
         }
 
@@ -69,18 +69,8 @@ namespace LuaFramework
             using (var md5 = MD5.Create())
             using (var fs = File.OpenRead(file))
             {
-                return ToHex(md5.ComputeHash(fs));
+                return MyGame.CryptUtil.bytesToHexString(md5.ComputeHash(fs));
             }
-        }
-
-        static string ToHex(byte[] bytes)
-        {
-            var sb = new StringBuilder();
-            foreach (var b in bytes)
-            {
-                sb.Append(b.ToString("x2"));
-            }
-            return sb.ToString();
         }
 
         /// <summary>
@@ -120,7 +110,7 @@ namespace LuaFramework
         /// </summary>
         public static long GetTime()
         {
-            return (long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
+            return (long)NowMillisecond();
         }
 
         /// <summary>
