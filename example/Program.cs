@@ -62,7 +62,7 @@ public static class Program
 
         public bool Print()
         {
-            if (Scenes.Percent == null || !Scenes.Percent) return false;
+            if (!Scenes.Percent) return false;
             Show("progress", ref percent, Scenes.Percent.text);
             Show("tip", ref tips, Scenes.Tips.text);
             Show("version", ref version, Scenes.Version.text);

@@ -50,12 +50,16 @@ public static class Scenes
         var t = parent;
         foreach (var part in path.Split('/'))
         {
-            t = t.Find(part) ?? new GameObject(part).transform.Also(c => c.SetParent(t, false));
+            var next = t.Find(part);
+            if (next == null)
+            {
+                next = new GameObject(part).transform;
+                next.SetParent(t, false);
+            }
+            t = next;
         }
         return t.gameObject.GetComponent<T>() ?? t.gameObject.AddComponent<T>();
     }
-
-    static Transform Also(this Transform t, System.Action<Transform> a) { a(t); return t; }
 
     static void BuildLoading()
     {

@@ -88,15 +88,14 @@ namespace BestHTTP
                         var mem = new System.IO.MemoryStream();
                         await stream.CopyToAsync(mem, cancel.Token);
                         response.Data = mem.ToArray();
-                        Deliver(HTTPRequestStates.Finished, response, null);
+                        Deliver(HTTPRequestStates.Finished, response, null, false);
                         return;
                     }
                     var buffer = new byte[Math.Max(StreamFragmentSize, 1)];
                     int read;
                     while ((read = await stream.ReadAsync(buffer, 0, buffer.Length, cancel.Token)) > 0)
-                        Deliver(HTTPRequestStates.Processing, response, buffer.Take(read).ToArray());
-                    response.finishedAt = true;
-                    Deliver(HTTPRequestStates.Finished, response, null);
+                        Deliver(HTTPRequestStates.Processing, response, buffer.Take(read).ToArray(), false);
+                    Deliver(HTTPRequestStates.Finished, response, null, true);
                 }
             }
             catch (Exception e)
@@ -108,9 +107,8 @@ namespace BestHTTP
             }
         }
 
-        void Deliver(HTTPRequestStates state, HTTPResponse response, byte[] fragment)
+        void Deliver(HTTPRequestStates state, HTTPResponse response, byte[] fragment, bool finished)
         {
-            bool finished = response.finishedAt;
             Player.Post(() =>
             {
                 if (State >= HTTPRequestStates.Finished) return;
@@ -127,7 +125,6 @@ namespace BestHTTP
     {
         readonly Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         internal List<byte[]> fragments;
-        internal bool finishedAt;
 
         internal HTTPResponse(HttpResponseMessage message)
         {

@@ -30,8 +30,10 @@ namespace Facebook.Unity
         public Texture2D Texture { get; set; }
     }
 
-    public partial class AccessToken
+    public class AccessToken
     {
+        public static AccessToken CurrentAccessToken { get; set; }
+
         public AccessToken(string tokenString, string userId, DateTime expirationTime, IEnumerable<string> permissions, DateTime? lastRefresh)
         {
             TokenString = tokenString;

@@ -1,5 +1,6 @@
 // Stand-in for the Firebase SDK (analytics, remote config, messaging): no service is reached;
 // every call is logged and kept in Firebase.FirebaseApp.Calls, and the async calls complete at once.
+// Remote config values are those a test put in FirebaseRemoteConfig.Values.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -51,11 +52,25 @@ namespace Firebase.RemoteConfig
 {
     public class ConfigSettings { public bool IsDeveloperMode { get; set; } }
 
-    public static partial class FirebaseRemoteConfig
+    public struct ConfigValue
+    {
+        public string StringValue { get; internal set; }
+    }
+
+    public static class FirebaseRemoteConfig
     {
         public static ConfigSettings Settings { get; set; }
+        /// <summary>The values the service holds; a test may set some.</summary>
+        public static readonly Dictionary<string, string> Values = new Dictionary<string, string>();
         public static Task FetchAsync() { FirebaseApp.Record("FetchAsync"); return Task.CompletedTask; }
         public static bool ActivateFetched() { FirebaseApp.Record("ActivateFetched"); return true; }
+
+        public static ConfigValue GetValue(string key)
+        {
+            FirebaseApp.Record("GetValue " + key);
+            Values.TryGetValue(key, out var value);
+            return new ConfigValue { StringValue = value ?? "" };
+        }
     }
 }
 
@@ -69,13 +84,15 @@ namespace Firebase.Messaging
 
     public class MessageReceivedEventArgs : EventArgs { }
 
-    public static partial class FirebaseMessaging
+    public static class FirebaseMessaging
     {
         public static event EventHandler<TokenReceivedEventArgs> TokenReceived;
         public static event EventHandler<MessageReceivedEventArgs> MessageReceived;
         public static Task RequestPermissionAsync() { FirebaseApp.Record("RequestPermissionAsync"); return Task.CompletedTask; }
         /// <summary>Hands a token to the listeners, as the service does when it issues one.</summary>
         public static void ReceiveToken(string token) { TokenReceived?.Invoke(null, new TokenReceivedEventArgs(token)); }
+        /// <summary>A new process: nobody listens for tokens or messages.</summary>
+        public static void Reset() { TokenReceived = null; MessageReceived = null; }
     }
 }
 

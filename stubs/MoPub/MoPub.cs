@@ -53,8 +53,11 @@ public partial class MoPubAndroid : MoPubBase
         bool fill = Fill;
         Player.Post(() =>
         {
-            if (fill) loaded.Add(adUnitId);
-            if (fill) (video ? MoPubManager.OnRewardedVideoLoadedEvent : MoPubManager.OnInterstitialLoadedEvent)?.Invoke(adUnitId);
+            if (fill)
+            {
+                loaded.Add(adUnitId);
+                (video ? MoPubManager.OnRewardedVideoLoadedEvent : MoPubManager.OnInterstitialLoadedEvent)?.Invoke(adUnitId);
+            }
             else (video ? MoPubManager.OnRewardedVideoFailedEvent : MoPubManager.OnInterstitialFailedEvent)?.Invoke(adUnitId, "NO_FILL");
         });
     }

@@ -102,10 +102,10 @@ namespace GameServer {
                     string small = Field(form, "smallVersion");
                     AddLog(line + " appId=" + Field(form, "appId") + " bigVersion=" + Field(form, "bigVersion") + " smallVersion=" + small);
                     Answer(response, 200, "application/json; charset=utf-8", CheckVersion(int.TryParse(small, out int s) ? s : 0));
-                } else if ((request.HttpMethod == "GET" || request.HttpMethod == "HEAD") && path.StartsWith("/files/")) {
+                } else if (request.HttpMethod == "GET" && path.StartsWith("/files/")) {
                     string range = request.Headers["Range"];
                     AddLog(range == null ? line : line + " Range " + range);
-                    ServeFile(request, response, Uri.UnescapeDataString(path.Substring("/files/".Length)), range);
+                    ServeFile(response, Uri.UnescapeDataString(path.Substring("/files/".Length)), range);
                 } else {
                     AddLog(line);
                     if (request.HttpMethod == "POST" && path == "/echo") {
@@ -135,7 +135,7 @@ namespace GameServer {
             return JsonSerializer.Serialize(new { code = s.code, message = s.message, data = data }, options);
         }
 
-        private void ServeFile(HttpListenerRequest request, HttpListenerResponse response, string relative, string range) {
+        private void ServeFile(HttpListenerResponse response, string relative, string range) {
             string file = Path.GetFullPath(Path.Combine(root, relative));
             if (!file.StartsWith(root + Path.DirectorySeparatorChar) || !File.Exists(file)) {
                 Answer(response, 404, "text/plain", "not found");
@@ -158,10 +158,6 @@ namespace GameServer {
                 }
                 long count = end - start + 1;
                 response.ContentLength64 = count;
-                if (request.HttpMethod == "HEAD") {
-                    response.Close();
-                    return;
-                }
                 bool fail = false;
                 lock (gate) {
                     if (FailNextFileRequests > 0) {
@@ -232,23 +228,9 @@ namespace GameServer {
         private static Dictionary<string, string> ReadForm(HttpListenerRequest request) {
             Dictionary<string, string> form = new Dictionary<string, string>();
             string body = ReadBody(request);
-            string type = request.ContentType ?? "";
-            int at = type.IndexOf("boundary=");
-            if (type.StartsWith("multipart/form-data") && at >= 0) {
-                string boundary = "--" + type.Substring(at + 9).Split(';')[0].Trim('"');
-                foreach (string part in body.Split(boundary)) {
-                    int split = part.IndexOf("\r\n\r\n");
-                    int name = part.IndexOf("name=");
-                    if (split < 0 || name < 0 || name > split) continue;
-                    string key = part.Substring(name + 5).Split(';', '\r')[0].Trim('"');
-                    string value = part.Substring(split + 4);
-                    form[key] = value.EndsWith("\r\n") ? value.Substring(0, value.Length - 2) : value;
-                }
-            } else {
-                foreach (string pair in body.Split('&', StringSplitOptions.RemoveEmptyEntries)) {
-                    string[] kv = pair.Split('=', 2);
-                    form[WebUtility.UrlDecode(kv[0])] = kv.Length > 1 ? WebUtility.UrlDecode(kv[1]) : "";
-                }
+            foreach (string pair in body.Split('&', StringSplitOptions.RemoveEmptyEntries)) {
+                string[] kv = pair.Split('=', 2);
+                form[WebUtility.UrlDecode(kv[0])] = kv.Length > 1 ? WebUtility.UrlDecode(kv[1]) : "";
             }
             return form;
         }

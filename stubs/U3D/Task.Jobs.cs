@@ -8,7 +8,7 @@ namespace U3D.Threading.Tasks
         /// <summary>Runs the work on a pool thread, then calls then (if any) with the finished task.</summary>
         public static Task Run(Action action, Action<Task> then)
         {
-            var task = new Task(System.Threading.Tasks.Task.Run(action));
+            var task = Run(action);
             if (then != null) task.impl.ContinueWith(t => then(task));
             return task;
         }
