@@ -24,14 +24,7 @@ namespace LuaInterface
         public static void lua_pushnumber(IntPtr L, double n) { ToLua.Lua(L).PushNumber(n); }
 
         /// <summary>A null string pushes nil.</summary>
-        public static void lua_pushstring(IntPtr L, string s)
-        {
-            var l = ToLua.Lua(L);
-            if (s == null)
-                l.PushNil();
-            else
-                l.PushString(s);
-        }
+        public static void lua_pushstring(IntPtr L, string s) { ToLua.Push(L, s); }
 
         public static double lua_tonumber(IntPtr L, int pos) { return ToLua.Lua(L).ToNumber(pos); }
 

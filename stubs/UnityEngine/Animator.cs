@@ -11,7 +11,7 @@ namespace UnityEngine
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
-        public Animator() { Player.AddHook(Tick); }
+        static Animator() { Player.AddHook(Tick); }
 
         /// <summary>A state is named after its clip; without a normalized time the state keeps its time if it already plays.</summary>
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)

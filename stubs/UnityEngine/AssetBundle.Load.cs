@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public partial class AssetBundle
+    public partial class AssetBundle : Object
     {
         HashSet<string> assetNames;
         readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();

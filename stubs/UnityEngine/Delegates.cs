@@ -1,5 +1,4 @@
 // Stands in for the Unity engine's delegate types (and their owner types) that the project's DelegateFactory names; none is called.
-using UnityEngine.Events;
 
 namespace UnityEngine
 {

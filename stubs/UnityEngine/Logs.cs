@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine parts the log viewer calls: Camera, Canvas, render textures and a
 // blank PNG screenshot, and the legacy log callback.
-using System;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;

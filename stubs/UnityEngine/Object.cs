@@ -180,10 +180,16 @@ namespace UnityEngine
 
         internal void RemoveComponent(Component c)
         {
-            if (c is Behaviour b) b.Sleep();
+            Teardown(c, true);
+            components.Remove(c);
+        }
+
+        /// <summary>Disables the component (when asked), sends OnDestroy if it woke, and marks it destroyed.</summary>
+        static void Teardown(Component c, bool sleep)
+        {
+            if (sleep && c is Behaviour b) b.Sleep();
             if (c is MonoBehaviour mb && mb.awoken) Player.Send(mb, "OnDestroy");
             c.destroyed = true;
-            components.Remove(c);
         }
 
         internal void DestroyTree()
@@ -191,12 +197,7 @@ namespace UnityEngine
             if (destroyed) return;
             foreach (var child in transform.children.ToArray()) child.gameObject.DestroyTree();
             bool wasActive = activeInHierarchy;
-            foreach (var c in components.ToArray())
-            {
-                if (wasActive && c is Behaviour b) b.Sleep();
-                if (c is MonoBehaviour mb && mb.awoken) Player.Send(mb, "OnDestroy");
-                c.destroyed = true;
-            }
+            foreach (var c in components.ToArray()) Teardown(c, wasActive);
             transform.SetParent(null);
             destroyed = true;
             Player.objects.Remove(this);
@@ -342,9 +343,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return parentField == null ? localScale : Vector3.Scale(parentField.lossyScale, localScale); } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)

@@ -49,8 +49,10 @@ namespace UnityEngine
             while (mainThread.TryDequeue(out var a)) Guard(a);
             foreach (var b in Behaviours())
                 if (!b.started && b.isActiveAndEnabled) { b.started = true; Send(b, "Start"); }
-            foreach (var b in Behaviours())
-                if (b.started && b.isActiveAndEnabled) Send(b, "Update");
+            // Only the behaviours started by now get Update, LateUpdate and OnGUI this frame.
+            var live = Behaviours().Where(b => b.started).ToArray();
+            foreach (var b in live)
+                if (!b.destroyed && b.isActiveAndEnabled) Send(b, "Update");
             foreach (var i in invokes.ToArray())
                 if (i.time <= Time.time + 1e-5f && invokes.Contains(i))
                 {
@@ -61,11 +63,11 @@ namespace UnityEngine
                 }
             StepCoroutines(false);
             foreach (var h in hooks.ToArray()) Guard(h);
-            foreach (var b in Behaviours())
-                if (b.started && b.isActiveAndEnabled) Send(b, "LateUpdate");
+            foreach (var b in live)
+                if (!b.destroyed && b.isActiveAndEnabled) Send(b, "LateUpdate");
             GUI.Shown.Clear();
-            foreach (var b in Behaviours())
-                if (b.started && b.isActiveAndEnabled) Send(b, "OnGUI");
+            foreach (var b in live)
+                if (!b.destroyed && b.isActiveAndEnabled) Send(b, "OnGUI");
             StepCoroutines(true);
             foreach (var o in pendingDestroy.ToArray()) Object.DestroyImmediate(o);
             pendingDestroy.Clear();

@@ -9,20 +9,18 @@ namespace UnityEngine.SceneManagement
     {
         static readonly Dictionary<string, List<GameObject>> sceneRoots = new Dictionary<string, List<GameObject>>();
 
-        static SceneManager()
+        /// <summary>Keeps the root objects the scene's builder made, apart from those of the other loaded scenes.</summary>
+        static void RecordRoots(Scene scene, LoadSceneMode mode)
         {
-            sceneLoaded += (scene, mode) =>
-            {
-                if (mode == LoadSceneMode.Single) sceneRoots.Clear();
-                var taken = sceneRoots.Values.SelectMany(l => l).ToList();
-                sceneRoots[scene.name] = Player.objects.Where(g => g.transform.parent == null && !g.keepOnLoad && !taken.Contains(g)).ToList();
-            };
+            if (mode == LoadSceneMode.Single) sceneRoots.Clear();
+            var taken = sceneRoots.Values.SelectMany(l => l).ToList();
+            sceneRoots[scene.name] = Player.objects.Where(g => g.transform.parent == null && !g.keepOnLoad && !taken.Contains(g)).ToList();
         }
 
         /// <summary>An invalid scene when none of that name is loaded.</summary>
         public static Scene GetSceneByName(string name)
         {
-            return sceneRoots.ContainsKey(name) ? new Scene { name = name, buildIndex = builders.Keys.ToList().IndexOf(name) } : new Scene { buildIndex = -1 };
+            return sceneRoots.ContainsKey(name) ? new Scene { name = name } : new Scene();
         }
 
         public static AsyncOperation UnloadSceneAsync(Scene scene)

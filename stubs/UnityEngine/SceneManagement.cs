@@ -2,7 +2,6 @@
 // not kept with DontDestroyOnLoad and runs the builder that the host registered for that name.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
@@ -12,14 +11,13 @@ namespace UnityEngine.SceneManagement
     public partial struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
         public bool IsValid() { return name != null; }
     }
 
     public static partial class SceneManager
     {
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-        static Scene active = new Scene { name = "", buildIndex = -1 };
+        static Scene active = new Scene { name = "" };
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static event UnityAction<Scene> sceneUnloaded;
@@ -44,8 +42,9 @@ namespace UnityEngine.SceneManagement
                     if (g.transform.parent == null && !g.keepOnLoad) g.DestroyTree();
                 sceneUnloaded?.Invoke(old);
             }
-            active = new Scene { name = sceneName, buildIndex = builders.Keys.ToList().IndexOf(sceneName) };
+            active = new Scene { name = sceneName };
             build();
+            RecordRoots(active, mode);
             sceneLoaded?.Invoke(active, mode);
             activeSceneChanged?.Invoke(old, active);
         }
@@ -65,7 +64,7 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        internal static void Reset() { active = new Scene { name = "", buildIndex = -1 }; }
+        internal static void Reset() { active = new Scene { name = "" }; }
     }
 }
 
