@@ -47,6 +47,9 @@ public sealed class PlayerRun : IDisposable
 
     public bool HandedOff { get { return Log.Contains(GameManager.HandOffLog); } }
 
+    /// <summary>The file requests the server got, in order, as "GET /files/name[ Range bytes=..]".</summary>
+    public List<string> Gets(string name) { return DlRun.Gets(Server, name); }
+
     public void Dispose()
     {
         Application.logMessageReceived -= OnLog;

@@ -10,12 +10,10 @@ using Xunit;
 /// <summary>AnimHelper's tweens on the frames, with Lua functions as their callbacks.</summary>
 public class AnimHelperTests
 {
-    static double Calls(LuaState lua, string name) { return (double)lua.DoString("return " + name + ".n")[0]; }
-
     [Fact]
     public void TweensMoveFadeScaleRotateFollowPathsAndCallBackOnce()
     {
-        using (var s = new Stage())
+        using (new Stage())
         using (var lua = AssetStage.Lua())
         {
             var mover = new GameObject("mover");
@@ -56,14 +54,14 @@ public class AnimHelperTests
             Assert.Equal((0f, 0.5f, 0f), (image.color.a, label.color.a, group.alpha));
             Assert.Equal(Color.red, sprite.color);
             foreach (var done in new[] { "moved", "scaled", "spun", "walked", "faded" })
-                Assert.Equal(1, Calls(lua, done));
+                Assert.Equal(1, AssetStage.Calls(lua, done));
         }
     }
 
     [Fact]
     public void CountersAndScrollersReachTheirTargets()
     {
-        using (var s = new Stage())
+        using (new Stage())
         using (var lua = AssetStage.Lua())
         {
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
@@ -90,19 +88,19 @@ public class AnimHelperTests
             Player.RunFrames(20);
             Assert.Equal((100.0, 2.5), ((double)ints[1], (double)floats[1]));
             Assert.Equal(new object[] { 10.0, 50.0 }, lua.DoString("return floatSteps[floatSteps.n], intSteps[intSteps.n]"));
-            Assert.True(Calls(lua, "intSteps") > 10);
+            Assert.True(AssetStage.Calls(lua, "intSteps") > 10);
             Assert.Equal(("200", "1,234,567", "75%", 0.75f), (text.text, comma.text, percent.text, slider.value));
             // Each scroller writes back the other axis as it was when it started.
             Assert.Equal(new Vector2(10, -50), content.anchoredPosition);
             foreach (var done in new[] { "counted", "floatDone", "texted", "commaed", "scrolled", "slid" })
-                Assert.Equal(1, Calls(lua, done));
+                Assert.Equal(1, AssetStage.Calls(lua, done));
         }
     }
 
     [Fact]
     public void LoopsRepeatAndDelaysWaitWhileWorldDelayedMovesGoBySpeed()
     {
-        using (var s = new Stage())
+        using (new Stage())
         using (var lua = AssetStage.Lua())
         {
             var pulse = new GameObject("pulse");
@@ -127,7 +125,7 @@ public class AnimHelperTests
             Assert.InRange(world.transform.position.x, 5f, 9.9f);
             Player.RunFrames(30);
             Assert.Equal(new Vector3(10, 0, 0), world.transform.position);
-            Assert.Equal((1.0, 1.0, 1.0, 0.0), (Calls(lua, "pulsed"), Calls(lua, "localDone"), Calls(lua, "worldDone"), Calls(lua, "never")));
+            Assert.Equal((1.0, 1.0, 1.0, 0.0), (AssetStage.Calls(lua, "pulsed"), AssetStage.Calls(lua, "localDone"), AssetStage.Calls(lua, "worldDone"), AssetStage.Calls(lua, "never")));
         }
     }
 }

@@ -24,22 +24,16 @@ public sealed class AssetStage : IDisposable
         Application.persistentDataPath = Path.Combine(Root, "persistent");
         Application.streamingAssetsPath = Path.Combine(Root, "package");
         Application.logMessageReceived += OnLog;
-        Write(Util.ReadonlyAssetsPath() + AppConst.AssetDir, "ui:common\nshop:ui,common\nbroken:nosuch\n");
-        Write(Util.ReadonlyAssetsPath() + "ui", "OldPanel");
-        Write(Util.DataPath + "ui", "Panel\nButton\nIcon");
-        Write(Util.ReadonlyAssetsPath() + "common", "Frame");
-        Write(Util.ReadonlyAssetsPath() + "shop", "ShopPanel");
-        Write(Util.ReadonlyAssetsPath() + "broken", "Thing");
-        Write(Util.ReadonlyAssetsPath() + "audio", "bgm\nclick\nwin\nMainMixer\nSlotMixer");
+        Util.WriteFileText(Util.ReadonlyAssetsPath() + AppConst.AssetDir, "ui:common\nshop:ui,common\nbroken:nosuch\n");
+        Util.WriteFileText(Util.ReadonlyAssetsPath() + "ui", "OldPanel");
+        Util.WriteFileText(Util.DataPath + "ui", "Panel\nButton\nIcon");
+        Util.WriteFileText(Util.ReadonlyAssetsPath() + "common", "Frame");
+        Util.WriteFileText(Util.ReadonlyAssetsPath() + "shop", "ShopPanel");
+        Util.WriteFileText(Util.ReadonlyAssetsPath() + "broken", "Thing");
+        Util.WriteFileText(Util.ReadonlyAssetsPath() + "audio", "bgm\nclick\nwin\nMainMixer\nSlotMixer");
         Manager = new GameObject("GameManager");
         Res = Manager.AddComponent<ResourceManager>();
         Res.Initialize(AppConst.AssetDir, null);
-    }
-
-    public static void Write(string path, string text)
-    {
-        Util.MakeSureDirExist(path);
-        File.WriteAllText(path, text);
     }
 
     void OnLog(string text, string stack, LogType type) { lock (Log) Log.Add(text); }
@@ -60,10 +54,13 @@ public sealed class AssetStage : IDisposable
         return lua.GetFunction(name + "_f");
     }
 
+    /// <summary>How many times the recorder name was called.</summary>
+    public static double Calls(LuaState lua, string name) { return (double)lua.DoString("return " + name + ".n")[0]; }
+
     /// <summary>Starts Lua on the manager object with this main.lua, as GameManager.OnResInitFinish does.</summary>
     public LuaManager StartLua(string main)
     {
-        Write(Util.DataPath + "lua/main.lua", main);
+        Util.WriteFileText(Util.DataPath + "lua/main.lua", main);
         var lua = Manager.AddComponent<LuaManager>();
         lua.InitStart();
         return lua;

@@ -60,8 +60,8 @@ public class ResourceTests
         using (var lua = AssetStage.Lua())
         {
             var res = s.Res;
-            AssetStage.Recorder(lua, "got");
-            res.LoadPrefab("shop", new[] { "ShopPanel" }, lua.GetFunction("got_f"));
+            // Each load disposes the function it calls back, so the later loads fetch it again.
+            res.LoadPrefab("shop", new[] { "ShopPanel" }, AssetStage.Recorder(lua, "got"));
             res.LoadPrefab("ui", new[] { "Panel" }, lua.GetFunction("got_f"));
             res.LoadPrefab("ui", new[] { "Panel" }, lua.GetFunction("got_f"));
             var shopPanel = ((Object[])lua.DoString("return got[1]")[0])[0];
@@ -94,7 +94,7 @@ public class ResourceTests
         using (var s = new AssetStage())
         {
             // main.lua is only in the package: LuaManager's second search path finds it.
-            AssetStage.Write(Util.ReadonlyAssetsPath() + "lua/main.lua", @"
+            Util.WriteFileText(Util.ReadonlyAssetsPath() + "lua/main.lua", @"
 Test = {}
 function Main()
   ResManager:LoadPrefab('ui', { 'Panel', 'Gone' }, function(objs) Test.prefabs = objs end)

@@ -13,8 +13,6 @@ public class SoundTests
         return sound;
     }
 
-    static double Calls(LuaInterface.LuaState lua, string name) { return (double)lua.DoString("return " + name + ".n")[0]; }
-
     [Fact]
     public void PlaysMusicAndEffectsThroughTheMixers()
     {
@@ -24,7 +22,7 @@ public class SoundTests
             var sound = Sound(s);
             var bgm = sound.GetComponent<AudioSource>();
             sound.InitAudioMixer("audio", new[] { "MainMixer", "SlotMixer" }, AssetStage.Recorder(lua, "mixed"));
-            Assert.Equal(1, Calls(lua, "mixed"));
+            Assert.Equal(1, AssetStage.Calls(lua, "mixed"));
             Assert.Equal(("BGM", "MainMixer"), (bgm.outputAudioMixerGroup.name, bgm.outputAudioMixerGroup.audioMixer.name));
 
             sound.PlayBackSound("audio", "bgm", "BGM");
@@ -55,7 +53,7 @@ public class SoundTests
             // Mixer volume is given 0..80 and set in dB; the Lua callback runs on every update.
             sound.TweenMixerVolume("Music", 40, 0.5f, AssetStage.Recorder(lua, "volume"));
             Player.RunFrames(20);
-            Assert.True(Calls(lua, "volume") >= 15);
+            Assert.True(AssetStage.Calls(lua, "volume") >= 15);
             ((AudioMixer)sound.GetComponent<ResourceManager>().GetLoadedAssetBundle("audio").m_AssetBundle.LoadAsset("MainMixer", typeof(AudioMixer))).GetFloat("Music", out float db);
             Assert.Equal(-40f, db);
 
@@ -98,7 +96,7 @@ public class SoundTests
             int win = sound.PlaySound("audio", "win", "SFX", new Vector3(1, 2, 3));
             Assert.NotEqual(click, win);
             Assert.True(sound.IsSoundPlaying(click) && sound.GetSoundByHash(win).isPlaying);
-            Assert.True(Player.RunUntil(() => Calls(lua, "over") == 2, 40));
+            Assert.True(Player.RunUntil(() => AssetStage.Calls(lua, "over") == 2, 40));
             Assert.Equal(new object[] { (double)click, (double)win }, lua.DoString("return over[1], over[2]"));
             Assert.False(sound.IsSoundPlaying(click));
             Assert.Null(sound.GetSoundByHash(win));
@@ -112,7 +110,7 @@ public class SoundTests
             Assert.False(sound.GetSoundByHash(again).isPlaying);
             sound.ResumeAllSound();
             Assert.True(sound.GetSoundByHash(again).isPlaying);
-            Assert.True(Player.RunUntil(() => Calls(lua, "over") == 3, 40));
+            Assert.True(Player.RunUntil(() => AssetStage.Calls(lua, "over") == 3, 40));
 
             int loop = sound.PlaySoundLoop("audio", "bgm", "SFX");
             var player = sound.GetSoundByHash(loop).gameObject;
@@ -126,7 +124,7 @@ public class SoundTests
             // A missing clip logs, and its handle ends at once; the next effect still plays.
             int missing = sound.PlaySound("audio", "nosuch", "SFX");
             Assert.True(s.Logged("加载声音文件失败，abName:audio,assetName:nosuch"));
-            Assert.Equal(4, Calls(lua, "over"));
+            Assert.Equal(4, AssetStage.Calls(lua, "over"));
             Assert.False(sound.IsSoundPlaying(missing));
             int next = sound.PlaySound("audio", "click", "SFX");
             Assert.Equal(missing, next);

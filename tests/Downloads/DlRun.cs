@@ -47,9 +47,12 @@ public sealed class DlRun : IDisposable
     public string Local(string name) { return Path.Combine(Root, "local", name); }
 
     /// <summary>The file requests the server got, in order, as "GET /files/name[ Range bytes=..]".</summary>
-    public List<string> Gets(string name)
+    public List<string> Gets(string name) { return Gets(Server, name); }
+
+    /// <summary>The file requests that server got, in order, as "GET /files/name[ Range bytes=..]".</summary>
+    public static List<string> Gets(Server server, string name)
     {
-        lock (Server.Log) return Server.Log.Where(l => l.StartsWith("GET /files/" + name)).ToList();
+        lock (server.Log) return server.Log.Where(l => l.StartsWith("GET /files/" + name)).ToList();
     }
 
     /// <summary>Waits in real time, without frames, for the server to have seen n file requests.</summary>

@@ -66,7 +66,7 @@ public class DownloadManagerTests
             int done = 0;
             foreach (var name in new[] { "a.zip", "b.zip" })
             {
-                var data = run.Serve(name, 300000);
+                run.Serve(name, 300000);
                 progress[name] = new List<DownloadProgressChangedEventArg>();
                 run.Manager.Download(run.Files, name, run.Local(name), 0, progress[name].Add, a => done++, null);
             }

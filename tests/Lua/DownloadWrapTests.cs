@@ -1,5 +1,4 @@
 using System.IO;
-using GameServer;
 using ICSharpCode.SharpZipLib.Zip;
 using UnityEngine;
 using Xunit;
@@ -11,11 +10,9 @@ public class DownloadWrapTests
     public void ScriptDownloadsThroughDownloadManagerInstanceWithLuaCallbacks()
     {
         using (var lua = new LuaScript())
-        using (var server = new Server(lua.Root + "server", null))
         {
-            Directory.CreateDirectory(lua.Root + "server");
+            var server = lua.StartServer();
             File.WriteAllText(lua.Root + "server/data.zip", "served");
-            server.Start();
             var go = new GameObject("managers");
             go.AddComponent<DownloadManager>();
             var r = lua.Run(@"local url, path = ...
@@ -98,12 +95,10 @@ public class DownloadWrapTests
     public void ScriptPausesResumesStopsAndReplacesCallbacks()
     {
         using (var lua = new LuaScript())
-        using (var server = new Server(lua.Root + "server", null))
         {
-            Directory.CreateDirectory(lua.Root + "server");
+            var server = lua.StartServer();
             foreach (var name in new[] { "a.zip", "b.zip", "c.zip" })
                 File.WriteAllBytes(lua.Root + "server/" + name, new byte[100000]);
-            server.Start();
             var go = new GameObject("managers");
             go.AddComponent<DownloadManager>();
             string files = server.BaseUrl + "files/";

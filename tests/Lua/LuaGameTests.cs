@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using GameServer;
 using LuaFramework;
 using UnityEngine;
 using Xunit;
@@ -62,11 +61,9 @@ public class LuaGameTests
     public void LuaHttpRequestGetAndPostCallBackWithCodeAndBody()
     {
         using (var lua = new LuaScript())
-        using (var server = new Server(lua.Root + "server", null))
         {
-            Directory.CreateDirectory(lua.Root + "server");
+            var server = lua.StartServer();
             File.WriteAllText(lua.Root + "server/hello.txt", "hello");
-            server.Start();
             lua.Run(@"local base = ...
                 got = {}
                 LuaHttpRequest.New(base .. 'files/hello.txt', 'get', function(code, body) got.get = code .. ' ' .. body end):Do()

@@ -70,10 +70,11 @@ public class UtilTests
     {
         using (var lua = new LuaScript())
         {
+            string read = "local Util = LuaFramework.Util\nreturn Util.ReadLocalSettingTXT(), Util.ReadLocalOpenId(), Util.GetGameNet()";
             PlayerPrefs.DeleteKey("GameNet");
-            Assert.Equal(new object[] { null, null, "external" }, lua.Run("local Util = LuaFramework.Util\nreturn Util.ReadLocalSettingTXT(), Util.ReadLocalOpenId(), Util.GetGameNet()"));
+            Assert.Equal(new object[] { null, null, "external" }, lua.Run(read));
             lua.Run("local Util = LuaFramework.Util\nUtil.ModifyLocalSettingTXT('music=0') Util.ModifyLocalOpenId('fb_42') Util.SetGameNet('internal')");
-            Assert.Equal(new object[] { "music=0", "fb_42", "internal" }, lua.Run("local Util = LuaFramework.Util\nreturn Util.ReadLocalSettingTXT(), Util.ReadLocalOpenId(), Util.GetGameNet()"));
+            Assert.Equal(new object[] { "music=0", "fb_42", "internal" }, lua.Run(read));
             Assert.True(File.Exists(Application.persistentDataPath + "/OpenId.txt"));
             Assert.Equal("internal", PlayerPrefs.GetString("GameNet"));
             PlayerPrefs.DeleteKey("GameNet");

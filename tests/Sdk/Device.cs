@@ -30,19 +30,9 @@ public sealed class Device : IDisposable
     /// <summary>The game started by its GameManager (outside the loading scene) up to the hand-off to this main.lua.</summary>
     public void StartGame(string mainLua)
     {
-        Directory.CreateDirectory(Util.DataPath + "lua");
-        File.WriteAllText(Util.DataPath + "lua/main.lua", mainLua + "\nfunction Main() end");
+        Util.WriteFileText(Util.DataPath + "lua/main.lua", mainLua + "\nfunction Main() end");
         new GameObject("GameManager").AddComponent<GameManager>();
         Player.RunUntil(() => Logged(GameManager.HandOffLog), 300);
-    }
-
-    /// <summary>A Lua state with the game's classes bound, as LuaManager makes it.</summary>
-    public static LuaState BoundLua()
-    {
-        var lua = new LuaState();
-        DelegateFactory.Init();
-        LuaBinder.Bind(lua);
-        return lua;
     }
 
     /// <summary>

@@ -107,7 +107,7 @@ public class FacebookTests
     public void ScriptsLogInAndGetThePhotoThroughTheWraps()
     {
         using (new Device())
-        using (var lua = Device.BoundLua())
+        using (var lua = LuaScript.BoundLua())
         {
             NewStart();
             FB.GrantNextLogin(Token);
@@ -126,8 +126,8 @@ public class FacebookTests
             Assert.Same(FB.Picture, ((Sprite)r[1]).texture);
             Assert.Null(r[2]);
             Assert.Null(r[3]);
-            Assert.Contains("function expected, got number", Assert.Throws<LuaException>(() => lua.DoString("FacebookUtil.Instance:Login(1)")).Message);
-            Assert.Contains("AccessToken expected, got number", Assert.Throws<LuaException>(() => lua.DoString("Facebook.Unity.AccessToken.ToString(1)")).Message);
+            Assert.Contains("function expected, got number", LuaScript.Error(lua, "FacebookUtil.Instance:Login(1)"));
+            Assert.Contains("AccessToken expected, got number", LuaScript.Error(lua, "Facebook.Unity.AccessToken.ToString(1)"));
         }
     }
 }

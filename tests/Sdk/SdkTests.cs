@@ -17,7 +17,7 @@ public class SdkTests
     public void FirebaseStartsTracksReadsRemoteConfigAndStopsListening()
     {
         using (var device = new Device())
-        using (var lua = Device.BoundLua())
+        using (var lua = LuaScript.BoundLua())
         {
             // A failed dependency check counts as started, but starts nothing else.
             FirebaseApp.Status = DependencyStatus.UnavailableOther;
@@ -54,7 +54,7 @@ public class SdkTests
             lua.DoString("FirebaseHelper.TrackEvent_interstitial_video_loaded() FirebaseHelper.TrackEvent('lua_spin') FirebaseHelper.SetUserProperty('level', '9')");
             SdkUtil.Revenue("gold_1", "shop", "0.99", "USD");
             lua.DoString("FirebaseHelper.Revenue('gold_2', 'shop', '1.99', 'EUR')");
-            Assert.Contains("wrong number of arguments", Assert.Throws<LuaException>(() => lua.DoString("FirebaseHelper.SetUserProperty('level')")).Message);
+            Assert.Contains("wrong number of arguments", LuaScript.Error(lua, "FirebaseHelper.SetUserProperty('level')"));
             Assert.Equal(new[] { "LogEvent spin", "LogEvent win line=3,bet=100", "LogEvent empty", "SetUserProperty vip=2",
                 "LogEvent reward_video", "LogEvent interstitial_video", "LogEvent reward_video_loaded", "LogEvent interstitial_video_loaded",
                 "LogEvent lua_spin", "SetUserProperty level=9", "LogEvent gold_1 category=shop,money=0.99,currency=USD",
@@ -96,7 +96,7 @@ public class SdkTests
     public void PurchasesAreUnpaidUnlessTheStoreIsToldOtherwise()
     {
         using (var device = new Device())
-        using (var lua = Device.BoundLua())
+        using (var lua = LuaScript.BoundLua())
         {
             var iap = IAPUtil.Instance;
             iap.RegisterCallback(Device.Recorder(lua, "paid"));
@@ -144,7 +144,7 @@ public class SdkTests
             UnityPurchasing.PayNext("GPA.2", "receipt-2", "USD");
             lua.DoString("IAPUtil.Instance:BuyProductId('vip', 'lua1')");
             Assert.Equal(new object[] { true, "vip", "GPA.2", "receipt-2", "USD" }, Device.Args(lua, "paid"));
-            Assert.Contains("wrong number of arguments", Assert.Throws<LuaException>(() => lua.DoString("IAPUtil.Instance:BuyProductId('vip')")).Message);
+            Assert.Contains("wrong number of arguments", LuaScript.Error(lua, "IAPUtil.Instance:BuyProductId('vip')"));
         }
     }
 

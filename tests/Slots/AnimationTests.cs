@@ -89,7 +89,7 @@ public class AnimationTests
     [Fact]
     public void AnimationEventsHideTheEffectAndDriveItsParticles()
     {
-        using (var stage = new Stage())
+        using (new Stage())
         {
             var popup = Stage.Go("popup", null);
             var fx = Stage.Go("fx", popup.transform);
@@ -134,12 +134,10 @@ public class AnimationTests
         {
             foreach (var (min, max) in new[] { (0.2f, 0.8f), (0f, 0f) })
             {
-                var go = Stage.Go("slots", null);
-                go.SetActive(false);
-                var player = go.AddComponent<AnimatorRandomPlayer>();
-                player.animators = Enumerable.Range(0, 3).Select(i => WithClips(Stage.Go("a" + i, go.transform), Clip("shine", 2))).ToArray();
+                var player = UIStage.Sleeping<AnimatorRandomPlayer>("slots");
+                player.animators = Enumerable.Range(0, 3).Select(i => WithClips(Stage.Go("a" + i, player.transform), Clip("shine", 2))).ToArray();
                 (player.animationName, player.layer, player.randomMin, player.randomMax) = ("shine", 0, min, max);
-                go.SetActive(true);
+                player.gameObject.SetActive(true);
                 var states = player.animators.Select(a => a.GetCurrentAnimatorStateInfo(0)).ToArray();
                 if (max > 0)
                 {

@@ -17,7 +17,7 @@ public class MachineTests
     [Fact]
     public void RollRunsEveryReelThroughItsStatesBackToIdleAndRollsAgain()
     {
-        using (var stage = new Stage())
+        using (new Stage())
         {
             var machine = Stage.Add<MachineLit>("machine");
             machine.rollintCnt = 1;

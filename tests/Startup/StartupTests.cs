@@ -11,8 +11,6 @@ using Xunit;
 /// </summary>
 public class StartupTests
 {
-    static string VersionFile { get { return Util.DataPath + "main_version.txt"; } }
-
     [Fact]
     public void FirstRunUnpacksUpdatesAndHandsOffWithTheBarAt90()
     {
@@ -26,7 +24,7 @@ public class StartupTests
             Assert.Contains("从母包体中释放脚本资源", run.Log);
             Assert.False(File.Exists(Util.DataPath + "main_version_temp.txt"));
             Assert.Contains(run.Log, l => l.Contains("\"hasUpdate\":true"));
-            lock (run.Server.Log) Assert.Single(run.Server.Log, l => l.StartsWith("GET /files/update.zip"));
+            Assert.Single(run.Gets("update.zip"));
             Assert.Equal(2, MyGame.VersionReader.GetLobbyVersion());
             Assert.Equal("V1.0.1", Scenes.Version.text);
             Assert.True(Object.FindObjectOfType<ResourceManager>().IsManifestLoaded());
@@ -68,8 +66,7 @@ public class StartupTests
             run.Server.FailNextFileRequests = 1;
             run.Launch();
             Assert.True(run.RunUntil(() => run.HandedOff));
-            List<string> gets;
-            lock (run.Server.Log) gets = run.Server.Log.Where(l => l.StartsWith("GET /files/update.zip")).ToList();
+            var gets = run.Gets("update.zip");
             Assert.Equal(2, gets.Count);
             Assert.DoesNotContain("Range", gets[0]);
             Assert.Matches("Range bytes=[1-9][0-9]*-$", gets[1]);
@@ -159,7 +156,7 @@ public class StartupTests
 
             Scenes.TipOk.onClick.Invoke();
             Assert.True(run.RunUntil(() => PlayerRun.Showing(Scenes.TipPanel)));
-            lock (run.Server.Log) Assert.Equal(2, run.Server.Log.Count(l => l.StartsWith("GET /files/update.zip")));
+            Assert.Equal(2, run.Gets("update.zip").Count);
             Assert.False(run.HandedOff);
         }
     }
