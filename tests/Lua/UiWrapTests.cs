@@ -49,8 +49,8 @@ public class UiWrapTests
             var icons = new GameObject("icon", typeof(Image)).AddComponent<ImageSpritesContainer>();
             var input = new GameObject("name", typeof(InputField)).AddComponent<InputFieldController>();
             var holder = new GameObject("holder").AddComponent<SpriteContainer>();
-            var (on, a, b) = (UIStage.MakeSprite("on", 8), UIStage.MakeSprite("a", 16), UIStage.MakeSprite("b", 32));
-            UIStage.Set(toggle, "toggleOn", on);
+            var (on, a, b) = (Stage.MakeSprite("on", 8), Stage.MakeSprite("a", 16), Stage.MakeSprite("b", 32));
+            Stage.Set(toggle, "toggleOn", on);
             var r = lua.Run(@"local s, label, t, icons, a, b, input, holder = ...
                 s.textComp, s.length, s.scaleSmall = label, 3, 0.5
                 s.text = 'long'

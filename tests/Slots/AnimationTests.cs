@@ -134,7 +134,7 @@ public class AnimationTests
         {
             foreach (var (min, max) in new[] { (0.2f, 0.8f), (0f, 0f) })
             {
-                var player = UIStage.Sleeping<AnimatorRandomPlayer>("slots");
+                var player = Stage.Sleeping<AnimatorRandomPlayer>("slots");
                 player.animators = Enumerable.Range(0, 3).Select(i => WithClips(Stage.Go("a" + i, player.transform), Clip("shine", 2))).ToArray();
                 (player.animationName, player.layer, player.randomMin, player.randomMax) = ("shine", 0, min, max);
                 player.gameObject.SetActive(true);
@@ -195,7 +195,7 @@ public class AnimationTests
             }
 
             vibrator.StartVibration(3);
-            Assert.Contains("参数不存在! 3", stage.Log);
+            Assert.Contains("参数不存在! 3", stage.Warnings);
             Player.RunFrames(20);
             Assert.False(vibrator.is_vibrating);
         }

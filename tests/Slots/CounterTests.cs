@@ -43,7 +43,7 @@ public class CounterTests
             Assert.Equal(("42", "42"), (text.text, number.GetCurrentValue()));
             number.Roll(42, 99, 0f);
             Player.RunFrames(5);
-            Assert.Contains("时间必须为正数!", stage.Log);
+            Assert.Contains("时间必须为正数!", stage.Warnings);
             Assert.Equal("42", text.text);
         }
     }

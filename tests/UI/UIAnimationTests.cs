@@ -18,7 +18,7 @@ public class UIAnimationTests
     [Fact]
     public void FadeInMakesRenderersOpaqueInItsTimeThenRemovesItself()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             var quick = Fading("quick", 0.5f);
             var slow = Fading("slow", 1f);
@@ -44,7 +44,7 @@ public class UIAnimationTests
     [Fact]
     public void FadeInFadeOutFadesToTheMiddleColourThenTheEndOne()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             var glow = Glow("glow");
             var gone = Glow("gone");
@@ -65,7 +65,7 @@ public class UIAnimationTests
     [Fact]
     public void UvAnimationsScrollTheirMaterialOffsets()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             var water = Stage.Go("water", null, typeof(MeshRenderer), typeof(UVAnimation));
             water.GetComponent<UVAnimation>().speed = new Vector4(1, 0.5f, 0, -3);
@@ -94,7 +94,7 @@ public class UIAnimationTests
     [Fact]
     public void AutoMoveGlidesByItsChangeAfterTheDelay()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             var a = Mover("a", new Vector3(3, 0, 0), 1.5f);
             var b = Mover("b", new Vector3(0, -1, 0), 0.5f);
@@ -112,12 +112,12 @@ public class UIAnimationTests
     [Fact]
     public void TimersDestroyAndHideTheirObjectsOnce()
     {
-        using (new UIStage())
+        using (new Stage())
         {
-            var dead = UIStage.Sleeping<DeadTime>("coin");
+            var dead = Stage.Sleeping<DeadTime>("coin");
             dead.deadTime = 0.2f;
             dead.gameObject.SetActive(true);
-            var hide = UIStage.Sleeping<DelayDisable>("toast");
+            var hide = Stage.Sleeping<DelayDisable>("toast");
             hide.deadTime = 0.4f;
             hide.gameObject.SetActive(true);
             var release = Stage.Add<DeleteMeOnReleaseEdition>("debug panel");
@@ -137,7 +137,7 @@ public class UIAnimationTests
     [Fact]
     public void HugulaDelaysHideObjectsThenShowThemAfterTheirTimes()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             var delay = Stage.Add<Delay>("reward");
             delay.delayTime = 0.3f;
@@ -159,7 +159,7 @@ public class UIAnimationTests
     [Fact]
     public void LoadingSceneLoadsTheNextSceneAndUnloadsItsOwnAfterThreeSeconds()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             SceneManager.Register("testLoad1", () => Stage.Add<LoadingScene>("loader"));
             SceneManager.Register("testLoad2", () => Stage.Go("lobby", null));

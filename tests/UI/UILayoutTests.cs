@@ -10,7 +10,7 @@ public class UILayoutTests
     [Fact]
     public void ScalersCoverTheScreenPastTheTwoPercentMargin()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             // size on a 1920x1080 screen -> scale: the larger ratio, at least 1.02, none when both sides pass 2%
             var cases = new[] { (1600f, 1000f, 1.2f), (1950f, 1200f, 1.02f), (1960f, 1102f, 1f) };
@@ -42,7 +42,7 @@ public class UILayoutTests
     [Fact]
     public void TextAutoScalerShrinksTextsLongerThanItsLength()
     {
-        using (var stage = new UIStage())
+        using (var stage = new Stage())
         {
             var scaler = Stage.Add<TextAutoScaler>("label");
             scaler.textComp = scaler.gameObject.AddComponent<Text>();
@@ -61,7 +61,7 @@ public class UILayoutTests
     [Fact]
     public void ScreenManagerTurnsTheScreenAndMeasuresAspects()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             ScreenManager.SetScreenPortrait();
             Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
@@ -77,7 +77,7 @@ public class UILayoutTests
     [Fact]
     public void TransformControllerReachesItsSizeInTheGivenTime()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             var panel = Stage.Add<TransformController>("panel");
             var rect = (RectTransform)panel.transform;
@@ -97,7 +97,7 @@ public class UILayoutTests
     [Fact]
     public void PositionFixerOffsetsFromTheOriginalAndPutsItBackWhenShown()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             var go = Stage.Go("tip", null);
             var rect = (RectTransform)go.transform;
@@ -117,16 +117,16 @@ public class UILayoutTests
     {
         var vh = new VertexHelper();
         for (int i = 0; i < count; i++)
-            vh.AddUIVertexQuad(new[] { UIStage.V(i * 10, 0), UIStage.V(i * 10, 10), UIStage.V(i * 10 + 10, 10), UIStage.V(i * 10 + 10, 0) });
+            vh.AddUIVertexQuad(new[] { Stage.V(i * 10, 0), Stage.V(i * 10, 10), Stage.V(i * 10 + 10, 10), Stage.V(i * 10 + 10, 0) });
         return vh;
     }
 
-    static float[] LetterX(VertexHelper vh, int corner) { return UIStage.Stream(vh).Where((v, i) => i % 6 == corner).Select(v => v.position.x).ToArray(); }
+    static float[] LetterX(VertexHelper vh, int corner) { return Stage.Stream(vh).Where((v, i) => i % 6 == corner).Select(v => v.position.x).ToArray(); }
 
     [Fact]
     public void TextSpacingSpreadsTheLettersOfEachLineByItsAlignment()
     {
-        using (var stage = new UIStage())
+        using (var stage = new Stage())
         {
             var text = Stage.Add<Text>("label");
             text.text = "ab\ncd";
@@ -150,26 +150,26 @@ public class UILayoutTests
     [Fact]
     public void GradientColoursVerticesByTheirHeight()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             var gradient = Stage.Add<Gradient>("title");
             var vh = new VertexHelper();
-            vh.AddUIVertexTriangleStream(new List<UIVertex> { UIStage.V(0, 0), UIStage.V(0, 40), UIStage.V(10, 40), UIStage.V(10, 40), UIStage.V(10, 10), UIStage.V(0, 0) });
+            vh.AddUIVertexTriangleStream(new List<UIVertex> { Stage.V(0, 0), Stage.V(0, 40), Stage.V(10, 40), Stage.V(10, 40), Stage.V(10, 10), Stage.V(0, 0) });
             gradient.ModifyMesh(vh);
-            Assert.Equal(new byte[] { 0, 255, 255, 255, 64, 0 }, UIStage.Stream(vh).Select(v => v.color.r));
-            Assert.All(UIStage.Stream(vh), v => Assert.Equal(255, v.color.a));
+            Assert.Equal(new byte[] { 0, 255, 255, 255, 64, 0 }, Stage.Stream(vh).Select(v => v.color.r));
+            Assert.All(Stage.Stream(vh), v => Assert.Equal(255, v.color.a));
             gradient.enabled = false;
             var plain = new VertexHelper();
-            plain.AddUIVertexTriangleStream(new List<UIVertex> { UIStage.V(0, 0), UIStage.V(0, 40), UIStage.V(10, 40) });
+            plain.AddUIVertexTriangleStream(new List<UIVertex> { Stage.V(0, 0), Stage.V(0, 40), Stage.V(10, 40) });
             gradient.ModifyMesh(plain);
-            Assert.All(UIStage.Stream(plain), v => Assert.Equal(0, v.color.a));
+            Assert.All(Stage.Stream(plain), v => Assert.Equal(0, v.color.a));
         }
     }
 
     [Fact]
     public void TestWorldToScreenPinsTheLabelOverTheCube()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             var probe = Stage.Add<TestWorldToScreen>("probe");
             probe.cam = Stage.Add<Camera>("camera");
@@ -179,10 +179,10 @@ public class UILayoutTests
             ((RectTransform)probe.canvas.transform).sizeDelta = new Vector2(1920, 1080);
             probe.cube.transform.position = new Vector3(5f * 16 / 9 / 2, 2.5f, 10);
             Player.Frame();
-            UIStage.Near(new Vector2(480, 270), probe.text.rectTransform.anchoredPosition);
+            Stage.Near(new Vector2(480, 270), probe.text.rectTransform.anchoredPosition);
             probe.cube.transform.position = new Vector3(0, -5, 10);
             Player.Frame();
-            UIStage.Near(new Vector2(0, -540), probe.text.rectTransform.anchoredPosition);
+            Stage.Near(new Vector2(0, -540), probe.text.rectTransform.anchoredPosition);
         }
     }
 
@@ -197,7 +197,7 @@ public class UILayoutTests
     [Fact]
     public void CullAnimatorStopsAnimatorsOutsideTheMask()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             var mask = Stage.Add<RectMask2D>("mask");
             var inside = Culled("in", mask, new Vector3(10, 10));

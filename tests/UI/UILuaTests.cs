@@ -12,14 +12,14 @@ public class UILuaTests
     [Fact]
     public void ButtonEventControllerTellsAClickFromALongPress()
     {
-        using (var stage = new UIStage())
+        using (var stage = new Stage())
         using (var lua = new LuaState())
         {
             var button = Stage.Go("bet", null, typeof(Button), typeof(ButtonEventController)).GetComponent<ButtonEventController>();
             IPointerDownHandler down = button;
             IPointerUpHandler up = button;
             var data = new PointerEventData(null);
-            button.RegClickCallback(UIStage.Recorder(lua, "click"));
+            button.RegClickCallback(Stage.Recorder(lua, "click"));
             down.OnPointerDown(data);
             Player.RunFrames(5);
             up.OnPointerUp(data);
@@ -28,7 +28,7 @@ public class UILuaTests
             up.OnPointerUp(data);
             Assert.Contains("未注册按钮长按事件!", stage.Log);
 
-            button.RegLongPressCallback(UIStage.Recorder(lua, "hold"), 1f);
+            button.RegLongPressCallback(Stage.Recorder(lua, "hold"), 1f);
             down.OnPointerDown(data);
             Player.RunFrames(40);
             up.OnPointerUp(data);
@@ -38,34 +38,34 @@ public class UILuaTests
             button.GetComponent<Button>().interactable = false;
             down.OnPointerDown(data);
             up.OnPointerUp(data);
-            Assert.Equal(new[] { "click()", "hold()" }, UIStage.Calls(lua));
+            Assert.Equal(new[] { "click()", "hold()" }, Stage.Calls(lua));
         }
     }
 
     [Fact]
     public void InputFieldControllerHandsTheEditedTextToLuaOnce()
     {
-        using (new UIStage())
+        using (new Stage())
         using (var lua = new LuaState())
         {
             var input = Stage.Go("name", null, typeof(InputField), typeof(InputFieldController)).GetComponent<InputFieldController>();
             var field = input.GetComponent<InputField>();
-            input.SetCallback(UIStage.Recorder(lua, "done"));
-            input.SetCallback(UIStage.Recorder(lua, "done"));
+            input.SetCallback(Stage.Recorder(lua, "done"));
+            input.SetCallback(Stage.Recorder(lua, "done"));
             input.text = "Ann";
             field.onEndEdit.Invoke(field.text);
             field.text = "Bob";
             field.onEndEdit.Invoke(field.text);
             Object.DestroyImmediate(input);
             field.onEndEdit.Invoke("gone");
-            Assert.Equal(new[] { "done(Ann)", "done(Bob)" }, UIStage.Calls(lua));
+            Assert.Equal(new[] { "done(Ann)", "done(Bob)" }, Stage.Calls(lua));
         }
     }
 
     [Fact]
     public void ClickScriptCallsEveryPressListenerAndPairsClicksWithinHalfASecond()
     {
-        using (new UIStage())
+        using (new Stage())
         using (var lua = new LuaState())
         {
             var chest = Stage.Add<ClickScript>("chest");
@@ -92,7 +92,7 @@ public class UILuaTests
     [Fact]
     public void InfiniteScrollerReportsTheHorizontalPositionToLua()
     {
-        using (var stage = new UIStage())
+        using (var stage = new Stage())
         using (var lua = new LuaState())
         {
             var rect = Stage.Add<ScrollRect>("lobby");
@@ -102,13 +102,13 @@ public class UILuaTests
             rect.content.anchoredPosition = new Vector2(-30, 0);
             Player.Frame();
             Assert.Contains("InfiniteScroll.callbackChange 回调方法为空", stage.Log);
-            scroller.RegCallback(UIStage.Recorder(lua, "move"), UIStage.Recorder(lua, "stop"), UIStage.Recorder(lua, "grab"));
+            scroller.RegCallback(Stage.Recorder(lua, "move"), Stage.Recorder(lua, "stop"), Stage.Recorder(lua, "grab"));
             var drag = new PointerEventData(null) { delta = new Vector2(-50, 10) };
             scroller.OnBeginDrag(drag);
             rect.OnDrag(drag);
             Player.Frame();
             scroller.OnEndDrag(drag);
-            Assert.Equal(new[] { "grab(30.0)", "move(80.0)", "stop(80.0)" }, UIStage.Calls(lua));
+            Assert.Equal(new[] { "grab(30.0)", "move(80.0)", "stop(80.0)" }, Stage.Calls(lua));
         }
     }
 
@@ -123,24 +123,24 @@ public class UILuaTests
     [Fact]
     public void ScrollRectDragListenerTellsLuaWhichWayTheFingerWent()
     {
-        using (new UIStage())
+        using (new Stage())
         using (var lua = new LuaState())
         {
             var pages = Stage.Add<ScrollRectDragListener>("pages");
-            pages.AddOnEndDragListener(UIStage.Recorder(lua, "ended"));
-            var removed = UIStage.Recorder(lua, "removed");
+            pages.AddOnEndDragListener(Stage.Recorder(lua, "ended"));
+            var removed = Stage.Recorder(lua, "removed");
             pages.AddOnEndDragListener(removed);
             pages.RemoveOnEndDragListener(removed);
             Drag(pages, 500, 300);
             Drag(pages, 300, 500);
-            Assert.Equal(new[] { "ended(true)", "ended(false)" }, UIStage.Calls(lua));
+            Assert.Equal(new[] { "ended(true)", "ended(false)" }, Stage.Calls(lua));
         }
     }
 
     [Fact]
     public void ScrollReuseShowsOnlySevenRowsFromTheScrollPosition()
     {
-        using (new UIStage())
+        using (new Stage())
         using (var lua = new LuaState())
         {
             var reuse = Stage.Go("mail", null, typeof(ScrollRect), typeof(ScrollReuse)).GetComponent<ScrollReuse>();

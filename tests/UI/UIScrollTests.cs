@@ -24,7 +24,7 @@ public class UIScrollTests
     [Fact]
     public void AutoScrollWindowSnapsToCellsInStepsAndLoopsByItself()
     {
-        using (new UIStage())
+        using (new Stage())
         using (var lua = new LuaState())
         {
             var window = Stage.Add<AutoScrollWindow>("banner");
@@ -34,7 +34,7 @@ public class UIScrollTests
             window.TweenStepCount = 4;
             var changes = new List<int>();
             window.OnIndexChange = changes.Add;
-            window.OnIndexChangeLua = UIStage.Recorder(lua, "paged");
+            window.OnIndexChangeLua = Stage.Recorder(lua, "paged");
             for (int i = 0; i < 3; i++) window.AddChild((RectTransform)Stage.Go("page" + i, null).transform);
             Assert.Equal((3, new Vector2(440, 0), new Vector2(200, 100)), (window.CellCount, Cell(window, 2).anchoredPosition, Cell(window, 2).sizeDelta));
 
@@ -65,7 +65,7 @@ public class UIScrollTests
             window.AutoLoop = true;
             Assert.True(Player.RunUntil(() => changes.Count == 5, 60));
             Assert.Equal(new[] { 2, 1, 2, 0, 1 }, changes);
-            Assert.Equal(changes.Select(i => "paged(" + i + ")"), UIStage.Calls(lua));
+            Assert.Equal(changes.Select(i => "paged(" + i + ")"), Stage.Calls(lua));
             Assert.NotNull(window.GetComponent<RectMask2D>());
         }
     }
@@ -75,7 +75,7 @@ public class UIScrollTests
     [Fact]
     public void UnlimitScrollReusesItsSevenRowsOverTheList()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             var list = Stage.Go("list", null, typeof(ScrollRect), typeof(UnlimitScroll));
             var content = (RectTransform)Stage.Go("content", list.transform).transform;

@@ -15,7 +15,7 @@ public class UISortingTests
     [Fact]
     public void SortingOffsetsFollowTheBaseOrderOncePerCall()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             var root = Stage.Add<SortingOrderBase>("popup");
             var mesh = Part<MeshRenderer>(root, "mesh", 1);
@@ -34,7 +34,7 @@ public class UISortingTests
     [Fact]
     public void SortingOrderBatchShiftsRenderersAndCanvasesTogether()
     {
-        using (var stage = new UIStage())
+        using (var stage = new Stage())
         {
             var batch = Stage.Add<SortingOrderBatch>("reel");
             var rends = new[] { 3, 8, 5 }.Select((order, i) =>

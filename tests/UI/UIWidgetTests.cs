@@ -11,7 +11,7 @@ public class UIWidgetTests
     [Fact]
     public void LazyButtonTakesClicksOnlyAfterItsDelayEachTimeItIsShown()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             var go = Stage.Go("ok", null);
             go.SetActive(false);
@@ -34,13 +34,13 @@ public class UIWidgetTests
     [Fact]
     public void MeshButtonTakesTapsInsideItsPolygonOnly()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             var button = Stage.Go("gem", null, typeof(Image), typeof(MeshButton)).GetComponent<MeshButton>();
             button.transform.position = new Vector3(500, 300);
             button.transform.localScale = new Vector3(2, 2, 1);
             Assert.True(button.IsRaycastLocationValid(new Vector2(0, 0), null));
-            button.image.sprite = UIStage.MakeSprite("gem", 100);
+            button.image.sprite = Stage.MakeSprite("gem", 100);
             button.mask = Stage.Add<MeshMask>("outline", button.transform);
             button.mask.transform.localPosition = new Vector3(10, 0);
             button.mask.vertices = new List<Vector2> { new Vector2(0, 50), new Vector2(50, 0), new Vector2(0, -50), new Vector2(-50, 0) };
@@ -54,9 +54,9 @@ public class UIWidgetTests
     [Fact]
     public void SpriteHoldersShowTheNamedSprite()
     {
-        using (new UIStage())
+        using (new Stage())
         {
-            Sprite a = UIStage.MakeSprite("a", 20), b = UIStage.MakeSprite("b", 30), none = UIStage.MakeSprite("default", 10);
+            Sprite a = Stage.MakeSprite("a", 20), b = Stage.MakeSprite("b", 30), none = Stage.MakeSprite("default", 10);
             var icon = Stage.Go("icon", null, typeof(Image), typeof(ImageSpritesContainer)).GetComponent<ImageSpritesContainer>();
             icon.sprites = new[] { a, b };
             icon.defSprite = none;
@@ -71,8 +71,8 @@ public class UIWidgetTests
             Assert.Equal((b, null, a), (holder.Get("b"), holder.Get("missing"), holder.GetAsIndex(0)));
 
             var toggle = Stage.Go("sound", null, typeof(Image), typeof(SpriteToggle)).GetComponent<SpriteToggle>();
-            UIStage.Set(toggle, "toggleOn", a);
-            UIStage.Set(toggle, "toggleOff", b);
+            Stage.Set(toggle, "toggleOn", a);
+            Stage.Set(toggle, "toggleOff", b);
             toggle.On = true;
             Assert.Same(a, toggle.GetComponent<Image>().sprite);
             toggle.On = false;
@@ -90,7 +90,7 @@ public class UIWidgetTests
     [Fact]
     public void WindowsKeysPressTheSpinAndBetButtonsOneAFrame()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             var pressed = new List<string>();
             var keys = Stage.Add<WindowsInputController>("keys");
@@ -120,13 +120,13 @@ public class UIWidgetTests
     [Fact]
     public void ProgressBarShowsPercentCountsAndText()
     {
-        using (var stage = new UIStage())
+        using (var stage = new Stage())
         {
             var bar = Stage.Add<CommonProgressBar>("bar");
             var fill = Stage.Add<Image>("fill", bar.transform);
             var label = Stage.Add<Text>("label", bar.transform);
-            UIStage.Set(bar, "imgFill", fill);
-            UIStage.Set(bar, "textProgress", label);
+            Stage.Set(bar, "imgFill", fill);
+            Stage.Set(bar, "textProgress", label);
             bar.ShowProgressWithPercent(0.456f);
             Assert.Equal((0.456f, "46%"), (fill.fillAmount, label.text));
             bar.ShowProgressWithNum(3, 4);
@@ -151,7 +151,7 @@ public class UIWidgetTests
     [Fact]
     public void LoadingPanelAnimRunsTheBarExceptOnTheFirstStart()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             AppConst.IsInit = true;
             var first = Panel();
@@ -170,7 +170,7 @@ public class UIWidgetTests
     [Fact]
     public void FpsShowerShowsTheFrameRateOnlyWhileFpsIsOn()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             AppConst.ShowFps = true;
             var fps = Stage.Go("fps", null, typeof(Text), typeof(FPSShower)).GetComponent<Text>();
@@ -190,7 +190,7 @@ public class UIWidgetTests
     [Fact]
     public void CutTestShowsAScreenShotWhenSpaceIsPressed()
     {
-        using (new UIStage())
+        using (new Stage())
         {
             var image = Stage.Go("shot", null, typeof(Image), typeof(cutTest)).GetComponent<Image>();
             Player.RunFrames(2);

@@ -7,12 +7,17 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>A fresh engine and a 1920x1080 screen for each UI test, objects made in one line, and the log kept.</summary>
-public sealed class UIStage : IDisposable
+/// <summary>
+/// A fresh engine and a 1920x1080 landscape screen for each test, objects built as a scene would
+/// hold them, and the log kept: every message in Log, those above LogType.Log (warnings, errors,
+/// asserts, exceptions) also in Warnings.
+/// </summary>
+public sealed class Stage : IDisposable
 {
     public readonly List<string> Log = new List<string>();
+    public readonly List<string> Warnings = new List<string>();
 
-    public UIStage()
+    public Stage()
     {
         Player.Reset();
         Player.RealTimePacing = 0f;
@@ -22,12 +27,29 @@ public sealed class UIStage : IDisposable
         Application.logMessageReceived += OnLog;
     }
 
-    void OnLog(string text, string stack, LogType type) { Log.Add(text); }
+    void OnLog(string text, string stack, LogType type)
+    {
+        Log.Add(text);
+        if (type != LogType.Log) Warnings.Add(text);
+    }
+
+    /// <summary>An object under parent with the given components added in order.</summary>
+    public static GameObject Go(string name, Transform parent, params Type[] components)
+    {
+        var go = new GameObject(name, components);
+        go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    public static T Add<T>(string name, Transform parent = null) where T : Component
+    {
+        return Go(name, parent).AddComponent<T>();
+    }
 
     /// <summary>On an inactive object, so that fields are set before Awake, as a scene's values are.</summary>
     public static T Sleeping<T>(string name) where T : Component
     {
-        var go = Stage.Go(name, null);
+        var go = Go(name, null);
         go.SetActive(false);
         return go.AddComponent<T>();
     }
