@@ -183,6 +183,10 @@ public class DownloadRes : StartupTask
     private void UnZIPFailed(string msg)
     {
         Debug.Log("解压失败：" + msg);
+        workflow.OnTaskError(this, "An error happens when downloading. Please retry.", () =>
+        {
+            DownloadFromServer();
+        });
     }
 
     private void UnZIPUpdate(float process)

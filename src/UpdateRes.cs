@@ -116,6 +116,8 @@ public class UpdateRes
                     }
                     else
                     {
+                        // Archives may list files in subfolders without separate folder entries.
+                        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(zipPath));
                         if (System.IO.File.Exists(zipPath))
                         {
                             System.IO.File.Delete(zipPath);

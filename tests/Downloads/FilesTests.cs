@@ -26,7 +26,7 @@ public class FilesTests
             var big = run.Serve("big.bin", 8000000);
             var small = run.Serve("small.txt", 100);
             Directory.CreateDirectory(run.Local(""));
-            Zip(run.Local("one.zip"), ("res/big.bin", big), ("small.txt", small));
+            var one = Zip(run.Local("one.zip"), ("res/big.bin", big), ("small.txt", small));
             Zip(run.Local("two.zip"), ("small.txt", small));
             Zip(run.Local("bad.zip"), ("../outside.txt", small));
             var progress = new List<float>();
@@ -43,6 +43,9 @@ public class FilesTests
             Assert.False(File.Exists(run.Local("outside.txt")));
             Assert.Contains(progress, p => p > 0f && p < 1f);
             Assert.DoesNotContain(progress, float.IsNaN);
+            // UpdateRes unpacks the same archive, whose subfolder has no entry of its own.
+            Assert.True(UpdateRes.SaveZip(run.Local("three"), null, one));
+            Assert.Equal(big, File.ReadAllBytes(run.Local("three/res/big.bin")));
         }
     }
 

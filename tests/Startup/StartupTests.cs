@@ -142,6 +142,22 @@ public class StartupTests
     }
 
     [Fact]
+    public void BrokenPackageShowsTheDownloadErrorDialog()
+    {
+        using (var run = new PlayerRun())
+        {
+            // The server's md5 is of the cut file, so only the unzip fails.
+            string zip = Path.Combine(run.Root, "server", "update.zip");
+            File.WriteAllBytes(zip, File.ReadAllBytes(zip).Take(100).ToArray());
+            run.Launch();
+            Assert.True(run.RunUntil(() => PlayerRun.Showing(Scenes.TipPanel), 600));
+            Assert.Equal("An error happens when downloading. Please retry.", Scenes.TipText.text);
+            Assert.Contains(run.Log, l => l.StartsWith("解压失败："));
+            Assert.False(run.HandedOff);
+        }
+    }
+
+    [Fact]
     public void WrongMd5ShowsTheDownloadErrorDialogWhoseOkDownloadsAgain()
     {
         using (var run = new PlayerRun())
