@@ -18,6 +18,8 @@ public class CheckUpdateHttpRequest : MyHttpRequest
         {
             if (completedHandler != null)
             {
+                // Set just before the handler runs, so the handler's own exception does not call it again with code 2.
+                bool handled = false;
                 try
                 {
                     Debug.Log("服务器请求返回：" + (response != null ? response.DataAsText : null));
@@ -26,14 +28,16 @@ public class CheckUpdateHttpRequest : MyHttpRequest
                         OutputStruct outputStruct = new OutputStruct();
                         outputStruct.code = 2;
                         outputStruct.message = "服务器返回值为空";
+                        handled = true;
                         completedHandler(outputStruct);
                         return;
                     }
 
                     OutputStruct output = JsonUtility.FromJson<OutputStruct>(response.DataAsText);
+                    handled = true;
                     completedHandler(output);
                 }
-                catch (Exception e)
+                catch (Exception e) when (!handled)
                 {
                     OutputStruct outputStruct = new OutputStruct();
                     outputStruct.code = 2;

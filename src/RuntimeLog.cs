@@ -322,6 +322,7 @@ public class RuntimeLog : MonoBehaviour
 
         //生成png文件
         byte[] bytes = photo.EncodeToPNG();
+        Destroy(photo);
         //写入文件
         string path = System.IO.Path.Combine(Application.persistentDataPath, "screenshot.png");
         // Uses one fixed file name, so only the latest screenshot is kept.
@@ -350,8 +351,9 @@ public class RuntimeLog : MonoBehaviour
 	public void OnBtnNextPage()
 	{
 		int log_count = log_list.Count;
-		// Integer division. For example, 450 logs at 200 per page allow pages 0 to 2.
-		int show_page = log_count / EACH_PAGE_COUNT;
+		// The last page holding a log. For example, 450 logs at 200 per page allow pages 0 to 2,
+		// and 400 logs pages 0 and 1.
+		int show_page = (log_count - 1) / EACH_PAGE_COUNT;
 		if(curPage < show_page)
 		{
 			curPage++;

@@ -16,7 +16,8 @@ public class UpdateRes
 	WWW www;
 
 	/// <summary>
-	/// Static, so it is shared by all instances and stays at 1 after any successful unpack.
+	/// Static, so it is shared by all instances; each download starts it again at 0 and a successful
+	/// unpack sets it to 1.
 	/// </summary>
 	static float zip_progress;
 
@@ -37,6 +38,7 @@ public class UpdateRes
 
 	public IEnumerator Wait_LoadDown()
 	{	
+		zip_progress = 0;
 		www = new WWW(url);
 		yield return www;
 		try

@@ -18,13 +18,19 @@ public class WriteFiles
     private static string time_span = Util.GetTime().ToString();
     private static string mDevicePersistentPath = Application.persistentDataPath;
 
+    private static bool sSubscribed = false;
+
     /// <summary>
-    /// Created lazily through WritFile. It subscribes to all Unity logs and deletes any PushLog.txt
-    /// left from earlier.
+    /// Created lazily through WritFile. The first instance subscribes to all Unity logs, once for
+    /// the shared cache, and deletes any PushLog.txt left from earlier.
     /// </summary>
     public WriteFiles()
     {
-        Application.logMessageReceived += HandleLog;
+        if (!sSubscribed)
+        {
+            sSubscribed = true;
+            Application.logMessageReceived += HandleLog;
+        }
 
         if (File.Exists(mDevicePersistentPath + "/Log/PushLog.txt"))
         {
