@@ -147,8 +147,8 @@ public class SpineControl : MonoBehaviour
 				// Clearing track 0 first makes the new animation start on its own, without mixing
 				// from the previous one.
 				skeletonAnimation.state.ClearTrack(0);
+				skeletonAnimation.state.SetAnimation( 0, name, loop );
 			}
-			skeletonAnimation.state.SetAnimation( 0, name, loop );
 		}
 	}
 
@@ -159,8 +159,8 @@ public class SpineControl : MonoBehaviour
 			if ( skeletonGraphic.AnimationState != null )
 			{
 				skeletonGraphic.AnimationState.ClearTrack(0);
+				skeletonGraphic.AnimationState.SetAnimation( 0, name, loop );
 			}
-			skeletonGraphic.AnimationState.SetAnimation( 0, name, loop );
 		}
 	}
 

@@ -59,6 +59,11 @@ public class AnimationTests
             Assert.True(skeleton.GetComponent<SkeletonAnimation>().state.GetCurrent(0).Loop);
             test.Stop();
             Assert.False(skeleton.gameObject.activeSelf);
+
+            // A skeleton whose animation state is not set up yet is shown without an animation.
+            skeleton.GetComponent<SkeletonAnimation>().state = null;
+            skeleton.Play(true);
+            Assert.True(skeleton.gameObject.activeSelf);
         }
     }
 
