@@ -71,10 +71,10 @@ public class SuperWinNumber : MonoBehaviour
     //-----输入值---------------------------------------
 
     [Tooltip("初始值(输入值)")]
-    public float valueBegin;
+    public long valueBegin;
 
     [Tooltip("终止值(输入值)")]
-    public float valueEnd;
+    public long valueEnd;
 
     [Tooltip("分段数量(输入值)")]
     public int segmentCount = 5;
@@ -106,7 +106,7 @@ public class SuperWinNumber : MonoBehaviour
 
     private List<SegmentData> segments = null;
     private SegmentData curSegment = null;
-    private float curValue;
+    private double curValue;
     private float curSegmentBeginMoment;
 
     [Tooltip("滚动状态标志(自动控制)")]
@@ -318,7 +318,7 @@ public class SuperWinNumber : MonoBehaviour
         {
             float delta = Time.time - curSegmentBeginMoment;
             curValue = curSegment.Sa + curSegment.V * delta;
-            ShowValue(curValue);
+            ShowValue((float)curValue);
             frameCountdown = framePerTick;
         }
         else
@@ -405,6 +405,7 @@ public class SuperWinNumber : MonoBehaviour
                 if (curSegment.fake[i])
                 {
                     bits[i].Tick();
+                    bits[i].value = GetRandomBeginValueFromPool();
                 }
                 //否则显示真值
                 else

@@ -21,9 +21,11 @@ public class CounterTests
             var text = number.GetComponent<Text>();
             number.Roll(0, 1234567, 2f, Device.Recorder(lua, "big"));
             var shown = new HashSet<string>();
-            Assert.True(Player.RunUntil(() => { shown.Add(text.text); return Device.Calls(lua, "big") > 0; }, 90));
+            var last = new HashSet<char>();
+            Assert.True(Player.RunUntil(() => { shown.Add(text.text); if (text.text.Length > 3) last.Add(text.text[^1]); return Device.Calls(lua, "big") > 0; }, 90));
             Assert.Equal("1,234,567", text.text);
-            Assert.True(shown.Count > 10);
+            // The low digits, faked at this speed, roll as well.
+            Assert.True(shown.Count > 10 && last.Count > 3);
             Player.RunFrames(10);
             Assert.Equal(1, Device.Calls(lua, "big"));
 
@@ -45,6 +47,13 @@ public class CounterTests
             Player.RunFrames(5);
             Assert.Contains("时间必须为正数!", stage.Warnings);
             Assert.Equal("42", text.text);
+
+            // Values past a float's precision are set and rolled to exactly.
+            number.SetValue(123456789);
+            Assert.Equal(("123,456,789", "123456789"), (text.text, number.GetCurrentValue()));
+            number.Roll(0, 987654321, 1f);
+            Player.RunFrames(90);
+            Assert.Equal(("987,654,321", "987654321"), (text.text, number.GetCurrentValue()));
         }
     }
 
