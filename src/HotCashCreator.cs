@@ -20,7 +20,14 @@ public class HotCashCreator : MonoBehaviour
     {
         items.ForEach(delegate(GameObject item)
         {
-            Object.Destroy(item);
+            if (Application.isPlaying)
+            {
+                Object.Destroy(item);
+            }
+            else
+            {
+                Object.DestroyImmediate(item);
+            }
         });
 
         items.Clear();
