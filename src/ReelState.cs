@@ -122,11 +122,12 @@ public class ReelRollingState : ReelState {
     }
 
     private void PlayLoopAnimation() {
-        // The strip that just scrolled through becomes the trail and restarts the rolling clip.
+        // The strip that just scrolled through becomes the trail and restarts the rolling clip one
+        // frame in.
         reel.SwapUnits();
         reel.headUnits.name = "head";
         reel.trailUnits.name = "trail";
-        reel.trailUnits.PlayRollingAnim(1/animationFrame);
+        reel.trailUnits.PlayRollingAnim(1f/animationFrame);
     }
 }
 

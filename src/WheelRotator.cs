@@ -86,7 +86,7 @@ public class WheelRotator : MonoBehaviour
             
             float fixTarget = FixAngle(target);
 
-            float speed = Mathf.Abs(fixTarget - lastAngle);
+            float speed = Mathf.Abs(Mathf.Repeat(fixTarget - lastAngle + 180f, 360f) - 180f);
 
             if (cursorTickHandler != null)
             {

@@ -19,8 +19,8 @@ namespace MyGame
         public static int NextInt(int n)
         {
             randseed = unchecked(randseed * 1103515245 + 12345);
-            int value = System.Math.Abs((randseed << 16) | ((randseed >> 16) & 65535));
-            return value % n;
+            int value = (randseed << 16) | ((randseed >> 16) & 65535);
+            return System.Math.Abs(value % n);
         }
 
     }
