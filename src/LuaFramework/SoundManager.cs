@@ -156,10 +156,9 @@ namespace LuaFramework {
                 m_Audio.clip = clip;
                 m_Audio.volume = 0;
                 m_Audio.Play();
-
+                // The fade starts with the clip, so a load slower than the fade still fades in.
+                TweenInBGM(m_BGMFadeInTime);
             });
-            // This starts at once, while the clip callback may arrive later and reset volume to 0.
-            TweenInBGM(m_BGMFadeInTime);
         }
 
         public bool IsBGMPlaying() {
@@ -349,6 +348,9 @@ namespace LuaFramework {
             // already played.
             if (isPause && clip != null)
                 yield return new WaitForSeconds((clip.length * (Time.timeScale >= 0.01f ? Time.timeScale : 0.01f)));
+            // Removed before the end callback, which may play an effect on the player pooled here.
+            if (m_DelayDestroyCoroutine.ContainsKey(hash))
+                m_DelayDestroyCoroutine.Remove(hash);
             if (m_SoundEffects.ContainsKey(hash) && m_SoundEffects[hash] == obj)
             {
                 m_SoundEffects.Remove(hash);
@@ -357,8 +359,6 @@ namespace LuaFramework {
                     m_SoundPlayOverCallBack.Call<int>(hash);
                 }
             }
-            if (m_DelayDestroyCoroutine.ContainsKey(hash))
-                m_DelayDestroyCoroutine.Remove(hash);
         }
 
         public void RegisterSoundPlayOverCallBack(LuaFunction callback) {
@@ -408,11 +408,16 @@ namespace LuaFramework {
         public void UnloadAllAudio() {
             try
             {
-                // Cleared effects lose their coroutines, so no end callbacks fire for them. Cached
-                // clips are forgotten, so the next request reloads them.
+                // Cleared effects lose their coroutines, so no end callbacks fire for them. Their
+                // players and the pooled ones are destroyed. Cached clips are forgotten, so the next
+                // request reloads them.
                 FadeOutBGM();
                 
+                foreach (var obj in m_AudioPool)
+                    Destroy(obj);
                 m_AudioPool.Clear();
+                foreach (var item in m_SoundEffects)
+                    Destroy(item.Value);
                 m_SoundEffects.Clear();
                 foreach (var item in m_DelayDestroyCoroutine)
                 {

@@ -35,6 +35,9 @@ public class SoundTests
             Assert.True(sound.IsBGMPlaying());
             sound.StopBackSound();
             Assert.False(sound.IsBGMPlaying());
+            // A fade-in whose clip fails to load does not restart the stopped music.
+            sound.PlayBackSoundFadeIn("audio", "nosuch", "BGM");
+            Assert.False(sound.IsBGMPlaying());
 
             sound.PlayBackSoundFadeIn("audio", "bgm", "BGM");
             Player.RunFrames(15);
@@ -129,6 +132,14 @@ public class SoundTests
             int next = sound.PlaySound("audio", "click", "SFX");
             Assert.Equal(missing, next);
             Assert.True(sound.GetSoundByHash(next).isPlaying);
+
+            // An effect played from the end callback reuses the player just pooled.
+            int chained = 0;
+            var chain = (LuaInterface.LuaFunction)lua.DoString("return function(f) return function() f() end end")[0];
+            sound.RegisterSoundPlayOverCallBack((LuaInterface.LuaFunction)chain.Call(new System.Action(() => chained = sound.PlaySound("audio", "click", "SFX")))[0]);
+            Assert.True(Player.RunUntil(() => chained != 0, 40));
+            Assert.Equal(next, chained);
+            Assert.True(sound.GetSoundByHash(chained).isPlaying);
         }
     }
 }
