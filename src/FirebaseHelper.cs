@@ -37,9 +37,9 @@ public class FirebaseHelper {
 
             } else {
                 Debug.LogError(string.Format("Google FireBase初始化失败，原因: {0}", dependencyStatus));
-                // Set on either branch, so the flag means the dependency check has finished, not
-                // that it succeeded.
-                is_firebase_inited = true;
+                // Without its dependencies Firebase stays uninitialized, so events and remote
+                // config reads are skipped; SdkInit goes on after its one-second limit.
+                is_firebase_inited = false;
             }
         });
     }
@@ -107,7 +107,7 @@ public class FirebaseHelper {
     // [END on_token_received]
 
     public static void TrackEvent(string evt, Dictionary<string, string> parameters = null) {
-        // Events sent before the dependency check finishes are dropped, not queued.
+        // Events sent before the dependency check succeeds are dropped, not queued.
         if (!is_firebase_inited) {
             return;
         }

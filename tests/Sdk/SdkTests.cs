@@ -19,12 +19,12 @@ public class SdkTests
         using (var device = new Device())
         using (var lua = LuaScript.BoundLua())
         {
-            // A failed dependency check counts as started, but starts nothing else.
+            // A failed dependency check starts nothing, and events are not sent.
             FirebaseApp.Status = DependencyStatus.UnavailableOther;
             lock (FirebaseApp.Calls) FirebaseApp.Calls.Clear();
             FirebaseHelper.FirebaseInitAsync();
-            Assert.True(Device.WaitFor(() => device.Logged("Google FireBase初始化失败，原因: UnavailableOther")));
-            Assert.True(FirebaseHelper.IsFirebaseInited());
+            Assert.True(Device.WaitFor(() => device.Logged("Google FireBase初始化失败，原因: UnavailableOther") && !FirebaseHelper.IsFirebaseInited()));
+            FirebaseHelper.TrackEvent("spin");
             Assert.Equal(new[] { "CheckAndFixDependenciesAsync" }, FirebaseApp.Calls);
 
             // Started: a token reaches the messaging listener and AppsFlyer's uninstall tracking.
