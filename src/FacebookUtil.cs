@@ -101,7 +101,7 @@ public sealed class FacebookUtil {
     private void LoginCallback(Facebook.Unity.ILoginResult result)
     {
         Debug.LogError("登陆回调");
-        if (!result.Cancelled)
+        if (!result.Cancelled && string.IsNullOrEmpty(result.Error))
         {
             if (m_LuaLoginCallBackFunc != null)
             {
@@ -112,7 +112,7 @@ public sealed class FacebookUtil {
         else
         {
             Debug.LogError("Facebook Login failed!");
-            // A cancelled login reports a null token and platform 0.
+            // A cancelled or failed login reports a null token and platform 0.
             m_LuaLoginCallBackFunc.Call<Facebook.Unity.AccessToken, int>(null, 0);
         }
     }
@@ -147,9 +147,9 @@ public sealed class FacebookUtil {
 
     void RefreshCallback(Facebook.Unity.IAccessTokenRefreshResult result)
     {
-        // Success is judged by the login state after the refresh, not by the result's error, and
-        // the script then gets the token from the result.
-        if (Facebook.Unity.FB.IsLoggedIn)
+        // Success needs the user still logged in and no error from the refresh; the script then
+        // gets the token from the result.
+        if (Facebook.Unity.FB.IsLoggedIn && string.IsNullOrEmpty(result.Error))
         {
             if (m_RefreshTokenCallback != null)
             {

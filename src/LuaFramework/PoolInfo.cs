@@ -26,7 +26,7 @@ namespace LuaFramework
 			this.value1 = value1;
 			this.value2 = value2;
 		}
-		public string ToString()
+		public override string ToString()
 		{
 			return string.Format("name={0} value1={1} = value2={2}", name, value1,value2);
 		}
