@@ -70,7 +70,7 @@ public class DownloadDebugger : MonoBehaviour
                     {
                         GUILayout.Label(fileName, GUILayout.Width(500), GUILayout.Height(40));
                         GUILayout.Label(result.Priority.ToString(), GUILayout.Width(50), GUILayout.Height(40));
-                        Color old = GUI.color;
+                        Color old = GUI.contentColor;
                         switch (result.State)
                         {
                             case WorkerState.Paused:
@@ -104,7 +104,7 @@ public class DownloadDebugger : MonoBehaviour
                             DownloadSuccessedEventArg successEvent = arg as DownloadSuccessedEventArg;
                             if (successEvent != null)
                             {
-                                Color old = GUI.color;
+                                Color old = GUI.contentColor;
                                 GUI.contentColor = Color.green;
                                 GUILayout.Label("Success", GUILayout.Width(100), GUILayout.Height(30));
                                 GUI.contentColor = old;
@@ -114,7 +114,7 @@ public class DownloadDebugger : MonoBehaviour
                                 DownloadFailedEventArg failEvent = arg as DownloadFailedEventArg;
                                 if (failEvent != null)
                                 {
-                                    Color old = GUI.color;
+                                    Color old = GUI.contentColor;
                                     GUI.contentColor = Color.red;
                                     GUILayout.Label(failEvent.Error.ErrorMsg, GUILayout.Width(100), GUILayout.Height(30));
                                     GUI.contentColor = old;

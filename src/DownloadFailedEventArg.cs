@@ -1,6 +1,6 @@
 public class DownloadFailedEventArg : DownloadEventArg {
     public DownloadFailedEventArg(int id, string url, string local, int readSize, int totalSize, DownloadErrorInfo error)
-        : base(id, url, local, totalSize == 0 ? 0 : (readSize * 100 / totalSize))
+        : base(id, url, local, totalSize == 0 ? 0 : (int)(readSize * 100L / totalSize))
     {
         this.TotalSize = totalSize;
         this.DownloadSize = readSize;

@@ -101,7 +101,7 @@ public class FileSizeRequestJob : IJob
         try
         {
             // Decremented in finally, so the counter stays balanced when the request throws.
-            DownloadStats.FileSizeRequest++;
+            System.Threading.Interlocked.Increment(ref DownloadStats.FileSizeRequest);
             state = JobState.Working;
             var fileSize = 0;
             // A cached URL costs no network call.
@@ -137,7 +137,7 @@ public class FileSizeRequestJob : IJob
                 response.Close();
             if (httpWebRequest != null)
                 httpWebRequest.Abort();
-            DownloadStats.FileSizeRequest--;
+            System.Threading.Interlocked.Decrement(ref DownloadStats.FileSizeRequest);
             DownloadUtil.Log("FileSize Job [" + target + " ]End At: " + System.DateTime.Now.ToString("hh:mm:ss") +
                              " Thread ID:" + System.Threading.Thread.CurrentThread.ManagedThreadId);
 

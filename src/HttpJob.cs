@@ -116,7 +116,7 @@ public class HttpJob : IJob
         var chunkSize = DownloadConstants.MaxDownloadSliceSize;
         try
         {
-            DownloadStats.FileContentRequest++;
+            System.Threading.Interlocked.Increment(ref DownloadStats.FileContentRequest);
             // Offsets are cast to int, so positions past int.MaxValue do not fit.
             var startPosition = (int)Head;
             var endPisition = startPosition + (int)Size;
@@ -232,7 +232,7 @@ public class HttpJob : IJob
                 httpRequest = null;
             }
 
-            DownloadStats.FileContentRequest--;
+            System.Threading.Interlocked.Decrement(ref DownloadStats.FileContentRequest);
             DownloadUtil.Log("Http Job [" + Url + " ]End At: " + System.DateTime.Now.ToString("hh:mm:ss") +
                              " Thread ID:" + System.Threading.Thread.CurrentThread.ManagedThreadId);
             state = done ? JobState.Complete : JobState.Maintenance;

@@ -13,6 +13,10 @@ public class MergeJob : IJob
     bool done;
     int readStreamSize;
     /// <summary>
+    /// The bytes of the slices merged before the current one.
+    /// </summary>
+    int mergedStreamSize;
+    /// <summary>
     /// A placeholder until the first slice opens, so Progress has no zero divisor.
     /// </summary>
     int currentStreamSize = 1000000;
@@ -55,9 +59,9 @@ public class MergeJob : IJob
             // Each slice gets a whole-number share: with 3 slices each gets 33, so progress tops
             // out at 99 until Complete.
             var fileProgress = 100 / sources.Length;
-            // readStreamSize counts bytes across all slices, while currentStreamSize is the
-            // current slice only. Min caps the partial share at one slice's share.
-            var progress = Mathf.Min(readStreamSize * fileProgress / currentStreamSize, fileProgress);
+            // The current slice's bytes against its size; long keeps the product from overflowing.
+            // Min caps the partial share at one slice's share.
+            var progress = Mathf.Min((int)((long)(readStreamSize - mergedStreamSize) * fileProgress / currentStreamSize), fileProgress);
             return fileMergedCnt > 0 ? fileMergedCnt * fileProgress + progress : progress;
         }
     }
@@ -76,7 +80,7 @@ public class MergeJob : IJob
                          " Thread ID:" + System.Threading.Thread.CurrentThread.ManagedThreadId);
         try
         {
-            DownloadStats.FileMergeJob++;
+            System.Threading.Interlocked.Increment(ref DownloadStats.FileMergeJob);
             state = JobState.Working;
             DownloadUtil.Log(string.Format("Merge Job Start work {0}", ID));
             var targetPath = Path.GetDirectoryName(target);
@@ -119,6 +123,7 @@ public class MergeJob : IJob
                         DownloadUtil.Log(string.Format("Copy {0} content to {1}", slicedFile, target));
                     }
 
+                    mergedStreamSize = readStreamSize;
                     fileMergedCnt++;
                 }
             }
@@ -148,7 +153,7 @@ public class MergeJob : IJob
                 }
             }
 
-            DownloadStats.FileMergeJob--;
+            System.Threading.Interlocked.Decrement(ref DownloadStats.FileMergeJob);
             DownloadUtil.Log("MergeJob [" + target + " ]End At: " + System.DateTime.Now.ToString("hh:mm:ss") +
                              " Thread ID:" + System.Threading.Thread.CurrentThread.ManagedThreadId);
             state = done ? JobState.Complete : JobState.Maintenance;
