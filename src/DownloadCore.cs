@@ -216,7 +216,7 @@ public class DownloadCore
                         {
                             // Progress at or below the paused value is dropped, so listeners never
                             // see progress go backwards after a resume.
-                            if (arg.Progress > progressWhenPaused)
+                            if (arg.Progress > progressWhenPaused && snapShot.UpdateHandler != null)
                             {
                                 snapShot.UpdateHandler(arg);
                             }
@@ -341,7 +341,7 @@ public class DownloadCore
                 snapShot.Priority,
                 (arg) =>
                 {
-                    if (arg.Progress > progressWhenPaused)
+                    if (arg.Progress > progressWhenPaused && snapShot.UpdateHandler != null)
                     {
                         snapShot.UpdateHandler(arg);
                     }
@@ -562,7 +562,7 @@ public class DownloadCore
                           worker.Size,
                           DownloadUtil.ExceptionToError(worker.ErrorMsg)
                       );
-                    w.FailHandler(arg);
+                    if (w.FailHandler != null) w.FailHandler(arg);
                 }
             });
         }
@@ -578,7 +578,7 @@ public class DownloadCore
                 worker.Size,
                 DownloadUtil.ExceptionToError(worker.ErrorMsg)
             );
-            worker.FailHandler(arg);
+            if (worker.FailHandler != null) worker.FailHandler(arg);
             // Invoke dumplicate workers callback
             this.TriggerSameDownloadEventWithDuplicateWorkers(worker, (w) =>
             {
@@ -590,7 +590,7 @@ public class DownloadCore
                        worker.Size,
                        DownloadUtil.ExceptionToError(worker.ErrorMsg)
                    );
-                w.FailHandler(argX);
+                if (w.FailHandler != null) w.FailHandler(argX);
             });
 
         }
@@ -604,7 +604,7 @@ public class DownloadCore
             worker.LocalPath,
             worker.Size
         );
-        worker.SuccessHanlder(arg);
+        if (worker.SuccessHanlder != null) worker.SuccessHanlder(arg);
         this.TriggerSameDownloadEventWithDuplicateWorkers(worker, (w) =>
         {
             DownloadSuccessedEventArg argX = new DownloadSuccessedEventArg(
@@ -613,7 +613,7 @@ public class DownloadCore
                 worker.LocalPath,
                 worker.Size
             );
-            w.SuccessHanlder(argX);
+            if (w.SuccessHanlder != null) w.SuccessHanlder(argX);
         });
     }
 

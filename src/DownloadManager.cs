@@ -16,19 +16,19 @@ public class DownloadManager : Singleton<DownloadManager> {
     public DownloadWorker Download(string urlBase, string urlDetail, string localPath, int priority = 0, Action<DownloadProgressChangedEventArg> onUpdate = null, Action<DownloadSuccessedEventArg> onSuccess = null, Action<DownloadFailedEventArg> onFail = null) {
         Action<DownloadSuccessedEventArg> successHandler = onSuccess;
         Action<DownloadFailedEventArg> failHandler = onFail;
-        // When a debugger is attached, the user callbacks are called directly, so a null onSuccess
-        // or onFail throws here, before the debugger is told the result.
+        // When a debugger is attached, the user callbacks, where given, are called before the
+        // debugger is told the result.
         if (debugger)
         {
             debugger.AddDownload(DownloadUtil.BuildFullUrl(urlBase, urlDetail));
             successHandler = arg =>
             {
-                onSuccess(arg);
+                if (onSuccess != null) onSuccess(arg);
                 debugger.OnDownloadSuccess(arg);
             };
             failHandler = arg =>
             {
-                onFail(arg);
+                if (onFail != null) onFail(arg);
                 debugger.OnDownloadFail(arg);
             };
         }

@@ -107,6 +107,21 @@ public class DownloadManagerTests
     }
 
     [Fact]
+    public void DownloadsWithoutCallbacksLeaveTheQueueWhenTheyEnd()
+    {
+        using (var run = new DlRun())
+        {
+            run.Serve("a.png", 1000);
+            DownloadQueryResult state;
+            foreach (var name in new[] { "a.png", "missing.png" })
+                run.Manager.Download(run.Files, name, run.Local(name));
+            Assert.True(Player.RunUntil(() => run.Gets("missing.png").Count == 4 && !run.Manager.QueryDownloadState(run.Files + "missing.png", out state)));
+            Assert.False(run.Manager.QueryDownloadState(run.Files + "a.png", out state));
+            Assert.True(File.Exists(run.Local("a.png")));
+        }
+    }
+
+    [Fact]
     public void AMissingUrlIsRetriedThreeTimesThenFailsWithItsError()
     {
         using (var run = new DlRun())
@@ -135,8 +150,8 @@ public class DownloadManagerTests
             Directory.CreateDirectory(run.Local(""));
             File.WriteAllBytes(run.Local("a.zip") + ".temp", data.Take(1000).ToArray());
             var done = new List<DownloadSuccessedEventArg>();
-            int id = run.Manager.Download(run.Files, "a.zip", run.Local("a.zip"), 7, a => { }, done.Add, null).ID;
-            run.Manager.Download(run.Files, "b.zip", run.Local("b.zip"), 0, a => { }, done.Add, null);
+            int id = run.Manager.Download(run.Files, "a.zip", run.Local("a.zip"), 7, null, done.Add, null).ID;
+            run.Manager.Download(run.Files, "b.zip", run.Local("b.zip"), 0, null, done.Add, null);
             Player.RunFrames(1);
 
             run.Manager.PauseDownload(run.Files + "a.zip");
@@ -195,7 +210,7 @@ public class DownloadManagerTests
             for (int i = 0; i < 11; i++)
             {
                 run.Serve("d" + i + ".zip", 20000);
-                run.Manager.Download(run.Files, "d" + i + ".zip", run.Local("d" + i + ".zip"), 0, a => { }, a => order.Add(Path.GetFileName(a.Url)), null);
+                run.Manager.Download(run.Files, "d" + i + ".zip", run.Local("d" + i + ".zip"), 0, null, a => order.Add(Path.GetFileName(a.Url)), null);
             }
             var target = run.Serve("t.zip", 20000);
             run.Manager.Download(run.Files, "t.zip", run.Local("t.zip"), -1, null, a => order.Add("t.zip"), null);
@@ -221,15 +236,14 @@ public class DownloadManagerTests
         {
             run.Manager.debugger = run.Managers.AddComponent<DownloadDebugger>();
             run.Serve("a.png", 1000);
-            int ends = 0;
+            // No callbacks, as the four-argument Lua call gives.
             foreach (var name in new[] { "a.png", "missing.png" })
-                run.Manager.Download(run.Files, name, run.Local(name), 3, null, a => ends++, a => ends++);
+                run.Manager.Download(run.Files, name, run.Local(name), 3);
             Player.RunFrames(1);
             Assert.Contains("/a.png", GUI.Shown);
             Assert.Contains("3", GUI.Shown);
-            Assert.True(Player.RunUntil(() => ends == 2));
-            Player.RunFrames(1);
-            Assert.Equal(new[] { "", "/a.png", "Success", "/missing.png", "Status Code: 404-Not Found Message: not found", "x" }, GUI.Shown);
+            var ended = new[] { "", "/a.png", "Success", "/missing.png", "Status Code: 404-Not Found Message: not found", "x" };
+            Assert.True(Player.RunUntil(() => GUI.Shown.SequenceEqual(ended)));
 
             run.Manager.ShowOrHideDebuggerGUI();
             Player.RunFrames(1);
