@@ -60,6 +60,14 @@ public class BigFileDownloadWorker : DownloadWorker
 				case BestHTTP.HTTPRequestStates.Processing:
 					if (isFirstFragment)
 					{
+						// A server that ignores the range sends the whole file (200, not 206), so the
+						// temp file starts over instead of getting the file appended.
+						if (DownloadedSize > 0 && resp.StatusCode != 206)
+						{
+							CloseFileStream();
+							tempFileStream = new FileStream(tempFilePath, FileMode.Create);
+							DownloadedSize = 0;
+						}
 						var contentLength = resp.GetFirstHeaderValue("content-length");
 						if (!string.IsNullOrEmpty(contentLength))
 						{

@@ -156,8 +156,15 @@ public class HttpJob : IJob
             // HTTP ranges are inclusive, so the last byte asked for is endPisition - 1.
             httpRequest.AddRange(startPosition, endPisition - 1);
             response = (HttpWebResponse)httpRequest.GetResponse();
-            totalSize = (int)response.ContentLength;
-            // A missing Content-Length makes ContentLength -1, and that is also treated as done.
+            // A server that ignores the range answers 200 with the file from its first byte, not this
+            // slice.
+            if (response.StatusCode != HttpStatusCode.PartialContent)
+            {
+                throw new WebException(string.Format("Range not served: {0}", response.StatusCode));
+            }
+            // A missing Content-Length makes ContentLength -1; the bytes still wanted for the slice
+            // are then read instead.
+            totalSize = response.ContentLength < 0 ? endPisition - startPosition : (int)response.ContentLength;
             if (totalSize <= 0)
             {
                 done = true;

@@ -37,6 +37,8 @@ namespace GameServer {
         public VersionSettings Settings { get; }
         public List<string> Log { get; } = new List<string>();
         public int FailNextFileRequests;
+        /// <summary>Files are sent whole whatever the Range, or chunked without a Content-Length, as some servers do.</summary>
+        public bool IgnoreRange, Chunked;
 
         public Server(string root, VersionSettings settings, int httpPort = 0, int tcpPort = 0) {
             this.root = Path.GetFullPath(root);
@@ -145,7 +147,7 @@ namespace GameServer {
                 long total = stream.Length, start = 0, end = total - 1;
                 response.ContentType = "application/octet-stream";
                 response.AddHeader("Accept-Ranges", "bytes");
-                string[] parts = range != null && range.StartsWith("bytes=") ? range.Substring(6).Split('-') : new string[0];
+                string[] parts = range != null && range.StartsWith("bytes=") && !IgnoreRange ? range.Substring(6).Split('-') : new string[0];
                 if (parts.Length == 2 && long.TryParse(parts[0], out start)) {
                     if (long.TryParse(parts[1], out long last)) end = Math.Min(last, total - 1);
                     if (start >= total || end < start) {
@@ -157,7 +159,7 @@ namespace GameServer {
                     response.AddHeader("Content-Range", "bytes " + start + "-" + end + "/" + total);
                 }
                 long count = end - start + 1;
-                response.ContentLength64 = count;
+                if (Chunked) response.SendChunked = true; else response.ContentLength64 = count;
                 bool fail = false;
                 lock (gate) {
                     if (FailNextFileRequests > 0) {

@@ -107,6 +107,22 @@ public class DownloadManagerTests
     }
 
     [Fact]
+    public void AResumeAnsweredWithTheWholeFileStartsTheTempFileOver()
+    {
+        using (var run = new DlRun())
+        {
+            var data = run.Serve("a.zip", 100000);
+            Directory.CreateDirectory(run.Local(""));
+            File.WriteAllBytes(run.Local("a.zip") + ".temp", data.Take(1000).ToArray());
+            run.Server.IgnoreRange = true;
+            int done = 0;
+            run.Manager.Download(run.Files, "a.zip", run.Local("a.zip"), 0, null, a => done++, null);
+            Assert.True(Player.RunUntil(() => done == 1));
+            Assert.Equal(data, File.ReadAllBytes(run.Local("a.zip")));
+        }
+    }
+
+    [Fact]
     public void DownloadsWithoutCallbacksLeaveTheQueueWhenTheyEnd()
     {
         using (var run = new DlRun())

@@ -45,6 +45,17 @@ public class SegmentedDownloadTests
             Assert.Equal(JobState.Complete, merge.State);
             Assert.Equal(data, File.ReadAllBytes(run.Local("big.bin")));
             Assert.All(slices, s => Assert.False(File.Exists(s.LocalPath)));
+
+            // A slice sent chunked, without a Content-Length, is read all the same.
+            run.Server.Chunked = true;
+            var chunked = new HttpJob(run.Files + "big.bin", 2000, 3000) { LocalPath = run.Local("chunked") };
+            Assert.True(RunPipeline(pipeline, chunked));
+            Assert.Equal(data.Skip(2000).Take(3000), File.ReadAllBytes(chunked.LocalPath));
+            // A whole file sent for a range is no slice: the job fails.
+            run.Server.IgnoreRange = true;
+            var whole = new HttpJob(run.Files + "big.bin", 2000, 3000) { LocalPath = run.Local("whole") };
+            Assert.True(RunPipeline(pipeline, whole));
+            Assert.Equal(JobState.Maintenance, whole.State);
         }
     }
 }
