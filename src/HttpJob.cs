@@ -116,7 +116,7 @@ public class HttpJob : IJob
         var chunkSize = DownloadConstants.MaxDownloadSliceSize;
         try
         {
-            DownloadStats.FileContentRequest++;
+            System.Threading.Interlocked.Increment(ref DownloadStats.FileContentRequest);
             // Offsets are cast to int, so positions past int.MaxValue do not fit.
             var startPosition = (int)Head;
             var endPisition = startPosition + (int)Size;
@@ -156,8 +156,15 @@ public class HttpJob : IJob
             // HTTP ranges are inclusive, so the last byte asked for is endPisition - 1.
             httpRequest.AddRange(startPosition, endPisition - 1);
             response = (HttpWebResponse)httpRequest.GetResponse();
-            totalSize = (int)response.ContentLength;
-            // A missing Content-Length makes ContentLength -1, and that is also treated as done.
+            // A server that ignores the range answers 200 with the file from its first byte, not this
+            // slice.
+            if (response.StatusCode != HttpStatusCode.PartialContent)
+            {
+                throw new WebException(string.Format("Range not served: {0}", response.StatusCode));
+            }
+            // A missing Content-Length makes ContentLength -1; the bytes still wanted for the slice
+            // are then read instead.
+            totalSize = response.ContentLength < 0 ? endPisition - startPosition : (int)response.ContentLength;
             if (totalSize <= 0)
             {
                 done = true;
@@ -232,7 +239,7 @@ public class HttpJob : IJob
                 httpRequest = null;
             }
 
-            DownloadStats.FileContentRequest--;
+            System.Threading.Interlocked.Decrement(ref DownloadStats.FileContentRequest);
             DownloadUtil.Log("Http Job [" + Url + " ]End At: " + System.DateTime.Now.ToString("hh:mm:ss") +
                              " Thread ID:" + System.Threading.Thread.CurrentThread.ManagedThreadId);
             state = done ? JobState.Complete : JobState.Maintenance;
