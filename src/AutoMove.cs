@@ -40,7 +40,8 @@ public class AutoMove : MonoBehaviour
         if (isMoving == true)
         {
             float distCovered = (Time.time - startTime) * moveSpeed;
-            float fracJourney = distCovered / distanceTotal;
+            // A zero change is already at its end; 0/0 would put NaN into the position.
+            float fracJourney = distanceTotal > 0 ? distCovered / distanceTotal : 1f;
             transform.localPosition = Vector3.Lerp(startPoint, endPoint, fracJourney);
 
             // Stops within 0.001 units of the end; Lerp clamps the fraction at 1, so overshoot

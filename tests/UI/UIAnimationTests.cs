@@ -98,12 +98,14 @@ public class UIAnimationTests
         {
             var a = Mover("a", new Vector3(3, 0, 0), 1.5f);
             var b = Mover("b", new Vector3(0, -1, 0), 0.5f);
+            var still = Mover("still", Vector3.zero, 0.5f);
             a.transform.localPosition = new Vector3(1, 1, 0);
             Player.RunFrames(6);
             Assert.Equal(new Vector3(1, 1, 0), a.transform.localPosition);
             Player.RunFrames(24);
             Assert.InRange(a.transform.localPosition.x, 2.4f, 2.7f);
             Assert.Equal(new Vector3(0, -1, 0), b.transform.localPosition);
+            Assert.Equal(Vector3.zero, still.transform.localPosition);
             Player.RunFrames(30);
             Assert.Equal(new Vector3(4, 1, 0), a.transform.localPosition);
         }
