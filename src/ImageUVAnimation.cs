@@ -15,9 +15,11 @@ public class ImageUVAnimation : MonoBehaviour
 		if(image == null)
 		{
 			image = GetComponent<Image>();
+			// The material is shared (the default UI one when none is set), so this image scrolls
+			// its own copy and not every Image using it.
+			image.material = new Material(image.material);
 		}
 		offset += Time.deltaTime * speed;
-		// The material is shared unless replaced, so every Image using it scrolls together.
 		image.material.mainTextureOffset = offset;
 	}
 }

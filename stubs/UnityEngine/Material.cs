@@ -9,6 +9,9 @@ namespace UnityEngine
         readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
         public Color color { get; set; } = Color.white;
         public Vector2 mainTextureOffset { get; set; }
+        public Material() { }
+        /// <summary>A new material with source's values, as Unity's copy constructor makes.</summary>
+        public Material(Material source) { name = source.name; color = source.color; mainTextureOffset = source.mainTextureOffset; vectors = new Dictionary<string, Vector4>(source.vectors); }
         public void SetVector(string name, Vector4 value) { vectors[name] = value; }
         public Vector4 GetVector(string name) { return vectors.TryGetValue(name, out var v) ? v : Vector4.zero; }
     }

@@ -72,7 +72,8 @@ public class UIAnimationTests
             var own = Stage.Go("own", null, typeof(Image), typeof(ImageUVAnimation));
             own.GetComponent<Image>().material = new Material();
             own.GetComponent<ImageUVAnimation>().speed = new Vector2(1, 0);
-            Stage.Go("shared", null, typeof(Image), typeof(ImageUVAnimation)).GetComponent<ImageUVAnimation>().speed = new Vector2(0, 2);
+            var shared = Stage.Go("shared", null, typeof(Image), typeof(ImageUVAnimation));
+            shared.GetComponent<ImageUVAnimation>().speed = new Vector2(0, 2);
             var bystander = Stage.Add<Image>("bystander");
             Player.RunFrames(6);
             var offset = water.GetComponent<Renderer>().material.GetVector("_Offset");
@@ -80,7 +81,8 @@ public class UIAnimationTests
             Assert.Equal(0.1f, offset.y, 3);
             Assert.Equal(-0.6f, offset.w, 3);
             Assert.Equal(0.2f, own.GetComponent<Image>().material.mainTextureOffset.x, 3);
-            Assert.Equal(0.4f, bystander.material.mainTextureOffset.y, 3);
+            Assert.Equal(0.4f, shared.GetComponent<Image>().material.mainTextureOffset.y, 3);
+            Assert.Equal(Vector2.zero, bystander.material.mainTextureOffset);
         }
     }
 
