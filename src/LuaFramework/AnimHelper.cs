@@ -276,9 +276,7 @@ namespace LuaFramework
             }
             else
             {
-                // SetSpeedBased makes duration a speed in units per second here, while the local
-                // branch treats it as seconds.
-                tweenValue = go.transform.DOMove(to, duration).SetDelay(delay).SetSpeedBased();
+                tweenValue = go.transform.DOMove(to, duration).SetDelay(delay);
             }
 
             if (callback != null)

@@ -98,7 +98,7 @@ public class AnimHelperTests
     }
 
     [Fact]
-    public void LoopsRepeatAndDelaysWaitWhileWorldDelayedMovesGoBySpeed()
+    public void LoopsRepeatAndDelayedMovesLastTheirDuration()
     {
         using (new Stage())
         using (var lua = AssetStage.Lua())
@@ -110,7 +110,7 @@ public class AnimHelperTests
             AnimHelper.DoScaleLoop(pulse, 2f, 0.5f, 3, AssetStage.Recorder(lua, "pulsed"));
             AnimHelper.DoScaleLoop(forever, 2f, 0.5f, -1, AssetStage.Recorder(lua, "never"));
             AnimHelper.DelayMove(local, new Vector3(10, 0, 0), 1f, 0.5f, true, AssetStage.Recorder(lua, "localDone"));
-            AnimHelper.DelayMove(world, new Vector3(10, 0, 0), 5f, 0.5f, false, AssetStage.Recorder(lua, "worldDone"));
+            AnimHelper.DelayMove(world, new Vector3(10, 0, 0), 1f, 0.5f, false, AssetStage.Recorder(lua, "worldDone"));
 
             var pulses = new List<float>();
             for (int i = 0; i < 60; i++, Player.Frame())
@@ -122,9 +122,8 @@ public class AnimHelperTests
             Assert.InRange(pulses.GetRange(20, 15).Min(), 1f, 1.01f);
             Assert.Equal(new Vector3(2, 2, 2), pulse.transform.localScale);
             Assert.Equal(new Vector3(10, 0, 0), local.transform.position);
-            Assert.InRange(world.transform.position.x, 5f, 9.9f);
-            Player.RunFrames(30);
             Assert.Equal(new Vector3(10, 0, 0), world.transform.position);
+            Player.RunFrames(30);
             Assert.Equal((1.0, 1.0, 1.0, 0.0), (AssetStage.Calls(lua, "pulsed"), AssetStage.Calls(lua, "localDone"), AssetStage.Calls(lua, "worldDone"), AssetStage.Calls(lua, "never")));
         }
     }
