@@ -52,7 +52,7 @@ public class SortingOrderBatch : MonoBehaviour
 	/// </summary>
 	public void NormalizeSortingOrderToBot()
 	{
-		int minOrder = FindMinSortingOrder ( GetAllRenderers () );
+		int minOrder = FindMinSortingOrder ( GetAllRenderers (), GetAllChildCanvas () );
 		ApplyOffsetBy ( -minOrder );
 	}
 
@@ -61,7 +61,7 @@ public class SortingOrderBatch : MonoBehaviour
 	/// </summary>
 	public void NormalizeSortingOrderToTop()
 	{
-		int maxOrder = FindMaxSortingOrder ( GetAllRenderers () );
+		int maxOrder = FindMaxSortingOrder ( GetAllRenderers (), GetAllChildCanvas () );
 		ApplyOffsetBy ( -maxOrder );
 	}
 
@@ -126,7 +126,7 @@ public class SortingOrderBatch : MonoBehaviour
 		return list;
 	}
 
-	int FindMinSortingOrder( List<Renderer> rends )
+	int FindMinSortingOrder( List<Renderer> rends, List<Canvas> cavanss )
 	{
 		int minOrder = 100000;
 		if (rends != null)
@@ -139,11 +139,19 @@ public class SortingOrderBatch : MonoBehaviour
 					minOrder = curOrder;
 				}
 			}
+			// Canvases are shifted with the renderers, so their orders count too.
+			foreach (var cav in cavanss)
+			{
+				if (cav.sortingOrder < minOrder)
+				{
+					minOrder = cav.sortingOrder;
+				}
+			}
 			return minOrder;
 		}
 		return 0;
 	}
-	int FindMaxSortingOrder( List<Renderer> rends )
+	int FindMaxSortingOrder( List<Renderer> rends, List<Canvas> cavanss )
 	{
 		if (rends != null)
 		{
@@ -154,6 +162,13 @@ public class SortingOrderBatch : MonoBehaviour
 				if (curOrder > maxOrder)
 				{
 					maxOrder = curOrder;
+				}
+			}
+			foreach (var cav in cavanss)
+			{
+				if (cav.sortingOrder > maxOrder)
+				{
+					maxOrder = cav.sortingOrder;
 				}
 			}
 			return maxOrder;

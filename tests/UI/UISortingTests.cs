@@ -61,6 +61,12 @@ public class UISortingTests
             logo.GetComponent<SortingLayer>().sortingOrder = 7;
             Player.Frame();
             Assert.Equal(7, logo.GetComponent<MeshRenderer>().sortingOrder);
+
+            var uiOnly = Stage.Add<SortingOrderBatch>("ui only");
+            var panel = Stage.Add<Canvas>("panel", uiOnly.transform);
+            panel.sortingOrder = 5;
+            uiOnly.NormalizeSortingOrderToBot();
+            Assert.Equal(0, panel.sortingOrder);
         }
     }
 }
