@@ -53,7 +53,8 @@ public class TextSpacing : BaseMeshEffect
 		int vertexRealIndex = 0;
 		int vertexOffIndex = 0;
 		
-		for(int i=0,imax=text.Length; i < imax; ++i)
+		//截断或不生成面的字符使顶点少于字数*6，只处理有顶点的字符
+		for(int i=0,imax=Mathf.Min(text.Length, vertexes.Count / VERTEX_COUNT_PER_LETTER); i < imax; ++i)
 		{
 			if(i == 0 || text[i] == '\n')//处理每个换行
 			{

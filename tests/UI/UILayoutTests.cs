@@ -140,6 +140,9 @@ public class UILayoutTests
             spacing.ModifyMesh(vh);
             Assert.Equal(new[] { -1f, 11f, 17f, 29f, 41f }, LetterX(vh, 0));
             Assert.Equal(new[] { 9f, 21f, 27f, 39f, 51f }, LetterX(vh, 2));
+            vh = Letters(3);
+            spacing.ModifyMesh(vh);
+            Assert.Equal(new[] { -1f, 11f, 17f }, LetterX(vh, 0));
             spacing.ModifyMesh(new VertexHelper());
             Object.DestroyImmediate(text);
             spacing.ModifyMesh(Letters(1));
