@@ -180,6 +180,7 @@ public class LoadingSceneCtrl : MonoBehaviour
         {
             m_Percentage = sliderValue;
         }
+        m_AnimTime = animTime;
 
         if (m_CanUpdate)
         {

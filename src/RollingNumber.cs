@@ -259,9 +259,9 @@ public class RollingNumber : MonoBehaviour
 	public void FadeIn(float duration)
 	{
 		Color color = textComp.color;
-		// Only changes a local copy, so the text does not start from transparent; DOFade tweens
-		// from the current alpha.
+		// Starts from transparent; DOFade tweens from the current alpha.
 		color.a = 0;
+		textComp.color = color;
 		textComp.gameObject.SetActive(true);
 
 		textComp.DOFade(1f,duration);

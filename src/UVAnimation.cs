@@ -15,10 +15,10 @@ public class UVAnimation : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		float deltaTime = Time.deltaTime;
-		offset.x += deltaTime * speed.x % 1;
-		offset.y += deltaTime * speed.y % 1;
-		offset.z += deltaTime * speed.z % 1;
-		offset.w += deltaTime * speed.w % 1;
+		offset.x = (offset.x + deltaTime * speed.x) % 1;
+		offset.y = (offset.y + deltaTime * speed.y) % 1;
+		offset.z = (offset.z + deltaTime * speed.z) % 1;
+		offset.w = (offset.w + deltaTime * speed.w) % 1;
 		mRenderer.material.SetVector("_Offset", offset);
 	}
 }

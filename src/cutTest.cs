@@ -5,6 +5,9 @@ using UnityEngine.UI;
 
 public class cutTest : MonoBehaviour
 {
+    // The last capture shown; destroyed with its texture when the next one replaces it.
+    private Sprite shot;
+
     // Start is called before the first frame update
     void Start()
     {
@@ -31,6 +34,11 @@ public class cutTest : MonoBehaviour
         tex.Apply();
  
         Sprite spr = Sprite.Create(tex, rect, new Vector2(0,0));
+        if (shot != null) {
+            Destroy(shot.texture);
+            Destroy(shot);
+        }
+        shot = spr;
         this.GetComponent<Image>().sprite = spr;
     }
 }
