@@ -72,7 +72,8 @@ public class UIAnimationTests
             var own = Stage.Go("own", null, typeof(Image), typeof(ImageUVAnimation));
             own.GetComponent<Image>().material = new Material();
             own.GetComponent<ImageUVAnimation>().speed = new Vector2(1, 0);
-            Stage.Go("shared", null, typeof(Image), typeof(ImageUVAnimation)).GetComponent<ImageUVAnimation>().speed = new Vector2(0, 2);
+            var shared = Stage.Go("shared", null, typeof(Image), typeof(ImageUVAnimation));
+            shared.GetComponent<ImageUVAnimation>().speed = new Vector2(0, 2);
             var bystander = Stage.Add<Image>("bystander");
             Player.RunFrames(6);
             var offset = water.GetComponent<Renderer>().material.GetVector("_Offset");
@@ -80,7 +81,8 @@ public class UIAnimationTests
             Assert.Equal(0.1f, offset.y, 3);
             Assert.Equal(-0.6f, offset.w, 3);
             Assert.Equal(0.2f, own.GetComponent<Image>().material.mainTextureOffset.x, 3);
-            Assert.Equal(0.4f, bystander.material.mainTextureOffset.y, 3);
+            Assert.Equal(0.4f, shared.GetComponent<Image>().material.mainTextureOffset.y, 3);
+            Assert.Equal(Vector2.zero, bystander.material.mainTextureOffset);
         }
     }
 
@@ -98,12 +100,14 @@ public class UIAnimationTests
         {
             var a = Mover("a", new Vector3(3, 0, 0), 1.5f);
             var b = Mover("b", new Vector3(0, -1, 0), 0.5f);
+            var still = Mover("still", Vector3.zero, 0.5f);
             a.transform.localPosition = new Vector3(1, 1, 0);
             Player.RunFrames(6);
             Assert.Equal(new Vector3(1, 1, 0), a.transform.localPosition);
             Player.RunFrames(24);
             Assert.InRange(a.transform.localPosition.x, 2.4f, 2.7f);
             Assert.Equal(new Vector3(0, -1, 0), b.transform.localPosition);
+            Assert.Equal(Vector3.zero, still.transform.localPosition);
             Player.RunFrames(30);
             Assert.Equal(new Vector3(4, 1, 0), a.transform.localPosition);
         }
