@@ -156,9 +156,9 @@ public class HttpJob : IJob
             // HTTP ranges are inclusive, so the last byte asked for is endPisition - 1.
             httpRequest.AddRange(startPosition, endPisition - 1);
             response = (HttpWebResponse)httpRequest.GetResponse();
-            // A server that ignores the range answers 200 with the file from its first byte, not this
-            // slice.
-            if (response.StatusCode != HttpStatusCode.PartialContent)
+            // A server that ignores the range answers 200 with the file from its first byte, which is
+            // this slice only when the slice is the whole file.
+            if (response.StatusCode != HttpStatusCode.PartialContent && (startPosition > 0 || response.ContentLength != Size))
             {
                 throw new WebException(string.Format("Range not served: {0}", response.StatusCode));
             }
