@@ -9,7 +9,7 @@ public class BgAutoScaler : MonoBehaviour
 	/// Overscan factor: the smallest scale applied, and the 2% margin an image must exceed to be
 	/// left alone.
 	/// </summary>
-	float r0 = 1.02f;
+	float overscan = 1.02f;
 	// Use this for initialization
 	void Start ()
 	{
@@ -30,7 +30,7 @@ public class BgAutoScaler : MonoBehaviour
 		Debug.Log ("image =" + imgW + "x" + imgH);
 
 		// Runs once at Start, so a later screen size change is not handled.
-		if (imgW >= screenW * r0 && imgH >= screenH * r0)
+		if (imgW >= screenW * overscan && imgH >= screenH * overscan)
 		{
 			return;
 		}
@@ -42,11 +42,11 @@ public class BgAutoScaler : MonoBehaviour
 		// 1600x1000 gives 1.2 and 1.08, so 1.2.
 		if (scaleW >= scaleH)
 		{
-			scale = scaleW < r0 ? r0 : scaleW;
+			scale = scaleW < overscan ? overscan : scaleW;
 		}
 		else
 		{
-			scale = scaleH < r0 ? r0 : scaleH;
+			scale = scaleH < overscan ? overscan : scaleH;
 		}
 		Debug.Log ("背景图缩放比例 = " + scale);
 		image.rectTransform.localScale = new Vector3 ( scale, scale, 1f );

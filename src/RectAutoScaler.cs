@@ -8,7 +8,7 @@ public class RectAutoScaler : MonoBehaviour
 
 	public bool auto = true;
 
-	float r0 = 1.02f;
+	float overscan = 1.02f;
 
 	// Use this for initialization
 	void Start()
@@ -29,7 +29,7 @@ public class RectAutoScaler : MonoBehaviour
 		Debug.Log("rectTransform ="+rectWidth+"x"+rectHeight);
 
 		// Leaves the scale alone only when both sides already exceed the screen by the 2% margin.
-		if(rectWidth >= screenWidth * r0 && rectHeight >= screenHeight * r0)
+		if(rectWidth >= screenWidth * overscan && rectHeight >= screenHeight * overscan)
 			return;
 
 		//计算 缩放比例
@@ -42,10 +42,10 @@ public class RectAutoScaler : MonoBehaviour
 		// screen and a 1000x1600 rect the ratios are 1.08 and 1.2, so the scale is 1.2.
 		if(scaleWidth >= scaleHeight)
 		{
-			// Never scales below r0, so a rect already nearly screen-sized still grows by 2%.
-			if(scaleWidth < r0)
+			// Never scales below overscan, so a rect already nearly screen-sized still grows by 2%.
+			if(scaleWidth < overscan)
 			{
-				defScale = r0;
+				defScale = overscan;
 			}
 			else
 			{
@@ -54,9 +54,9 @@ public class RectAutoScaler : MonoBehaviour
 		}
 		else
 		{
-			if(scaleHeight < r0)
+			if(scaleHeight < overscan)
 			{
-				defScale = r0;
+				defScale = overscan;
 			}
 			else
 			{
