@@ -19,22 +19,22 @@ public class AssetsManager : MyGame.GameObjects.Components.Singleton<AssetsManag
 	/// Cached files skip the download and report success at once, with -1 and 0 in place of worker
 	/// data.
 	/// </summary>
-	public void Get(string urlBase, string urlDetail, int priority, Action<DownloadSuccessedEventArg> onSucess) {
-		Get(urlBase, urlDetail, priority, onSucess, null, null);
+	public void Get(string urlBase, string urlDetail, int priority, Action<DownloadSuccessedEventArg> onSuccess) {
+		Get(urlBase, urlDetail, priority, onSuccess, null, null);
 	}
 
 	/// <summary>
 	/// callbackCrossScene is accepted but not passed on.
 	/// </summary>
-	public void Get(string urlBase, string urlDetail, int priority, Action<DownloadSuccessedEventArg> onSucess, bool callbackCrossScene) {
-		Get(urlBase, urlDetail, priority, onSucess, null, null);
+	public void Get(string urlBase, string urlDetail, int priority, Action<DownloadSuccessedEventArg> onSuccess, bool callbackCrossScene) {
+		Get(urlBase, urlDetail, priority, onSuccess, null, null);
 	}
 
-	public void Get(string urlBase, string urlDetail, int priority, Action<DownloadSuccessedEventArg> onSucess, Action<DownloadFailedEventArg> onError) {
-		Get(urlBase, urlDetail, priority, onSucess, onError, null);
+	public void Get(string urlBase, string urlDetail, int priority, Action<DownloadSuccessedEventArg> onSuccess, Action<DownloadFailedEventArg> onError) {
+		Get(urlBase, urlDetail, priority, onSuccess, onError, null);
 	}
 
-	public void Get(string urlBase, string urlDetail, int priority, Action<DownloadSuccessedEventArg> onSucess, Action<DownloadFailedEventArg> onError, Action<DownloadProgressChangedEventArg> onUpdate)
+	public void Get(string urlBase, string urlDetail, int priority, Action<DownloadSuccessedEventArg> onSuccess, Action<DownloadFailedEventArg> onError, Action<DownloadProgressChangedEventArg> onUpdate)
 	{
 		try
 		{
@@ -43,9 +43,9 @@ public class AssetsManager : MyGame.GameObjects.Components.Singleton<AssetsManag
 			string path = GetFilePathFromStorage(urlDetail);
 			if (!string.IsNullOrEmpty(path) && System.IO.File.Exists(path))
 			{
-				if (onSucess != null)
+				if (onSuccess != null)
 				{
-					onSucess(new DownloadSuccessedEventArg(-1, DownloadUtil.BuildFullUrl(urlBase, urlDetail), path, 0));
+					onSuccess(new DownloadSuccessedEventArg(-1, DownloadUtil.BuildFullUrl(urlBase, urlDetail), path, 0));
 				}
 			}
 			else
@@ -70,9 +70,9 @@ public class AssetsManager : MyGame.GameObjects.Components.Singleton<AssetsManag
 								// so a success handler already sees it via Exist.
 								assetsStorage.Add(fixedFileName, arg.LocalPath);
 							
-							if (onSucess != null)
+							if (onSuccess != null)
 							{
-								onSucess(arg);
+								onSuccess(arg);
 							}
 						}
 							, (DownloadFailedEventArg arg) => {
@@ -91,8 +91,8 @@ public class AssetsManager : MyGame.GameObjects.Components.Singleton<AssetsManag
 			Debug.LogException(e);
 		}
 	}
-    public void ModifyListener(string url, Action<DownloadSuccessedEventArg> onSucess, Action<DownloadFailedEventArg> onError, Action<DownloadProgressChangedEventArg> onUpdate) {
-		Singleton<DownloadManager>.Instance.RepalceCallBackOfDownload(url, onUpdate, onSucess, onError);
+    public void ModifyListener(string url, Action<DownloadSuccessedEventArg> onSuccess, Action<DownloadFailedEventArg> onError, Action<DownloadProgressChangedEventArg> onUpdate) {
+		Singleton<DownloadManager>.Instance.RepalceCallBackOfDownload(url, onUpdate, onSuccess, onError);
 	}
 
 	public void Pause(string url) {

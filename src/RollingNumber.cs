@@ -22,7 +22,7 @@ public class RollingNumber : MonoBehaviour
 	//当前值
 	private double currentValue;
 	//是否显示分隔符
-	private bool seperator;
+	private bool separator;
 	//速度
 	private double rollSpeed;
 	//lua回调
@@ -138,9 +138,9 @@ public class RollingNumber : MonoBehaviour
 	/// <summary>
 	/// Only stores the flag; formatting follows thousandComma.
 	/// </summary>
-	public void SetSeparator(bool seperator)
+	public void SetSeparator(bool separator)
 	{
-		this.seperator = seperator;
+		this.separator = separator;
 	}
 
 	public void SetValue(long value)

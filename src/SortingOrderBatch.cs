@@ -19,7 +19,7 @@ public class SortingOrderBatch : MonoBehaviour
 		// A zero shift returns before any lookups or logging.
 		if (offset == 0) return;
 		List<Renderer> rends = GetAllRenderers ();
-		List<Canvas> cavanss = GetAllChildCanvas ();
+		List<Canvas> canvases = GetAllChildCanvas ();
 		Debug.Log ("开始");
 		if (rends != null)
 		{
@@ -33,10 +33,10 @@ public class SortingOrderBatch : MonoBehaviour
 			}
 		}
 
-		if (cavanss != null)
+		if (canvases != null)
 		{
 			// Canvases get the same shift as renderers so the UI keeps its place among the meshes.
-			foreach (var rend in cavanss)
+			foreach (var rend in canvases)
 			{
 				int order = rend.sortingOrder;
 				int orderTo = order + offset;
@@ -126,7 +126,7 @@ public class SortingOrderBatch : MonoBehaviour
 		return list;
 	}
 
-	int FindMinSortingOrder( List<Renderer> rends, List<Canvas> cavanss )
+	int FindMinSortingOrder( List<Renderer> rends, List<Canvas> canvases )
 	{
 		int minOrder = 100000;
 		if (rends != null)
@@ -140,7 +140,7 @@ public class SortingOrderBatch : MonoBehaviour
 				}
 			}
 			// Canvases are shifted with the renderers, so their orders count too.
-			foreach (var cav in cavanss)
+			foreach (var cav in canvases)
 			{
 				if (cav.sortingOrder < minOrder)
 				{
@@ -151,7 +151,7 @@ public class SortingOrderBatch : MonoBehaviour
 		}
 		return 0;
 	}
-	int FindMaxSortingOrder( List<Renderer> rends, List<Canvas> cavanss )
+	int FindMaxSortingOrder( List<Renderer> rends, List<Canvas> canvases )
 	{
 		if (rends != null)
 		{
@@ -164,7 +164,7 @@ public class SortingOrderBatch : MonoBehaviour
 					maxOrder = curOrder;
 				}
 			}
-			foreach (var cav in cavanss)
+			foreach (var cav in canvases)
 			{
 				if (cav.sortingOrder > maxOrder)
 				{

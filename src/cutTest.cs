@@ -18,11 +18,11 @@ public class cutTest : MonoBehaviour
     void Update()
     {
         if (Input.GetKeyDown(KeyCode.Space)) {
-            StartCoroutine(ScreenShoot());
+            StartCoroutine(ScreenShot());
         }
     }
  
-    IEnumerator ScreenShoot() {
+    IEnumerator ScreenShot() {
         // ReadPixels copies the active render target, so capture only after the frame is fully
         // drawn.
         yield return new WaitForEndOfFrame();
