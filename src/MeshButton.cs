@@ -33,7 +33,7 @@ public class MeshButton : UIBehaviour, ICanvasRaycastFilter
         {
             return true;
         }
-        bool flag = true;
+        bool inside = true;
         if (mask != null && mask.vertices != null)
         {
             Vector2 localPos;
@@ -46,8 +46,8 @@ public class MeshButton : UIBehaviour, ICanvasRaycastFilter
                 Vector3 v = this.transform.InverseTransformPoint(mask.transform.TransformPoint(x));
                 return new Vector2(v.x, v.y);
             }).ToList();
-            flag = ImageUtil.Contains(localPos, vertices);
+            inside = ImageUtil.Contains(localPos, vertices);
         }
-        return flag;
+        return inside;
     }
 }

@@ -36,7 +36,7 @@ public class RectAutoScaler : MonoBehaviour
 		float scaleWidth = screenWidth / rectWidth;
 		float scaleHeight = screenHeight / rectHeight;
 
-		float defScale = 0;
+		float scale = 0;
 
 		// Takes the larger ratio so the rect covers the screen on both axes; for a 1080x1920
 		// screen and a 1000x1600 rect the ratios are 1.08 and 1.2, so the scale is 1.2.
@@ -45,27 +45,27 @@ public class RectAutoScaler : MonoBehaviour
 			// Never scales below overscan, so a rect already nearly screen-sized still grows by 2%.
 			if(scaleWidth < overscan)
 			{
-				defScale = overscan;
+				scale = overscan;
 			}
 			else
 			{
-				defScale = scaleWidth;
+				scale = scaleWidth;
 			}
 		}
 		else
 		{
 			if(scaleHeight < overscan)
 			{
-				defScale = overscan;
+				scale = overscan;
 			}
 			else
 			{
-				defScale = scaleHeight;
+				scale = scaleHeight;
 			}
 		}
 
-		Debug.Log("节点缩放比例 = "+defScale);
+		Debug.Log("节点缩放比例 = "+scale);
 
-		rectTransform.localScale = new Vector3(defScale,defScale,1);
+		rectTransform.localScale = new Vector3(scale,scale,1);
 	}
 }

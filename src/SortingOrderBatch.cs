@@ -36,12 +36,12 @@ public class SortingOrderBatch : MonoBehaviour
 		if (canvases != null)
 		{
 			// Canvases get the same shift as renderers so the UI keeps its place among the meshes.
-			foreach (var rend in canvases)
+			foreach (var canvas in canvases)
 			{
-				int order = rend.sortingOrder;
+				int order = canvas.sortingOrder;
 				int orderTo = order + offset;
-				rend.sortingOrder = orderTo;
-				Debug.Log("处理 " + rend.gameObject + string.Format(" [{0}]->[{1}]", order, orderTo));
+				canvas.sortingOrder = orderTo;
+				Debug.Log("处理 " + canvas.gameObject + string.Format(" [{0}]->[{1}]", order, orderTo));
 			}
 		}
 		Debug.Log ("结束");
@@ -118,9 +118,9 @@ public class SortingOrderBatch : MonoBehaviour
 	{
 		Component[] cavs = base.GetComponentsInChildren ( typeof( Canvas ), true);
 		List<Canvas> list = new List<Canvas> ();
-		foreach (var rend in cavs)
+		foreach (var cav in cavs)
 		{
-			list.Add ( (Canvas)rend );
+			list.Add ( (Canvas)cav );
 		}
 		
 		return list;

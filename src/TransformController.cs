@@ -26,7 +26,7 @@ public class TransformController : MonoBehaviour {
 	private float targetWidth = 0.0f;
 	private float targetHeight = 0.0f;
 	private Vector2 targetSize = Vector2.zero;
-	private float zero = 0.001f;
+	private float tolerance = 0.001f;
 	// Update is called once per frame
 	void Update () {
 		switch (state)
@@ -77,7 +77,7 @@ public class TransformController : MonoBehaviour {
 		t += Time.deltaTime / duration;
 		
 		SetHeight(height);
-		if(Mathf.Abs(targetHeight - rect.rect.size.y) <= zero){
+		if(Mathf.Abs(targetHeight - rect.rect.size.y) <= tolerance){
 			ChangeState(TRANSFORM_STATE.NONE);
 		}
 	}
@@ -86,7 +86,7 @@ public class TransformController : MonoBehaviour {
 		float width = Mathf.Lerp(startWidth, targetWidth, t);
 		t += Time.deltaTime / duration;
 		SetWidth(width);
-		if(Mathf.Abs(targetWidth - rect.rect.size.x) <= zero){
+		if(Mathf.Abs(targetWidth - rect.rect.size.x) <= tolerance){
 			ChangeState(TRANSFORM_STATE.NONE);
 		}
 	}
