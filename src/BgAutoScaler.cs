@@ -35,8 +35,8 @@ public class BgAutoScaler : MonoBehaviour
 			return;
 		}
 
-		float scaleW = (float)screenW / imgW;
-		float scaleH = (float)screenH / imgH;
+		float scaleW = screenW / imgW;
+		float scaleH = screenH / imgH;
 		float scale = 1;
 		// The larger ratio makes the image cover both dimensions. Example: screen 1920x1080, image
 		// 1600x1000 gives 1.2 and 1.08, so 1.2.

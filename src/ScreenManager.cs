@@ -19,7 +19,7 @@ public static class ScreenManager
 		//获取设计长宽比
 		int _designWidth = 1920;
 		int _designHeight = 1080;
-		float _designAspectRatio = (float)_designWidth / (float)_designHeight;
+		float _designAspectRatio = (float)_designWidth / _designHeight;
 		Debug.Log(string.Format("设计长[{1}] 设计宽[{2}] 设计长宽比[{0}]", _designAspectRatio,_designWidth,_designHeight));
 		return _designAspectRatio;
 	}
@@ -31,7 +31,7 @@ public static class ScreenManager
 		//获取实际长宽比
 		int _deviceWidth = Screen.width;
 		int _deviceHeight = Screen.height;
-		float _deviceAspectRatio = (float)_deviceWidth / (float)_deviceHeight;
+		float _deviceAspectRatio = (float)_deviceWidth / _deviceHeight;
 		Debug.Log(string.Format("实际长[{1}] 实际宽[{2}] 实际长宽比[{0}]", _deviceAspectRatio,_deviceWidth,_deviceHeight));
 		return _deviceAspectRatio;
 	}

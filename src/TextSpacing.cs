@@ -99,10 +99,10 @@ public class TextSpacing : BaseMeshEffect
 				vertexes[vertexOffIndex] = vertex;
 				
 				if(vertexOffIndex % 6 <= 2)
-					vh.SetUIVertex(vertex,  (int)(vertexOffIndex / 6) * 4 + vertexOffIndex % 6);
+					vh.SetUIVertex(vertex,  (vertexOffIndex / 6) * 4 + vertexOffIndex % 6);
 				
 				if(vertexOffIndex % 6 == 4)
-					vh.SetUIVertex(vertex,  (int)(vertexOffIndex / 6) * 4 + vertexOffIndex % 6 - 1);
+					vh.SetUIVertex(vertex,  (vertexOffIndex / 6) * 4 + vertexOffIndex % 6 - 1);
 			}
 		}
 		
