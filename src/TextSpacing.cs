@@ -98,11 +98,11 @@ public class TextSpacing : BaseMeshEffect
 				vertex.position += new Vector3( totalOffset + perOffSet, 0, 0);
 				vertexes[vertexOffIndex] = vertex;
 				
-				if(vertexOffIndex % 6 <= 2)
-					vh.SetUIVertex(vertex,  (vertexOffIndex / 6) * 4 + vertexOffIndex % 6);
+				if(vertexOffIndex % VERTEX_COUNT_PER_LETTER <= 2)
+					vh.SetUIVertex(vertex,  (vertexOffIndex / VERTEX_COUNT_PER_LETTER) * 4 + vertexOffIndex % VERTEX_COUNT_PER_LETTER);
 				
-				if(vertexOffIndex % 6 == 4)
-					vh.SetUIVertex(vertex,  (vertexOffIndex / 6) * 4 + vertexOffIndex % 6 - 1);
+				if(vertexOffIndex % VERTEX_COUNT_PER_LETTER == 4)
+					vh.SetUIVertex(vertex,  (vertexOffIndex / VERTEX_COUNT_PER_LETTER) * 4 + vertexOffIndex % VERTEX_COUNT_PER_LETTER - 1);
 			}
 		}
 		
