@@ -44,10 +44,10 @@ public class ScrollReuse : MonoBehaviour
     {
 
         var objs = tbl.ToArray();
-        var v = m_Rect.sizeDelta;
+        var size = m_Rect.sizeDelta;
         // Content height fits every row plus 16 units of padding; items are appended, so calling
         // twice without ClearChildItem duplicates them.
-        m_Rect.sizeDelta = new Vector2(v.x, m_ItemPosY * objs.Length + 16);
+        m_Rect.sizeDelta = new Vector2(size.x, m_ItemPosY * objs.Length + 16);
         foreach (var item in objs)
         {
             m_Items.Add((GameObject)item);
