@@ -8,7 +8,7 @@ public class RectAutoScaler : MonoBehaviour
 
 	public bool auto = true;
 
-	float r0 = 1.02f;
+	float overscan = 1.02f;
 
 	// Use this for initialization
 	void Start()
@@ -29,43 +29,43 @@ public class RectAutoScaler : MonoBehaviour
 		Debug.Log("rectTransform ="+rectWidth+"x"+rectHeight);
 
 		// Leaves the scale alone only when both sides already exceed the screen by the 2% margin.
-		if(rectWidth >= screenWidth * r0 && rectHeight >= screenHeight * r0)
+		if(rectWidth >= screenWidth * overscan && rectHeight >= screenHeight * overscan)
 			return;
 
 		//计算 缩放比例
 		float scaleWidth = screenWidth / rectWidth;
 		float scaleHeight = screenHeight / rectHeight;
 
-		float defScale = 0;
+		float scale = 0;
 
 		// Takes the larger ratio so the rect covers the screen on both axes; for a 1080x1920
 		// screen and a 1000x1600 rect the ratios are 1.08 and 1.2, so the scale is 1.2.
 		if(scaleWidth >= scaleHeight)
 		{
-			// Never scales below r0, so a rect already nearly screen-sized still grows by 2%.
-			if(scaleWidth < r0)
+			// Never scales below overscan, so a rect already nearly screen-sized still grows by 2%.
+			if(scaleWidth < overscan)
 			{
-				defScale = r0;
+				scale = overscan;
 			}
 			else
 			{
-				defScale = scaleWidth;
+				scale = scaleWidth;
 			}
 		}
 		else
 		{
-			if(scaleHeight < r0)
+			if(scaleHeight < overscan)
 			{
-				defScale = r0;
+				scale = overscan;
 			}
 			else
 			{
-				defScale = scaleHeight;
+				scale = scaleHeight;
 			}
 		}
 
-		Debug.Log("节点缩放比例 = "+defScale);
+		Debug.Log("节点缩放比例 = "+scale);
 
-		rectTransform.localScale = new Vector3(defScale,defScale,1);
+		rectTransform.localScale = new Vector3(scale,scale,1);
 	}
 }

@@ -19,7 +19,7 @@ public class SortingOrderBatch : MonoBehaviour
 		// A zero shift returns before any lookups or logging.
 		if (offset == 0) return;
 		List<Renderer> rends = GetAllRenderers ();
-		List<Canvas> cavanss = GetAllChildCanvas ();
+		List<Canvas> canvases = GetAllChildCanvas ();
 		Debug.Log ("开始");
 		if (rends != null)
 		{
@@ -33,15 +33,15 @@ public class SortingOrderBatch : MonoBehaviour
 			}
 		}
 
-		if (cavanss != null)
+		if (canvases != null)
 		{
 			// Canvases get the same shift as renderers so the UI keeps its place among the meshes.
-			foreach (var rend in cavanss)
+			foreach (var canvas in canvases)
 			{
-				int order = rend.sortingOrder;
+				int order = canvas.sortingOrder;
 				int orderTo = order + offset;
-				rend.sortingOrder = orderTo;
-				Debug.Log("处理 " + rend.gameObject + string.Format(" [{0}]->[{1}]", order, orderTo));
+				canvas.sortingOrder = orderTo;
+				Debug.Log("处理 " + canvas.gameObject + string.Format(" [{0}]->[{1}]", order, orderTo));
 			}
 		}
 		Debug.Log ("结束");
@@ -118,15 +118,15 @@ public class SortingOrderBatch : MonoBehaviour
 	{
 		Component[] cavs = base.GetComponentsInChildren ( typeof( Canvas ), true);
 		List<Canvas> list = new List<Canvas> ();
-		foreach (var rend in cavs)
+		foreach (var cav in cavs)
 		{
-			list.Add ( (Canvas)rend );
+			list.Add ( (Canvas)cav );
 		}
 		
 		return list;
 	}
 
-	int FindMinSortingOrder( List<Renderer> rends, List<Canvas> cavanss )
+	int FindMinSortingOrder( List<Renderer> rends, List<Canvas> canvases )
 	{
 		int minOrder = 100000;
 		if (rends != null)
@@ -140,7 +140,7 @@ public class SortingOrderBatch : MonoBehaviour
 				}
 			}
 			// Canvases are shifted with the renderers, so their orders count too.
-			foreach (var cav in cavanss)
+			foreach (var cav in canvases)
 			{
 				if (cav.sortingOrder < minOrder)
 				{
@@ -151,7 +151,7 @@ public class SortingOrderBatch : MonoBehaviour
 		}
 		return 0;
 	}
-	int FindMaxSortingOrder( List<Renderer> rends, List<Canvas> cavanss )
+	int FindMaxSortingOrder( List<Renderer> rends, List<Canvas> canvases )
 	{
 		if (rends != null)
 		{
@@ -164,7 +164,7 @@ public class SortingOrderBatch : MonoBehaviour
 					maxOrder = curOrder;
 				}
 			}
-			foreach (var cav in cavanss)
+			foreach (var cav in canvases)
 			{
 				if (cav.sortingOrder > maxOrder)
 				{
