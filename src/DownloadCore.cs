@@ -61,7 +61,7 @@ public class DownloadCore
             }
             else
             {
-                this.AddWorkerToDumplicateQueue(newWorker);
+                this.AddWorkerToDuplicateQueue(newWorker);
             }
 
             return newWorker;
@@ -174,7 +174,7 @@ public class DownloadCore
             {
                 // Duplicates are promoted first, so a URL whose worker finished on the last tick
                 // can start again in this same tick.
-                this.DownloadDumplicateWorker();
+                this.DownloadDuplicateWorker();
                 this.UpdateRunningWorker();
                 this.RetryWorkersInRetryingQueue();
                 this.StartDownloadIfAnyThreadIsAvailable();
@@ -499,7 +499,7 @@ public class DownloadCore
     // Why not duplicate worker append to  waiting queue?. 
     // This method: download callback could be added, job is harmless.
     // waiting queue: download callback could be added, and job may be redundant 
-    private void AddWorkerToDumplicateQueue(DownloadWorker worker)
+    private void AddWorkerToDuplicateQueue(DownloadWorker worker)
     {
         this.duplicateWorkersQueue.Add(worker);
     }
@@ -669,7 +669,7 @@ public class DownloadCore
             }
         }
     }
-    private void DownloadDumplicateWorker()
+    private void DownloadDuplicateWorker()
     {
         this.tempWorkerContainer.Clear();
         foreach (DownloadWorker worker in this.duplicateWorkersQueue)
@@ -685,9 +685,9 @@ public class DownloadCore
                 this.tempWorkerContainer.Add(worker);
             }
         }
-        foreach (DownloadWorker dumplicateWorker in this.tempWorkerContainer)
+        foreach (DownloadWorker duplicateWorker in this.tempWorkerContainer)
         {
-            this.duplicateWorkersQueue.Remove(dumplicateWorker);
+            this.duplicateWorkersQueue.Remove(duplicateWorker);
         }
     }
 

@@ -119,7 +119,7 @@ public class HttpJob : IJob
             System.Threading.Interlocked.Increment(ref DownloadStats.FileContentRequest);
             // Offsets are cast to int, so positions past int.MaxValue do not fit.
             var startPosition = (int)Head;
-            var endPisition = startPosition + (int)Size;
+            var endPosition = startPosition + (int)Size;
             if (File.Exists(LocalPath))
             {
                 // OpenWrite neither truncates nor moves to the end. The bytes already in the file
@@ -129,7 +129,7 @@ public class HttpJob : IJob
                 startPosition += localStreamIncrement;
                 // Treated as finished when the local file already holds a full slice or the resume
                 // point reached the end. Returning still runs finally, which sets Complete.
-                if (localWritingStream.Length >= chunkSize || startPosition == endPisition)
+                if (localWritingStream.Length >= chunkSize || startPosition == endPosition)
                 {
                     done = true;
                     totalSize = chunkSize;
@@ -153,8 +153,8 @@ public class HttpJob : IJob
             httpRequest.Proxy = null;
             httpRequest.Timeout = 60000;
             httpRequest.ReadWriteTimeout = 60000;
-            // HTTP ranges are inclusive, so the last byte asked for is endPisition - 1.
-            httpRequest.AddRange(startPosition, endPisition - 1);
+            // HTTP ranges are inclusive, so the last byte asked for is endPosition - 1.
+            httpRequest.AddRange(startPosition, endPosition - 1);
             response = (HttpWebResponse)httpRequest.GetResponse();
             // A server that ignores the range answers 200 with the file from its first byte, which is
             // this slice only when the slice is the whole file.
@@ -164,11 +164,11 @@ public class HttpJob : IJob
             }
             // A missing Content-Length makes ContentLength -1; the bytes still wanted for the slice
             // are then read instead.
-            totalSize = response.ContentLength < 0 ? endPisition - startPosition : (int)response.ContentLength;
+            totalSize = response.ContentLength < 0 ? endPosition - startPosition : (int)response.ContentLength;
             if (totalSize <= 0)
             {
                 done = true;
-                downloadedSize = endPisition - startPosition;
+                downloadedSize = endPosition - startPosition;
                 DownloadUtil.Log(string.Format("{0} has downloaded! Local:{1} Remote:{2}", LocalPath,
                     localWritingStream.Length, totalSize));
                 return;

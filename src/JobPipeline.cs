@@ -34,7 +34,7 @@ public class JobPipeline
 
     public void AbortAndRemoveJobOfGroup(int groupID)
     {
-        List<IJob> toRem = new List<IJob>();
+        List<IJob> toRemove = new List<IJob>();
         foreach (var item in pipeline)
         {
             if (item.ID == groupID)
@@ -45,13 +45,13 @@ public class JobPipeline
                     item.Abort();
                 }
 
-                toRem.Add(item);
+                toRemove.Add(item);
             }
         }
 
         // Matching jobs are removed whatever their state; only Waiting and Working ones get Abort
         // first.
-        pipeline.RemoveAll(toRem.Contains);
+        pipeline.RemoveAll(toRemove.Contains);
     }
 
     public void Update()

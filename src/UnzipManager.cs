@@ -113,7 +113,7 @@ public class UnzipManager : Singleton<UnzipManager>
         ZipEntry zipEntry = null;
         FileStream streamWriter = null;
         string curFile = zipper.Dst;
-        ZipInputStream s = null;
+        ZipInputStream zipStream = null;
         // This sets a process-wide static, so it affects every other SharpZipLib use too.
         ZipConstants.DefaultCodePage = System.Text.Encoding.UTF8.CodePage;
         try
@@ -124,11 +124,11 @@ public class UnzipManager : Singleton<UnzipManager>
                 Directory.CreateDirectory(directoryName);
             }
             var fileStream = File.Open(zipper.Src, FileMode.Open);
-            s = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(fileStream);
+            zipStream = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(fileStream);
             // The unpacked total isn't read from the archive. It is guessed as 1.5 times the
             // compressed file length.
             zipper.TotalZipSize = Mathf.FloorToInt((float)fileStream.Length * 1.5f);
-            while ((zipEntry = s.GetNextEntry()) != null)
+            while ((zipEntry = zipStream.GetNextEntry()) != null)
             {
                 if (String.IsNullOrEmpty(zipEntry.Name))
                     continue;
@@ -169,7 +169,7 @@ public class UnzipManager : Singleton<UnzipManager>
                 byte[] bytes = new byte[size];
                 while (true)
                 {
-                    size = s.Read(bytes, 0, bytes.Length);
+                    size = zipStream.Read(bytes, 0, bytes.Length);
                     // Read returns 0 at the end of an entry, so this add is harmless on the final
                     // pass.
                     zipper.UnzipSize += size;
@@ -202,10 +202,10 @@ public class UnzipManager : Singleton<UnzipManager>
                 streamWriter.Dispose();
             }
 
-            if (s != null)
+            if (zipStream != null)
             {
-                s.Close();
-                s.Dispose();
+                zipStream.Close();
+                zipStream.Dispose();
             }
 
             if (zipEntry != null)
