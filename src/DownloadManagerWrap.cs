@@ -42,67 +42,67 @@ public class DownloadManagerWrap
 			if (num == 4)
 			{
 				DownloadManager downloadManager = (DownloadManager)ToLua.CheckObject<DownloadManager>(L, 1);
-				string url2 = ToLua.CheckString(L, 2);
-				string saveFilePath2 = ToLua.CheckString(L, 3);
-				string savedFileName2 = ToLua.CheckString(L, 4);
-				DownloadWorker o = downloadManager.Download(url2, saveFilePath2, savedFileName2, 0, null, null, null);
+				string urlBase = ToLua.CheckString(L, 2);
+				string urlDetail = ToLua.CheckString(L, 3);
+				string localPath = ToLua.CheckString(L, 4);
+				DownloadWorker o = downloadManager.Download(urlBase, urlDetail, localPath, 0, null, null, null);
 				ToLua.PushObject(L, o);
 				result = 1;
 			}
 			else if (num == 5)
 			{
 				DownloadManager downloadManager2 = (DownloadManager)ToLua.CheckObject<DownloadManager>(L, 1);
-				string url4 = ToLua.CheckString(L, 2);
-				string saveFilePath3 = ToLua.CheckString(L, 3);
-				string savedFileName3 = ToLua.CheckString(L, 4);
-				int maxDownloadSpeedKBPerSec;
+				string urlBase = ToLua.CheckString(L, 2);
+				string urlDetail = ToLua.CheckString(L, 3);
+				string localPath = ToLua.CheckString(L, 4);
+				int priority;
 				// A Lua number is truncated toward zero by the int cast, so 1.9 becomes 1.
-				maxDownloadSpeedKBPerSec = (int)LuaDLL.luaL_checknumber(L, 5);
-				DownloadWorker o2 = downloadManager2.Download(url4, saveFilePath3, savedFileName3, maxDownloadSpeedKBPerSec, null, null, null);
+				priority = (int)LuaDLL.luaL_checknumber(L, 5);
+				DownloadWorker o2 = downloadManager2.Download(urlBase, urlDetail, localPath, priority, null, null, null);
 				ToLua.PushObject(L, o2);
 				result = 1;
 			}
 			else if (num == 6)
 			{
 				DownloadManager downloadManager3 = (DownloadManager)ToLua.CheckObject<DownloadManager>(L, 1);
-				string url5 = ToLua.CheckString(L, 2);
-				string saveFilePath4 = ToLua.CheckString(L, 3);
-				string savedFileName4 = ToLua.CheckString(L, 4);
-				int maxDownloadSpeedKBPerSec2;
-				maxDownloadSpeedKBPerSec2 = (int)LuaDLL.luaL_checknumber(L, 5);
+				string urlBase = ToLua.CheckString(L, 2);
+				string urlDetail = ToLua.CheckString(L, 3);
+				string localPath = ToLua.CheckString(L, 4);
+				int priority;
+				priority = (int)LuaDLL.luaL_checknumber(L, 5);
 				// CheckDelegate turns a Lua function into a C# Action, so the callback runs
 				// whenever DownloadManager invokes it.
 				Action<DownloadProgressChangedEventArg> action = (Action<DownloadProgressChangedEventArg>)ToLua.CheckDelegate<Action<DownloadProgressChangedEventArg>>(L, 6);
-				DownloadWorker o3 = downloadManager3.Download(url5, saveFilePath4, savedFileName4, maxDownloadSpeedKBPerSec2, action, null, null);
+				DownloadWorker o3 = downloadManager3.Download(urlBase, urlDetail, localPath, priority, action, null, null);
 				ToLua.PushObject(L, o3);
 				result = 1;
 			}
 			else if (num == 7)
 			{
 				DownloadManager downloadManager4 = (DownloadManager)ToLua.CheckObject<DownloadManager>(L, 1);
-				string url7 = ToLua.CheckString(L, 2);
-				string saveFilePath5 = ToLua.CheckString(L, 3);
-				string savedFileName5 = ToLua.CheckString(L, 4);
-				int maxDownloadSpeedKBPerSec3;
-				maxDownloadSpeedKBPerSec3 = (int)LuaDLL.luaL_checknumber(L, 5);
+				string urlBase = ToLua.CheckString(L, 2);
+				string urlDetail = ToLua.CheckString(L, 3);
+				string localPath = ToLua.CheckString(L, 4);
+				int priority;
+				priority = (int)LuaDLL.luaL_checknumber(L, 5);
 				Action<DownloadProgressChangedEventArg> action2 = (Action<DownloadProgressChangedEventArg>)ToLua.CheckDelegate<Action<DownloadProgressChangedEventArg>>(L, 6);
 				Action<DownloadSuccessedEventArg> action3 = (Action<DownloadSuccessedEventArg>)ToLua.CheckDelegate<Action<DownloadSuccessedEventArg>>(L, 7);
-				DownloadWorker o4 = downloadManager4.Download(url7, saveFilePath5, savedFileName5, maxDownloadSpeedKBPerSec3, action2, action3, null);
+				DownloadWorker o4 = downloadManager4.Download(urlBase, urlDetail, localPath, priority, action2, action3, null);
 				ToLua.PushObject(L, o4);
 				result = 1;
 			}
 			else if (num == 8)
 			{
 				DownloadManager downloadManager5 = (DownloadManager)ToLua.CheckObject<DownloadManager>(L, 1);
-				string url9 = ToLua.CheckString(L, 2);
-				string saveFilePath6 = ToLua.CheckString(L, 3);
-				string savedFileName6 = ToLua.CheckString(L, 4);
-				int maxDownloadSpeedKBPerSec4;
-				maxDownloadSpeedKBPerSec4 = (int)LuaDLL.luaL_checknumber(L, 5);
+				string urlBase = ToLua.CheckString(L, 2);
+				string urlDetail = ToLua.CheckString(L, 3);
+				string localPath = ToLua.CheckString(L, 4);
+				int priority;
+				priority = (int)LuaDLL.luaL_checknumber(L, 5);
 				Action<DownloadProgressChangedEventArg> action4 = (Action<DownloadProgressChangedEventArg>)ToLua.CheckDelegate<Action<DownloadProgressChangedEventArg>>(L, 6);
 				Action<DownloadSuccessedEventArg> action5 = (Action<DownloadSuccessedEventArg>)ToLua.CheckDelegate<Action<DownloadSuccessedEventArg>>(L, 7);
 				Action<DownloadFailedEventArg> action6 = (Action<DownloadFailedEventArg>)ToLua.CheckDelegate<Action<DownloadFailedEventArg>>(L, 8);
-				DownloadWorker o5 = downloadManager5.Download(url9, saveFilePath6, savedFileName6, maxDownloadSpeedKBPerSec4, action4, action5, action6);
+				DownloadWorker o5 = downloadManager5.Download(urlBase, urlDetail, localPath, priority, action4, action5, action6);
 				ToLua.PushObject(L, o5);
 				result = 1;
 			}
@@ -132,42 +132,42 @@ public class DownloadManagerWrap
 			if (num == 2)
 			{
 				DownloadManager downloadManager = (DownloadManager)ToLua.CheckObject<DownloadManager>(L, 1);
-				string downloadId;
-				downloadId = ToLua.CheckString(L, 2);
-				bool flag = downloadManager.RepalceCallBackOfDownload(downloadId, null, null, null);
+				string url;
+				url = ToLua.CheckString(L, 2);
+				bool flag = downloadManager.RepalceCallBackOfDownload(url, null, null, null);
 				LuaDLL.lua_pushboolean(L, flag);
 				result = 1;
 			}
 			else if (num == 3)
 			{
 				DownloadManager downloadManager2 = (DownloadManager)ToLua.CheckObject<DownloadManager>(L, 1);
-				string downloadId2;
-				downloadId2 = ToLua.CheckString(L, 2);
+				string url;
+				url = ToLua.CheckString(L, 2);
 				Action<DownloadProgressChangedEventArg> action = (Action<DownloadProgressChangedEventArg>)ToLua.CheckDelegate<Action<DownloadProgressChangedEventArg>>(L, 3);
-				bool flag2 = downloadManager2.RepalceCallBackOfDownload(downloadId2, action, null, null);
+				bool flag2 = downloadManager2.RepalceCallBackOfDownload(url, action, null, null);
 				LuaDLL.lua_pushboolean(L, flag2);
 				result = 1;
 			}
 			else if (num == 4)
 			{
 				DownloadManager downloadManager3 = (DownloadManager)ToLua.CheckObject<DownloadManager>(L, 1);
-				string downloadId3;
-				downloadId3 = ToLua.CheckString(L, 2);
+				string url;
+				url = ToLua.CheckString(L, 2);
 				Action<DownloadProgressChangedEventArg> action2 = (Action<DownloadProgressChangedEventArg>)ToLua.CheckDelegate<Action<DownloadProgressChangedEventArg>>(L, 3);
 				Action<DownloadSuccessedEventArg> action3 = (Action<DownloadSuccessedEventArg>)ToLua.CheckDelegate<Action<DownloadSuccessedEventArg>>(L, 4);
-				bool flag3 = downloadManager3.RepalceCallBackOfDownload(downloadId3, action2, action3, null);
+				bool flag3 = downloadManager3.RepalceCallBackOfDownload(url, action2, action3, null);
 				LuaDLL.lua_pushboolean(L, flag3);
 				result = 1;
 			}
 			else if (num == 5)
 			{
 				DownloadManager downloadManager4 = (DownloadManager)ToLua.CheckObject<DownloadManager>(L, 1);
-				string downloadId4;
-				downloadId4 = ToLua.CheckString(L, 2);
+				string url;
+				url = ToLua.CheckString(L, 2);
 				Action<DownloadProgressChangedEventArg> action4 = (Action<DownloadProgressChangedEventArg>)ToLua.CheckDelegate<Action<DownloadProgressChangedEventArg>>(L, 3);
 				Action<DownloadSuccessedEventArg> action5 = (Action<DownloadSuccessedEventArg>)ToLua.CheckDelegate<Action<DownloadSuccessedEventArg>>(L, 4);
 				Action<DownloadFailedEventArg> action6 = (Action<DownloadFailedEventArg>)ToLua.CheckDelegate<Action<DownloadFailedEventArg>>(L, 5);
-				bool flag4 = downloadManager4.RepalceCallBackOfDownload(downloadId4, action4, action5, action6);
+				bool flag4 = downloadManager4.RepalceCallBackOfDownload(url, action4, action5, action6);
 				LuaDLL.lua_pushboolean(L, flag4);
 				result = 1;
 			}
@@ -193,10 +193,10 @@ public class DownloadManagerWrap
 			// call.
 			ToLua.CheckArgsCount(L, 3);
 			DownloadManager downloadManager = (DownloadManager)ToLua.CheckObject<DownloadManager>(L, 1);
-			string downloadId;
-			downloadId = ToLua.CheckString(L, 2);
+			string url;
+			url = ToLua.CheckString(L, 2);
 			DownloadQueryResult downloadQueryResult = null;
-			bool flag = downloadManager.QueryDownloadState(downloadId, out downloadQueryResult);
+			bool flag = downloadManager.QueryDownloadState(url, out downloadQueryResult);
 			LuaDLL.lua_pushboolean(L, flag);
 			ToLua.PushObject(L, downloadQueryResult);
 			// 2 tells Lua two values were pushed: the flag and the result object.
@@ -217,9 +217,9 @@ public class DownloadManagerWrap
 		{
 			ToLua.CheckArgsCount(L, 2);
 			DownloadManager downloadManager = (DownloadManager)ToLua.CheckObject<DownloadManager>(L, 1);
-			string downloadId;
-			downloadId = ToLua.CheckString(L, 2);
-			downloadManager.PauseDownload(downloadId);
+			string url;
+			url = ToLua.CheckString(L, 2);
+			downloadManager.PauseDownload(url);
 			// Nothing is pushed, so a Lua caller receives no return values.
 			result = 0;
 		}
@@ -238,9 +238,9 @@ public class DownloadManagerWrap
 		{
 			ToLua.CheckArgsCount(L, 2);
 			DownloadManager downloadManager = (DownloadManager)ToLua.CheckObject<DownloadManager>(L, 1);
-			string downloadId;
-			downloadId = ToLua.CheckString(L, 2);
-			downloadManager.ResumeDownload(downloadId);
+			string url;
+			url = ToLua.CheckString(L, 2);
+			downloadManager.ResumeDownload(url);
 			result = 0;
 		}
 		catch (Exception e)
@@ -258,9 +258,9 @@ public class DownloadManagerWrap
 		{
 			ToLua.CheckArgsCount(L, 2);
 			DownloadManager downloadManager = (DownloadManager)ToLua.CheckObject<DownloadManager>(L, 1);
-			string downloadId;
-			downloadId = ToLua.CheckString(L, 2);
-			downloadManager.StopDownload(downloadId);
+			string url;
+			url = ToLua.CheckString(L, 2);
+			downloadManager.StopDownload(url);
 			result = 0;
 		}
 		catch (Exception e)
@@ -278,11 +278,11 @@ public class DownloadManagerWrap
 		{
 			ToLua.CheckArgsCount(L, 3);
 			DownloadManager downloadManager = (DownloadManager)ToLua.CheckObject<DownloadManager>(L, 1);
-			string url;
-			string saveFilePath;
-			url = ToLua.CheckString(L, 2);
-			saveFilePath = ToLua.CheckString(L, 3);
-			downloadManager.StartImmediately(url, saveFilePath);
+			string urlBase;
+			string urlDetail;
+			urlBase = ToLua.CheckString(L, 2);
+			urlDetail = ToLua.CheckString(L, 3);
+			downloadManager.StartImmediately(urlBase, urlDetail);
 			result = 0;
 		}
 		catch (Exception e)

@@ -90,8 +90,8 @@ public class WriteFilesWrap
         try
         {
             ToLua.CheckArgsCount(L, 1);
-            string endFilePath = ToLua.CheckString(L, 1);
-            string o = WriteFiles.WriteFrameToFile(endFilePath);
+            string txt = ToLua.CheckString(L, 1);
+            string o = WriteFiles.WriteFrameToFile(txt);
             LuaDLL.lua_pushstring(L, o);
             return 1;
         }
