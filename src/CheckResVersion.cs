@@ -38,9 +38,9 @@ public class CheckResVersion : StartupTask
 
     public void GetUpdateHttpCompleted(CheckUpdateHttpRequest.OutputStruct outputStruct)
     {
-        int statueCoude = outputStruct.code;
+        int statusCode = outputStruct.code;
         string errorStr = string.Empty;
-        switch (statueCoude)
+        switch (statusCode)
         {
             case 0:
                 CheckUpdateHttpRequest.VersionData versionData;

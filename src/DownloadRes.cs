@@ -152,7 +152,7 @@ public class DownloadRes : StartupTask
     }
     #endregion
     #region 解压缩及其它
-    public bool DecompressZip(string zip_dir, string dest_dir)
+    public bool DecompressZip(string zip_path, string dest_dir)
     {
         bool saveResult = true;
         Debug.Log("开始解压：" + dest_dir);
@@ -160,7 +160,7 @@ public class DownloadRes : StartupTask
         {
             Directory.CreateDirectory(dest_dir);
         }
-        Singleton<UnzipManager>.Instance.Unzip(zip_dir, dest_dir, UnZIPSuc, UnZIPFailed, UnZIPUpdate);
+        Singleton<UnzipManager>.Instance.Unzip(zip_path, dest_dir, UnZIPSuc, UnZIPFailed, UnZIPUpdate);
         return saveResult;
     }
 
@@ -189,7 +189,7 @@ public class DownloadRes : StartupTask
         });
     }
 
-    private void UnZIPUpdate(float process)
+    private void UnZIPUpdate(float progress)
     {
 
     }

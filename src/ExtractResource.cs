@@ -164,15 +164,15 @@ public class ExtractResource : StartupTask
 				continue;
 			}
 
-			string[] fs = file.Split('|');
-			infile = resPath + fs[0];
-			outfile = dataPath + fs[0];
+			string[] parts = file.Split('|');
+			infile = resPath + parts[0];
+			outfile = dataPath + parts[0];
 
 			// index counts only copied files but total counts every line, so progress may stay
 			// well below 100 until the final call sets it.
 			workflow.OnProgress(this, index++ * 100 / total);
 
-			message = "正在解包文件:>" + fs[0];
+			message = "正在解包文件:>" + parts[0];
 
 			string dir = Path.GetDirectoryName(outfile);
 			if (!Directory.Exists(dir))

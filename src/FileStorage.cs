@@ -137,11 +137,11 @@ public class FileStorage
     /// 转换到存储地址
     /// </summary>
     /// <returns>The to storage local.</returns>
-    /// <param name="realtivePath">Realtive path.</param>
-    public string ConvertToStorageLocal(string realtivePath)
+    /// <param name="relativePath">Relative path.</param>
+    public string ConvertToStorageLocal(string relativePath)
     {
-        // Path.Combine returns realtivePath unchanged when it is already rooted.
-        return Path.Combine(Directory, realtivePath);
+        // Path.Combine returns relativePath unchanged when it is already rooted.
+        return Path.Combine(Directory, relativePath);
     }
 
     /// <summary>
@@ -172,10 +172,10 @@ public class FileStorage
 
             // An existing entry is updated in place, so a StorageFileInfo already returned by
             // TryGet sees the new values.
-            var oInfo = storageInfo[asset];
-            oInfo.path = file;
-            oInfo.createTime = System.DateTime.Now.Ticks;
-            oInfo.size = fileInfo.Length;
+            var entry = storageInfo[asset];
+            entry.path = file;
+            entry.createTime = System.DateTime.Now.Ticks;
+            entry.size = fileInfo.Length;
         }
     }
 

@@ -98,11 +98,11 @@ public class RuntimeLog : MonoBehaviour
         if (s.Length > TXT_MAX_LENGTH)
         {
             s = s.Substring(0, TXT_MAX_LENGTH);
-            int starIndex = s.LastIndexOf(color_begin);
+            int startIndex = s.LastIndexOf(color_begin);
             int endIndex = s.LastIndexOf(color_end);
-            if (endIndex < starIndex)
+            if (endIndex < startIndex)
             {
-                if (starIndex >= 0)
+                if (startIndex >= 0)
                 {
                     s += "\n\r ... ..." + color_end;
                 }

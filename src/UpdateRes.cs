@@ -92,8 +92,8 @@ public class UpdateRes
 
 		try
         {
-			System.IO.Stream fileStream = new System.IO.MemoryStream(ZipByte);
-            zipInputStream = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(fileStream);
+			System.IO.Stream stream = new System.IO.MemoryStream(ZipByte);
+            zipInputStream = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(stream);
             if (!string.IsNullOrEmpty(password))
 				zipInputStream.Password = password;
 

@@ -67,10 +67,10 @@ public class WriteFiles
         }
     }
 
-    public void Log(LogType type, string format)
+    public void Log(LogType type, string message)
     {
         // The cache is never cleared, so each save holds every line since the subscription.
-        m_LogCache.Append(type.ToString() + " [" + System.DateTime.Now.ToString() +"]:" + format + "\n");
+        m_LogCache.Append(type.ToString() + " [" + System.DateTime.Now.ToString() +"]:" + message + "\n");
     }
 
     public static void WriteStringToFile()
