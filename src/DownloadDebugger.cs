@@ -31,7 +31,7 @@ public class DownloadDebugger : MonoBehaviour
     {
         // The key is the Url from the event. It only matches a key that AddDownload created if the
         // worker's Url equals the one BuildFullUrl produced.
-        downloadedDicts[arg.Url] = arg as DownloadEventArg;
+        downloadedDicts[arg.Url] = arg;
     }
 
     public void OnDownloadFail(DownloadFailedEventArg arg)

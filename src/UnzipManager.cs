@@ -94,7 +94,7 @@ public class UnzipManager : Singleton<UnzipManager>
                 // Progress is an estimate and is not capped at 1. A 10,000-byte archive gives
                 // TotalZipSize 15,000, so 30,000 unpacked bytes report 2.0.
                 if (currentZipper.OnUpdate != null && currentZipper.TotalZipSize > 0)
-                    currentZipper.OnUpdate((float)currentZipper.UnzipSize / (float)currentZipper.TotalZipSize);
+                    currentZipper.OnUpdate((float)currentZipper.UnzipSize / currentZipper.TotalZipSize);
             }
         }
     }
@@ -127,7 +127,7 @@ public class UnzipManager : Singleton<UnzipManager>
             zipStream = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(fileStream);
             // The unpacked total isn't read from the archive. It is guessed as 1.5 times the
             // compressed file length.
-            zipper.TotalZipSize = Mathf.FloorToInt((float)fileStream.Length * 1.5f);
+            zipper.TotalZipSize = Mathf.FloorToInt(fileStream.Length * 1.5f);
             while ((zipEntry = zipStream.GetNextEntry()) != null)
             {
                 if (String.IsNullOrEmpty(zipEntry.Name))
