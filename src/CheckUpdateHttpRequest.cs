@@ -14,7 +14,7 @@ public class CheckUpdateHttpRequest : MyHttpRequest
     public CheckUpdateHttpRequest(GetUpdateHandler completedHandler)
         : base()
     {
-        HttpRequestFinished callback = (request, response) =>
+        finishedHandler = (request, response) =>
         {
             if (completedHandler != null)
             {
@@ -46,7 +46,6 @@ public class CheckUpdateHttpRequest : MyHttpRequest
                 }
             }
         };
-        finishedHandler = callback;
     }
 
     public void SetRequestData(string appId, string bigVersion, int smallVersion)

@@ -146,8 +146,7 @@ public class DownloadCore
             return worker;
         }
 
-        worker = runningWorkersQueue.Find((w) => { return w.Url == url; });
-        return worker;
+        return runningWorkersQueue.Find((w) => { return w.Url == url; });
     }
 
     // Background thread invoke 

@@ -48,8 +48,7 @@ public class DownloadRes : StartupTask
     /// <param name="arg"></param>
     private void DownloadUpdateCallback(DownloadProgressChangedEventArg arg)
     {
-        int receivedPercent = arg.Progress;
-        workflow.OnProgress(this, receivedPercent);
+        workflow.OnProgress(this, arg.Progress);
     }
 
     /// <summary>
@@ -154,14 +153,13 @@ public class DownloadRes : StartupTask
     #region 解压缩及其它
     public bool DecompressZip(string zip_path, string dest_dir)
     {
-        bool saveResult = true;
         Debug.Log("开始解压：" + dest_dir);
         if (!Directory.Exists(dest_dir))
         {
             Directory.CreateDirectory(dest_dir);
         }
         Singleton<UnzipManager>.Instance.Unzip(zip_path, dest_dir, UnZIPSuc, UnZIPFailed, UnZIPUpdate);
-        return saveResult;
+        return true;
     }
 
     private void UnZIPSuc()

@@ -129,8 +129,7 @@ public static class DownloadUtil
     /// </summary>
     public static DownloadErrorInfo ExceptionToError(string msg)
     {
-        var err = new DownloadErrorInfo(DownloadErrorType.Other, msg, string.Empty);
-        return err;
+        return new DownloadErrorInfo(DownloadErrorType.Other, msg, string.Empty);
     }
     #endregion
 
@@ -167,7 +166,7 @@ public static class DownloadUtil
     {
         // Handlers are copied as references. SnapShotToWorker reads back neither Url, Size,
         // DownloadSize nor Progress.
-        var snapShot = new WorkerPauseSnapShot()
+        return new WorkerPauseSnapShot()
         {
             ID = worker.ID,
             Size = worker.Size,
@@ -183,7 +182,6 @@ public static class DownloadUtil
             FailHandler = worker.FailHandler,
             UpdateHandler = worker.UpdateHandler,
         };
-        return snapShot;
     }
 
     /// <summary>

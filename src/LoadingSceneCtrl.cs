@@ -130,9 +130,7 @@ public class LoadingSceneCtrl : MonoBehaviour
 
     void FindChild()
     {
-        var t = transform;
-
-        var refer = t.GetComponent<ReferGameObjects>();
+        var refer = transform.GetComponent<ReferGameObjects>();
 
         m_Logo = ((GameObject)refer.Get("LOGO")).transform;
         m_LoadingPanel = ((GameObject)refer.Get("PreloadPanel")).transform;

@@ -16,8 +16,7 @@ public class NetSwitch : MonoBehaviour {
     /// The panel hides itself outside dev mode but still loads and shows the stored settings.
     /// </summary>
     void Start() {
-        bool is_dev = Util.GetDevMode();
-        gameObject.SetActive(is_dev);
+        gameObject.SetActive(Util.GetDevMode());
 
         // Stored values other than "external" or "internal" leave the default, external, in place.
         string gamenet = PlayerPrefs.GetString("GameNet", "external");
