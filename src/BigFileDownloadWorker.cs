@@ -30,7 +30,7 @@ public class BigFileDownloadWorker : DownloadWorker
 			tempFileStream = new FileStream(tempFilePath, FileMode.Append);
 			request = new BestHTTP.HTTPRequest(new Uri(Url), OnDownloadFinish);
 			request.UseStreaming = true;
-			request.StreamFragmentSize = 4096;
+			request.StreamFragmentSize = DownloadConstants.DownloadStreamBufferSize;
 			request.DisableCache = true;
 			// The cast to int limits resume offsets to files under 2 GB.
 			int fragmentPos = (int)tempFileStream.Length;
