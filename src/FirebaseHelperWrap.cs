@@ -240,14 +240,14 @@ public class FirebaseHelperWrap
 		int result;
 		try
 		{
-			// All four values are required and read as strings in a fixed order: product,
-			// currency, transaction, receipt.
+			// All four values are required and read as strings in a fixed order: id,
+			// category, money, currency.
 			ToLua.CheckArgsCount(L, 4);
-			string productId = ToLua.CheckString(L, 1);
-			string currency = ToLua.CheckString(L, 2);
-			string transactionId = ToLua.CheckString(L, 3);
-			string receipt = ToLua.CheckString(L, 4);
-			FirebaseHelper.Revenue(productId, currency, transactionId, receipt);
+			string id = ToLua.CheckString(L, 1);
+			string category = ToLua.CheckString(L, 2);
+			string money = ToLua.CheckString(L, 3);
+			string currency = ToLua.CheckString(L, 4);
+			FirebaseHelper.Revenue(id, category, money, currency);
 			result = 0;
 		}
 		catch (Exception e)

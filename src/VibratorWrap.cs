@@ -59,12 +59,12 @@ public class VibratorWrap
 		int result;
 		try
 		{
-			// Two arguments are expected: self, supplied by colon syntax, and the duration.
+			// Two arguments are expected: self, supplied by colon syntax, and the level.
 			ToLua.CheckArgsCount(L, 2);
 			Vibrator vibrator = (Vibrator)ToLua.CheckObject<Vibrator>(L, 1);
-			// The cast truncates toward zero, so 250.9 milliseconds becomes 250.
-			int miliseconds = (int)LuaDLL.luaL_checknumber(L, 2);
-			vibrator.StartVibration(miliseconds);
+			// The cast truncates toward zero, so level 2.9 becomes 2.
+			int level = (int)LuaDLL.luaL_checknumber(L, 2);
+			vibrator.StartVibration(level);
 			result = 0;
 		}
 		catch (Exception e)

@@ -36,16 +36,16 @@ public class WheelRotatorWrap
 		int result;
 		try
 		{
-			// Four arguments are expected: self, prize index, frame count and rotation count.
-			// Colon syntax supplies self, so wheel:Spin(i, f, r).
+			// Four arguments are expected: self, total part count, current position and stop part.
+			// Colon syntax supplies self, so wheel:Spin(t, c, s).
 			ToLua.CheckArgsCount(L, 4);
 			WheelRotator wheelRotator = (WheelRotator)ToLua.CheckObject<WheelRotator>(L, 1);
-			// Each number is truncated toward zero, so 2.9 picks prize 2. This wrapper passes the
-			// value on without comparing it to wheelTotalPart.
-			int prizeIndex = (int)LuaDLL.luaL_checknumber(L, 2);
-			int frames = (int)LuaDLL.luaL_checknumber(L, 3);
-			int rotations = (int)LuaDLL.luaL_checknumber(L, 4);
-			wheelRotator.Spin(prizeIndex, frames, rotations);
+			// Each number is truncated toward zero, so a stop part of 2.9 becomes 2. This wrapper
+			// passes the values on without checking them.
+			int totalCount = (int)LuaDLL.luaL_checknumber(L, 2);
+			int currentPos = (int)LuaDLL.luaL_checknumber(L, 3);
+			int stopPart = (int)LuaDLL.luaL_checknumber(L, 4);
+			wheelRotator.Spin(totalCount, currentPos, stopPart);
 			result = 0;
 		}
 		catch (Exception e)
