@@ -127,8 +127,8 @@ public class FacebookUtilWrap
 			// ToObject does no type check, so a wrong or nil first argument fails at the cast or
 			// member access and is reported through the catch with the nil-index message.
 			obj = ToLua.ToObject(L, 1);
-			FacebookUtil obj1 = (FacebookUtil)obj;
-			LuaFunction ret = obj1.m_LuaLoginCallBackFunc;
+			FacebookUtil facebookUtil = (FacebookUtil)obj;
+			LuaFunction ret = facebookUtil.m_LuaLoginCallBackFunc;
 			ToLua.Push(L, ret);
 			// Returning 1 tells Lua one value was pushed; setters return 0 because they push
 			// nothing.
@@ -150,8 +150,8 @@ public class FacebookUtilWrap
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
-			FacebookUtil obj1 = (FacebookUtil)obj;
-			LuaFunction ret = obj1.m_RefreshTokenCallback;
+			FacebookUtil facebookUtil = (FacebookUtil)obj;
+			LuaFunction ret = facebookUtil.m_RefreshTokenCallback;
 			ToLua.Push(L, ret);
 			return 1;
 		}
@@ -169,8 +169,8 @@ public class FacebookUtilWrap
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
-			FacebookUtil obj1 = (FacebookUtil)obj;
-			LuaFunction ret = obj1.m_UserPhotoCallback;
+			FacebookUtil facebookUtil = (FacebookUtil)obj;
+			LuaFunction ret = facebookUtil.m_UserPhotoCallback;
 			ToLua.Push(L, ret);
 			return 1;
 		}
@@ -204,11 +204,11 @@ public class FacebookUtilWrap
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
-			FacebookUtil obj1 = (FacebookUtil)obj;
+			FacebookUtil facebookUtil = (FacebookUtil)obj;
 			// CheckLuaFunction rejects non-function values, so scripts cannot clear a stored
 			// callback through this setter by assigning a string or number.
 			LuaFunction arg0 = ToLua.CheckLuaFunction(L, 2);
-			obj1.m_LuaLoginCallBackFunc = arg0;
+			facebookUtil.m_LuaLoginCallBackFunc = arg0;
 			return 0;
 		}
 		catch (Exception e)
@@ -225,9 +225,9 @@ public class FacebookUtilWrap
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
-			FacebookUtil obj1 = (FacebookUtil)obj;
+			FacebookUtil facebookUtil = (FacebookUtil)obj;
 			LuaFunction arg0 = ToLua.CheckLuaFunction(L, 2);
-			obj1.m_RefreshTokenCallback = arg0;
+			facebookUtil.m_RefreshTokenCallback = arg0;
 			return 0;
 		}
 		catch (Exception e)
@@ -244,9 +244,9 @@ public class FacebookUtilWrap
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
-			FacebookUtil obj1 = (FacebookUtil)obj;
+			FacebookUtil facebookUtil = (FacebookUtil)obj;
 			LuaFunction arg0 = ToLua.CheckLuaFunction(L, 2);
-			obj1.m_UserPhotoCallback = arg0;
+			facebookUtil.m_UserPhotoCallback = arg0;
 			return 0;
 		}
 		catch (Exception e)

@@ -33,9 +33,9 @@ public class FirebaseHelperWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
+			int count = LuaDLL.lua_gettop(L);
 			// The constructor takes no arguments. Any argument passed raises a Lua error.
-			if (num == 0)
+			if (count == 0)
 			{
 				FirebaseHelper obj = new FirebaseHelper();
 				ToLua.PushObject(L, obj);
@@ -62,8 +62,8 @@ public class FirebaseHelperWrap
 			// Static methods have no self on the stack, so the expected count is the arguments
 			// alone.
 			ToLua.CheckArgsCount(L, 0);
-			bool flag = FirebaseHelper.IsFirebaseInited();
-			LuaDLL.lua_pushboolean(L, flag);
+			bool b = FirebaseHelper.IsFirebaseInited();
+			LuaDLL.lua_pushboolean(L, b);
 			result = 1;
 		}
 		catch (Exception e)
@@ -118,21 +118,21 @@ public class FirebaseHelperWrap
 			// The overload is chosen by argument count. One argument means an event with no
 			// parameters; two means an event with a parameter dictionary. Any other count is an
 			// error.
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 1)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 1)
 			{
 				string eventName = ToLua.CheckString(L, 1);
 				// No parameters are given, so null is passed on rather than an empty dictionary.
 				FirebaseHelper.TrackEvent(eventName, null);
 				result = 0;
 			}
-			else if (num == 2)
+			else if (count == 2)
 			{
-				string eventName2 = ToLua.CheckString(L, 1);
+				string eventName = ToLua.CheckString(L, 1);
 				// The second argument must be a C# Dictionary<string, string> object. A value of
 				// any other type fails this check and raises an error.
 				Dictionary<string, string> dictionary = (Dictionary<string, string>)ToLua.CheckObject(L, 2, typeof(Dictionary<string, string>));
-				FirebaseHelper.TrackEvent(eventName2, dictionary);
+				FirebaseHelper.TrackEvent(eventName, dictionary);
 				result = 0;
 			}
 			else

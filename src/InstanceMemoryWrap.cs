@@ -23,8 +23,8 @@ public class InstanceMemoryWrap {
             UnityEngine.Object x = (UnityEngine.Object)LuaInterface.ToLua.ToObject(L, 1);
             UnityEngine.Object y = (UnityEngine.Object)LuaInterface.ToLua.ToObject(L, 2);
             // Unity's overloaded == treats a destroyed component as null.
-            bool flag = x == y;
-            LuaInterface.LuaDLL.lua_pushboolean(L, flag);
+            bool b = x == y;
+            LuaInterface.LuaDLL.lua_pushboolean(L, b);
             result = 1;
         }
         catch (System.Exception e)

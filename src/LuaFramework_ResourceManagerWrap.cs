@@ -61,9 +61,9 @@ public class LuaFramework_ResourceManagerWrap
 			// colon syntax: manager:Initialize(name, callback).
 			ToLua.CheckArgsCount(L, 3);
 			ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-			string text = ToLua.CheckString(L, 2);
+			string manifestName = ToLua.CheckString(L, 2);
 			Action onComplete = (Action)((object)ToLua.CheckDelegate<Action>(L, 3));
-			resourceManager.Initialize(text, onComplete);
+			resourceManager.Initialize(manifestName, onComplete);
 			result = 0;
 		}
 		catch (Exception e)
@@ -125,10 +125,10 @@ public class LuaFramework_ResourceManagerWrap
 		{
 			ToLua.CheckArgsCount(L, 2);
 			ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-			string text = ToLua.CheckString(L, 2);
+			string abName = ToLua.CheckString(L, 2);
 			// The result goes to Lua as a plain object reference. Whatever the manager returns for
 			// an unknown bundle is passed back unchanged.
-			AssetBundleInfo assetBundleInfo = resourceManager.GetLoadedAssetBundle(text);
+			AssetBundleInfo assetBundleInfo = resourceManager.GetLoadedAssetBundle(abName);
 			ToLua.PushObject(L, assetBundleInfo);
 			result = 1;
 		}
@@ -168,44 +168,44 @@ public class LuaFramework_ResourceManagerWrap
 		{
 			// LoadAudioClip has four overloads that all take four arguments. They are told apart
 			// only by the types at slots 3 and 4, and the first matching branch wins.
-			int num = LuaDLL.lua_gettop(L);
+			int count = LuaDLL.lua_gettop(L);
 			// Slots 3 and 4 are type-checked before the unchecked To* reads below, so those reads
 			// can skip validation. The LuaFunction forms are tried before the delegate forms, so
 			// reordering these branches changes which overload receives a plain Lua function.
-			if (num == 4 && TypeChecker.CheckTypes<string[], LuaFunction>(L, 3))
+			if (count == 4 && TypeChecker.CheckTypes<string[], LuaFunction>(L, 3))
 			{
 				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-				string text = ToLua.CheckString(L, 2);
+				string abName = ToLua.CheckString(L, 2);
 				string[] paths = ToLua.ToStringArray(L, 3);
 				LuaFunction func = ToLua.ToLuaFunction(L, 4);
-				resourceManager.LoadAudioClip(text, paths, func);
+				resourceManager.LoadAudioClip(abName, paths, func);
 				result = 0;
 			}
-			else if (num == 4 && TypeChecker.CheckTypes<string[], Action<UnityEngine.Object[]>>(L, 3))
+			else if (count == 4 && TypeChecker.CheckTypes<string[], Action<UnityEngine.Object[]>>(L, 3))
 			{
-				ResourceManager resourceManager2 = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-				string text2 = ToLua.CheckString(L, 2);
-				string[] paths2 = ToLua.ToStringArray(L, 3);
+				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
+				string abName = ToLua.CheckString(L, 2);
+				string[] paths = ToLua.ToStringArray(L, 3);
 				Action<UnityEngine.Object[]> action = (Action<UnityEngine.Object[]>)ToLua.ToObject(L, 4);
-				resourceManager2.LoadAudioClip(text2, paths2, action);
+				resourceManager.LoadAudioClip(abName, paths, action);
 				result = 0;
 			}
-			else if (num == 4 && TypeChecker.CheckTypes<string, LuaFunction>(L, 3))
+			else if (count == 4 && TypeChecker.CheckTypes<string, LuaFunction>(L, 3))
 			{
-				ResourceManager resourceManager3 = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-				string text3 = ToLua.CheckString(L, 2);
-				string text4 = ToLua.ToString(L, 3);
-				LuaFunction func2 = ToLua.ToLuaFunction(L, 4);
-				resourceManager3.LoadAudioClip(text3, text4, func2);
+				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
+				string abName = ToLua.CheckString(L, 2);
+				string path = ToLua.ToString(L, 3);
+				LuaFunction func = ToLua.ToLuaFunction(L, 4);
+				resourceManager.LoadAudioClip(abName, path, func);
 				result = 0;
 			}
-			else if (num == 4 && TypeChecker.CheckTypes<string, Action<UnityEngine.Object[]>>(L, 3))
+			else if (count == 4 && TypeChecker.CheckTypes<string, Action<UnityEngine.Object[]>>(L, 3))
 			{
-				ResourceManager resourceManager4 = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-				string text5 = ToLua.CheckString(L, 2);
-				string text6 = ToLua.ToString(L, 3);
-				Action<UnityEngine.Object[]> action2 = (Action<UnityEngine.Object[]>)ToLua.ToObject(L, 4);
-				resourceManager4.LoadAudioClip(text5, text6, action2);
+				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
+				string abName = ToLua.CheckString(L, 2);
+				string path = ToLua.ToString(L, 3);
+				Action<UnityEngine.Object[]> action = (Action<UnityEngine.Object[]>)ToLua.ToObject(L, 4);
+				resourceManager.LoadAudioClip(abName, path, action);
 				result = 0;
 			}
 			else
@@ -249,23 +249,23 @@ public class LuaFramework_ResourceManagerWrap
 		int result;
 		try
 		{
-			int num = LuaDLL.lua_gettop(L);
+			int count = LuaDLL.lua_gettop(L);
 			// With two arguments, the destroy flag defaults to false.
-			if (num == 2)
+			if (count == 2)
 			{
 				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
 				string bundleName = ToLua.CheckString(L, 2);
 				resourceManager.UnloadAssetBundle(bundleName, false);
 				result = 0;
 			}
-			else if (num == 3)
+			else if (count == 3)
 			{
-				ResourceManager resourceManager2 = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
-				string bundleName2 = ToLua.CheckString(L, 2);
+				ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
+				string bundleName = ToLua.CheckString(L, 2);
 				// An explicit third argument must be a boolean. Nil or a number raises a Lua
 				// error.
 				bool destory = LuaDLL.luaL_checkboolean(L, 3);
-				resourceManager2.UnloadAssetBundle(bundleName2, destory);
+				resourceManager.UnloadAssetBundle(bundleName, destory);
 				result = 0;
 			}
 			else

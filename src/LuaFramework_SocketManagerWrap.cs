@@ -95,45 +95,45 @@ public class LuaFramework_SocketManagerWrap
 		{
 			// This name merges Unity's Component.SendMessage overloads with SocketManager's own
 			// (ushort, string) overload, all dispatched by argument count and type.
-			int num = LuaDLL.lua_gettop(L);
-			if (num == 2)
+			int count = LuaDLL.lua_gettop(L);
+			if (count == 2)
 			{
 				SocketManager socketManager = (SocketManager)ToLua.CheckObject<SocketManager>(L, 1);
 				string methodName = ToLua.CheckString(L, 2);
 				((Component)socketManager).SendMessage(methodName);
 				result = 0;
 			}
-			else if (num == 3 && TypeChecker.CheckTypes<string, SendMessageOptions>(L, 2))
+			else if (count == 3 && TypeChecker.CheckTypes<string, SendMessageOptions>(L, 2))
 			{
-				SocketManager socketManager2 = (SocketManager)ToLua.CheckObject<SocketManager>(L, 1);
-				string methodName2 = ToLua.ToString(L, 2);
+				SocketManager socketManager = (SocketManager)ToLua.CheckObject<SocketManager>(L, 1);
+				string methodName = ToLua.ToString(L, 2);
 				SendMessageOptions options = (SendMessageOptions)ToLua.ToObject(L, 3);
-				((Component)socketManager2).SendMessage(methodName2, options);
+				((Component)socketManager).SendMessage(methodName, options);
 				result = 0;
 			}
-			else if (num == 3 && TypeChecker.CheckTypes<ushort, string>(L, 2))
+			else if (count == 3 && TypeChecker.CheckTypes<ushort, string>(L, 2))
 			{
-				SocketManager socketManager3 = (SocketManager)ToLua.CheckObject<SocketManager>(L, 1);
+				SocketManager socketManager = (SocketManager)ToLua.CheckObject<SocketManager>(L, 1);
 				ushort net = (ushort)LuaDLL.lua_tonumber(L, 2);
 				string protoName = ToLua.ToString(L, 3);
-				socketManager3.SendMessage(net, protoName);
+				socketManager.SendMessage(net, protoName);
 				result = 0;
 			}
-			else if (num == 3 && TypeChecker.CheckTypes<string, object>(L, 2))
+			else if (count == 3 && TypeChecker.CheckTypes<string, object>(L, 2))
 			{
-				SocketManager socketManager4 = (SocketManager)ToLua.CheckObject<SocketManager>(L, 1);
-				string methodName3 = ToLua.ToString(L, 2);
+				SocketManager socketManager = (SocketManager)ToLua.CheckObject<SocketManager>(L, 1);
+				string methodName = ToLua.ToString(L, 2);
 				object value = ToLua.ToVarObject(L, 3);
-				((Component)socketManager4).SendMessage(methodName3, value);
+				((Component)socketManager).SendMessage(methodName, value);
 				result = 0;
 			}
-			else if (num == 4)
+			else if (count == 4)
 			{
-				SocketManager socketManager5 = (SocketManager)ToLua.CheckObject<SocketManager>(L, 1);
-				string methodName4 = ToLua.CheckString(L, 2);
-				object value2 = ToLua.ToVarObject(L, 3);
-				SendMessageOptions options2 = (SendMessageOptions)ToLua.CheckObject(L, 4, typeof(SendMessageOptions));
-				((Component)socketManager5).SendMessage(methodName4, value2, options2);
+				SocketManager socketManager = (SocketManager)ToLua.CheckObject<SocketManager>(L, 1);
+				string methodName = ToLua.CheckString(L, 2);
+				object value = ToLua.ToVarObject(L, 3);
+				SendMessageOptions options = (SendMessageOptions)ToLua.CheckObject(L, 4, typeof(SendMessageOptions));
+				((Component)socketManager).SendMessage(methodName, value, options);
 				result = 0;
 			}
 			else
