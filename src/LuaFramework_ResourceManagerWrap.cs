@@ -62,7 +62,7 @@ public class LuaFramework_ResourceManagerWrap
 			ToLua.CheckArgsCount(L, 3);
 			ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
 			string manifestName = ToLua.CheckString(L, 2);
-			Action onComplete = (Action)((object)ToLua.CheckDelegate<Action>(L, 3));
+			Action onComplete = (Action)ToLua.CheckDelegate<Action>(L, 3);
 			resourceManager.Initialize(manifestName, onComplete);
 			result = 0;
 		}
@@ -232,7 +232,7 @@ public class LuaFramework_ResourceManagerWrap
 			ResourceManager resourceManager = (ResourceManager)ToLua.CheckObject<ResourceManager>(L, 1);
 			string assetBundleName = ToLua.CheckString(L, 2);
 			string[] assetPath = ToLua.CheckStringArray(L, 3);
-			Action<UnityEngine.Object[]> func = (Action<UnityEngine.Object[]>)((object)ToLua.CheckDelegate<Action<UnityEngine.Object[]>>(L, 4));
+			Action<UnityEngine.Object[]> func = (Action<UnityEngine.Object[]>)ToLua.CheckDelegate<Action<UnityEngine.Object[]>>(L, 4);
 			resourceManager.LoadAudioMixer(assetBundleName, assetPath, func);
 			result = 0;
 		}
