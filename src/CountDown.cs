@@ -68,26 +68,26 @@ public class CountDown : MonoBehaviour
 		{
 			// Hours, Minutes and Seconds are components, not totals, so a span of 1 day 2 hours
 			// shows "02:00:00" and whole days are dropped.
-			int TotalHours = timeLeft.Hours;
-			int TotalMinutes = timeLeft.Minutes;
-			int TotalSeconds = timeLeft.Seconds;
+			int hours = timeLeft.Hours;
+			int minutes = timeLeft.Minutes;
+			int seconds = timeLeft.Seconds;
 
 			string strTimecount = "";
 			switch(mode)
 			{
 				//时:分:秒
 				case COUNT_DOWN_MODE.MODE_HOUR_MINUTE_SECOND:
-					strTimecount = string.Format("{0:D2}:{1:D2}:{2:D2}", TotalHours, TotalMinutes,TotalSeconds);
+					strTimecount = string.Format("{0:D2}:{1:D2}:{2:D2}", hours, minutes,seconds);
 					break;
 
 				//秒
 				case COUNT_DOWN_MODE.MODE_SECOND_ONLY:
 					// Shows only the seconds component, so 75 seconds left shows "15".
-					strTimecount = string.Format("{0:D2}", TotalSeconds);
+					strTimecount = string.Format("{0:D2}", seconds);
 					break;
 
 				default:
-					strTimecount = string.Format("{0:D2}:{1:D2}:{2:D2}", TotalHours, TotalMinutes,TotalSeconds);
+					strTimecount = string.Format("{0:D2}:{1:D2}:{2:D2}", hours, minutes,seconds);
 					break;
 			}
 

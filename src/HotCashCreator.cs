@@ -34,12 +34,12 @@ public class HotCashCreator : MonoBehaviour
 
         for (int i = 0; i < this.count; i++)
         {
-            Transform transform = Object.Instantiate(this.prefab);
-            transform.gameObject.SetActive(true);
-            transform.SetParent(this.reel);
-            transform.gameObject.transform.localScale = Vector3.one;
-            transform.transform.localPosition = new Vector3(0, this.offset + ((i - 1) * this.height) + ((i - 1) * this.padding), 0);
-            items.Add(transform.gameObject);
+            Transform item = Object.Instantiate(this.prefab);
+            item.gameObject.SetActive(true);
+            item.SetParent(this.reel);
+            item.gameObject.transform.localScale = Vector3.one;
+            item.transform.localPosition = new Vector3(0, this.offset + ((i - 1) * this.height) + ((i - 1) * this.padding), 0);
+            items.Add(item.gameObject);
         }
 
 

@@ -38,10 +38,10 @@ public class MachineLit : MonoBehaviour {
             case MachineState.Rolling:
                 // Each reel gets two more loops than the previous one: with rollintCnt 10, reels
                 // stop after 10, 12, 14 loops in array order.
-                int delay = 0;
+                int extraLoops = 0;
                 foreach (var r in reels) {
-                    r.rollingStopLoop = rollintCnt + delay;
-                    delay += 2;
+                    r.rollingStopLoop = rollintCnt + extraLoops;
+                    extraLoops += 2;
                     r.Spin();
                 }
                 break;

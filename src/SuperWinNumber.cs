@@ -164,7 +164,7 @@ public class SuperWinNumber : MonoBehaviour
         float nextV;
 
         float curS = valueBegin;
-        float curTargetV;
+        float curTargetS;
 
 
         for (int i = 0; i < segmentCount; i++)
@@ -178,14 +178,14 @@ public class SuperWinNumber : MonoBehaviour
             curTarget = curT + T1;
 
             //根据位移=v0*t+attb
-            curTargetV = curS + (curV * T1 + A * T1 * T1 / 2f);
+            curTargetS = curS + (curV * T1 + A * T1 * T1 / 2f);
 
             data.Id = i;
             data.Ta = curT;
             data.Tb = curTarget;
             data.Sa = curS;
-            data.Sb = curTargetV;
-            data.V = (curTargetV - curS) / T1;
+            data.Sb = curTargetS;
+            data.V = (curTargetS - curS) / T1;
             data.fake = new List<bool>();
 
             //计算每位的速度最大值
@@ -193,7 +193,7 @@ public class SuperWinNumber : MonoBehaviour
             //倒序 0为最低位
 
             //计算准备滚动的值需要滚动几位
-            int bitCount = CountBits((long)curTargetV);
+            int bitCount = CountBits((long)curTargetS);
 
             for (int j = 0; j < bitCount; j++)
             {
@@ -214,7 +214,7 @@ public class SuperWinNumber : MonoBehaviour
 
             curT = curTarget;
             curV = nextV;
-            curS = curTargetV;
+            curS = curTargetS;
         }
     }
 
@@ -365,12 +365,12 @@ public class SuperWinNumber : MonoBehaviour
         ints.Clear();
 
         //临时索引10指数
-        long index = 1;
+        long placeValue = 1;
 
         while (true)
         {
             //求个位数字
-            int value1 = (int)(valueInt / index % 10L);
+            int digit = (int)(valueInt / placeValue % 10L);
 
             //小心个位0入数组
             if (valueInt == 0)
@@ -378,10 +378,10 @@ public class SuperWinNumber : MonoBehaviour
                 ints.Add(0);
                 break;
             }
-            else if ((valueInt >= index) && (value1 >= 0))
+            else if ((valueInt >= placeValue) && (digit >= 0))
             {
-                ints.Add(value1);
-                index *= 10;
+                ints.Add(digit);
+                placeValue *= 10;
             }
             else
             {
@@ -563,13 +563,13 @@ public class SuperWinNumber : MonoBehaviour
     /// <returns></returns>
     private int CountBits(long intValue)
     {
-        int commCount = 0;
+        int digitCount = 0;
         while (intValue >= 1)
         {
             intValue /= 10;
-            commCount++;
+            digitCount++;
         }
-        return commCount;
+        return digitCount;
     }
     #endregion
 }

@@ -43,7 +43,7 @@ namespace LuaFramework
             // sourceNum is a local copy, so the caller's value never changes; Lua sees progress
             // only through callback.
             var tweenValue = DOTween.To(() => { return sourceNum; }, x => { sourceNum = x; }, targetNum, t);
-            TweenCallback temp = delegate ()
+            TweenCallback updateCallback = delegate ()
             {
                 if (callback != null)
                 {
@@ -51,7 +51,7 @@ namespace LuaFramework
                 }
             };
 
-            tweenValue.OnUpdate(temp);
+            tweenValue.OnUpdate(updateCallback);
 
             if (complete_callback != null)
             {
@@ -87,13 +87,13 @@ namespace LuaFramework
             {
                 sourceNum = x;
             }, targetNum, t);
-            TweenCallback temp = delegate ()
+            TweenCallback updateCallback = delegate ()
             {
                 // callback must not be null; it is called every update without a check.
                 callback.Call(sourceNum);
             };
 
-            tweenValue.OnUpdate(temp);
+            tweenValue.OnUpdate(updateCallback);
             return tweenValue;
         }
 

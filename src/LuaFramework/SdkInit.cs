@@ -8,7 +8,7 @@ namespace LuaFramework
     class SdkInit : StartupTask
     {
         private bool is_start = false;
-        private TimeSpan ts1 = new TimeSpan(DateTime.Now.Ticks);
+        private TimeSpan startTime = new TimeSpan(DateTime.Now.Ticks);
 
         public SdkInit(GameStartupWorkflow workflow, string task_name, int power) : base(workflow, task_name, power)
         {
@@ -25,12 +25,12 @@ namespace LuaFramework
                 is_start = true;
                 // Timing starts at the first Tick, not at construction, so time spent in earlier
                 // tasks is not counted.
-                ts1 = new TimeSpan(DateTime.Now.Ticks);
+                startTime = new TimeSpan(DateTime.Now.Ticks);
             }
-            TimeSpan ts2 = ts1.Subtract(new TimeSpan(DateTime.Now.Ticks)).Duration();
+            TimeSpan elapsed = startTime.Subtract(new TimeSpan(DateTime.Now.Ticks)).Duration();
 
             if (FirebaseHelper.IsFirebaseInited()
-                || ts2.TotalSeconds > 1)
+                || elapsed.TotalSeconds > 1)
             {
                 workflow.OnTaskFinish(this, false);
             }

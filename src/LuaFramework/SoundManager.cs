@@ -462,18 +462,18 @@ namespace LuaFramework {
             //如果池中没有对象，就生成对象
             if (m_AudioPool.Count == 0)
             {
-                GameObject tempit = new GameObject("SoundEffect");
-                tempit.AddComponent<AudioSource>();
-                tempit.transform.position = pos;
-                tempit.name = objName;
-                return tempit;
+                GameObject audioObj = new GameObject("SoundEffect");
+                audioObj.AddComponent<AudioSource>();
+                audioObj.transform.position = pos;
+                audioObj.name = objName;
+                return audioObj;
             }
             else
             {
-                GameObject tempObj = m_AudioPool.Dequeue();
-                tempObj.transform.position = pos;
-                tempObj.name = objName;
-                return tempObj;
+                GameObject audioObj = m_AudioPool.Dequeue();
+                audioObj.transform.position = pos;
+                audioObj.name = objName;
+                return audioObj;
             }
         }
 

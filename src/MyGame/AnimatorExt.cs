@@ -15,18 +15,18 @@ public static class AnimatorExt
 			return 0f;
 		}
  
-		RuntimeAnimatorController ac = animator.runtimeAnimatorController;
+		RuntimeAnimatorController controller = animator.runtimeAnimatorController;
 
-        AnimationClip[] tAC = ac.animationClips;
+        AnimationClip[] clips = controller.animationClips;
  
-		if (tAC == null || tAC.Length <= 0)
+		if (clips == null || clips.Length <= 0)
 		{
 			return 0f;
 		}
  
-		for (int i = 0; i < tAC.Length; ++i)
+		for (int i = 0; i < clips.Length; ++i)
 		{
-            AnimationClip clipAC = ac.animationClips[i];
+            AnimationClip clipAC = controller.animationClips[i];
 			if (null != clipAC && clipAC.name == clip)
 			{
 				return (clipAC.length);

@@ -24,14 +24,14 @@ namespace MyGame
 				if (encryptedValue == null)
 					return null;
 
-				using (DESCryptoServiceProvider rijndael = new DESCryptoServiceProvider())
+				using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
 				{
 
-					rijndael.Key = Encoding.UTF8.GetBytes(key);
-					rijndael.IV = Encoding.UTF8.GetBytes(iv);
-					rijndael.Mode = CipherMode.CBC;
+					des.Key = Encoding.UTF8.GetBytes(key);
+					des.IV = Encoding.UTF8.GetBytes(iv);
+					des.Mode = CipherMode.CBC;
 					
-					using (ICryptoTransform decryptor = rijndael.CreateDecryptor())
+					using (ICryptoTransform decryptor = des.CreateDecryptor())
 					{
 						byte[] encryptedTextBytes = CryptUtil.hexStringToByte(encryptedValue);
 						using (MemoryStream memoryStream = new MemoryStream())
@@ -61,14 +61,14 @@ namespace MyGame
 			{
 				if (encryptedValue == null)
 					return null;
-				using (DESCryptoServiceProvider rijndael = new DESCryptoServiceProvider())
+				using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
 				{
 
-					rijndael.Key = Encoding.UTF8.GetBytes(key);
-					rijndael.IV = Encoding.UTF8.GetBytes(iv);
-					rijndael.Mode = CipherMode.CBC;
+					des.Key = Encoding.UTF8.GetBytes(key);
+					des.IV = Encoding.UTF8.GetBytes(iv);
+					des.Mode = CipherMode.CBC;
 					
-					using (ICryptoTransform decryptor = rijndael.CreateDecryptor())
+					using (ICryptoTransform decryptor = des.CreateDecryptor())
 					{
 						byte[] encryptedTextBytes = encryptedValue;
 						using (MemoryStream memoryStream = new MemoryStream())
@@ -99,14 +99,14 @@ namespace MyGame
 				if (originalValue == null)
 					return null;
 
-				using (DESCryptoServiceProvider rijndael = new DESCryptoServiceProvider())
+				using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
 				{
 					
-					rijndael.Key = Encoding.UTF8.GetBytes(key);
-					rijndael.IV = Encoding.UTF8.GetBytes(iv);
-					rijndael.Mode = CipherMode.CBC;
+					des.Key = Encoding.UTF8.GetBytes(key);
+					des.IV = Encoding.UTF8.GetBytes(iv);
+					des.Mode = CipherMode.CBC;
 					
-					using (ICryptoTransform encryptor = rijndael.CreateEncryptor())
+					using (ICryptoTransform encryptor = des.CreateEncryptor())
 					{
 						byte[] originalTextBytes = System.Text.Encoding.UTF8.GetBytes(originalValue);
 						using (MemoryStream memoryStream = new MemoryStream())
@@ -136,14 +136,14 @@ namespace MyGame
             {
 				if (originalValue == null)
 					return null;
-				using (DESCryptoServiceProvider rijndael = new DESCryptoServiceProvider())
+				using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
 				{
 					
-					rijndael.Key = Encoding.UTF8.GetBytes(key);
-					rijndael.IV = Encoding.UTF8.GetBytes(iv);
-					rijndael.Mode = CipherMode.CBC;
+					des.Key = Encoding.UTF8.GetBytes(key);
+					des.IV = Encoding.UTF8.GetBytes(iv);
+					des.Mode = CipherMode.CBC;
 					
-					using (ICryptoTransform encryptor = rijndael.CreateEncryptor())
+					using (ICryptoTransform encryptor = des.CreateEncryptor())
 					{
 						byte[] originalTextBytes = originalValue;
 						using (MemoryStream memoryStream = new MemoryStream())
