@@ -9,26 +9,26 @@ public class CullAnimator : MonoBehaviour
 
 	RectTransform rectTransform;
 	Rect rect;
-	Vector3[] cornners;
+	Vector3[] corners;
 	void Start()
 	{
 		animator = GetComponent<Animator>();
 
 		rectTransform = GetComponent<RectTransform>();
-		cornners = new Vector3[4];
+		corners = new Vector3[4];
 		rect = new Rect();
 	}
 
 	void Update()
 	{
-		mask.rectTransform.GetWorldCorners(cornners);
+		mask.rectTransform.GetWorldCorners(corners);
 
 		// Corners come back as bottom-left, top-left, top-right, bottom-right, so corner 0 is the
 		// origin and 1 and 2 give height and width.
-		rect.x = cornners[0].x;
-		rect.y = cornners[0].y;
-		rect.width = (Mathf.Abs(cornners[2].x - cornners[0].x));
-		rect.height = (Mathf.Abs(cornners[1].y - cornners[0].y));
+		rect.x = corners[0].x;
+		rect.y = corners[0].y;
+		rect.width = (Mathf.Abs(corners[2].x - corners[0].x));
+		rect.height = (Mathf.Abs(corners[1].y - corners[0].y));
 
 		// Only the pivot position is tested, so an object partly inside the mask is culled as soon
 		// as its pivot leaves the mask.

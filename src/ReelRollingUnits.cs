@@ -57,7 +57,7 @@ public class ReelRollingUnits : MonoBehaviour {
         }
     }
 
-    IEnumerator TiggerEventAfterOneFrame() {
+    IEnumerator TriggerEventAfterOneFrame() {
         yield return null;
         this.OnAnimationCompleteHandler();
     }

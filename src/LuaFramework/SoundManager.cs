@@ -31,7 +31,7 @@ namespace LuaFramework {
         private float m_BGMFadeInTime = 1.0f;
         Hashtable sounds = new Hashtable();
         string backSoundKey = string.Empty;
-        private bool m_ChangingBGMVolumn = false;
+        private bool m_ChangingBGMVolume = false;
         /// <summary>
         /// 对象池可保存的最大数量，可根据项目类型不同来调节
         /// </summary>
