@@ -223,7 +223,7 @@ namespace LuaFramework {
 
                     if (go != null)
                     {
-                        GetAudioSource(go, assetName, clip, mixType, false);
+                        PlayClipOn(go, assetName, clip, mixType, false);
                         // Only one-shot effects get the auto-recycle coroutine. Looping ones stay
                         // tracked until RemoveSound.
                         // Without a clip the coroutine recycles the player at once, leaving nothing to track.
@@ -259,7 +259,7 @@ namespace LuaFramework {
                 Get(abName, assetName, delegate (AudioClip clip,string key) {
                     if (go != null)
                     {
-                        GetAudioSource(go, assetName, clip, mixType, true);
+                        PlayClipOn(go, assetName, clip, mixType, true);
                     }
                 });
             }
@@ -272,7 +272,7 @@ namespace LuaFramework {
             return hash;
         }
 
-        GameObject GetAudioSource(GameObject obj, string objName,AudioClip clip, string mixType,bool isLoop)
+        GameObject PlayClipOn(GameObject obj, string objName,AudioClip clip, string mixType,bool isLoop)
         {
             // With no clip, nothing plays but the object stays tracked under its hash.
             if (clip == null)
