@@ -32,9 +32,7 @@ public class CullAnimator : MonoBehaviour
 
 		// Only the pivot position is tested, so an object partly inside the mask is culled as soon
 		// as its pivot leaves the mask.
-		var result = rect.Contains(rectTransform.position);
-
-		if(result)
+		if(rect.Contains(rectTransform.position))
 		{
 			if(!animator.enabled)
 				animator.enabled = true;

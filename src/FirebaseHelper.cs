@@ -120,8 +120,7 @@ public class FirebaseHelper {
             Parameter[] paras = new Parameter[parameters.Keys.Count];
             int i = 0;
             foreach(string k in parameters.Keys) {
-                 Parameter p = new Parameter(k, parameters[k]);
-                 paras[i] = p;
+                 paras[i] = new Parameter(k, parameters[k]);
                  i++;
             }
             FirebaseAnalytics.LogEvent(evt, paras);

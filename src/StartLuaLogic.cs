@@ -26,8 +26,7 @@ public class StartLuaLogic : StartupTask
 
 	IEnumerator Delay()
     {
-		var waitTime = new WaitForSeconds(.5f);
-		yield return waitTime;
+		yield return new WaitForSeconds(.5f);
 		workflow.gm.OnResInitFinish();
 	}
 }

@@ -423,8 +423,7 @@ public class SuperWinNumber : MonoBehaviour
         }
 
         //处理钱逗号分割
-        string fakeNumberStr = string.Format("{0:N0}", fakeValue);
-        return fakeNumberStr;
+        return string.Format("{0:N0}", fakeValue);
     }
 
 
@@ -456,8 +455,7 @@ public class SuperWinNumber : MonoBehaviour
         }
 
         int index = Random.Range(0, randomValuePool.Count);
-        int value = randomValuePool[index];
-        return value;
+        return randomValuePool[index];
     }
 
     #endregion

@@ -288,8 +288,7 @@ namespace LuaFramework
 
         public static Tweener DoFade(Image image, float to, float duration, LuaFunction callback)
         {
-            Tweener tweenValue = null;
-            tweenValue = image.DOFade(to, duration);
+            Tweener tweenValue = image.DOFade(to, duration);
             if (callback != null)
             {
                 tweenValue.OnComplete(callback.ToDelegate<TweenCallback>());
@@ -299,8 +298,7 @@ namespace LuaFramework
 
         public static Tweener DoFadeText(Text text, float to, float duration, LuaFunction callback)
         {
-            Tweener tweenValue = null;
-            tweenValue = text.DOFade(to, duration);
+            Tweener tweenValue = text.DOFade(to, duration);
 
             if (callback != null)
             {
@@ -311,8 +309,7 @@ namespace LuaFramework
 
         public static Tweener DoCanvasGroupFade(CanvasGroup canvasGroup, float to, float duration, float delay, LuaFunction callback)
         {
-            Tweener tweenValue = null;
-            tweenValue = canvasGroup.DOFade(to, duration);
+            Tweener tweenValue = canvasGroup.DOFade(to, duration);
             // Only a positive delay is applied; zero or negative starts at once.
             if (delay > 0)
             {

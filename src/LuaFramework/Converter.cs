@@ -94,12 +94,10 @@ namespace LuaFramework {
         static private Int32 swapByteOrder(Int32 value) {
             // The top byte is shifted as uint so its mask applies to an unsigned value. For
             // example, 0x11223344 becomes 0x44332211.
-            Int32 ret = (Int32)(((0xFF & (value >> 24)))
+            return (Int32)(((0xFF & (value >> 24)))
             | ((0xFF00 & (value >> 8)))
             | ((0xFF0000 & (value << 8)))
             | ((0xFF000000 & ((uint)value << 24))));
-
-            return ret;
         }
 
         static private Int64 swapByteOrder(Int64 value) {
@@ -124,12 +122,10 @@ namespace LuaFramework {
         }
 
         static private UInt32 swapByteOrder(UInt32 value) {
-            UInt32 ret = ((0xFF000000 & (value << 24))
+            return ((0xFF000000 & (value << 24))
  | (0xFF0000 & (value << 8))
  | (0xFF00 & (value >> 8))
  | (0xFF & (value >> 24)));
-
-            return ret;
         }
 
         static private Double swapByteOrder(Double value) {

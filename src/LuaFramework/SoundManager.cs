@@ -436,7 +436,7 @@ namespace LuaFramework {
             string key = "MyPlugins/LuaFramework_SoundEffect";
             // Effects are enabled unless the stored value is something other than 1.
             int keyValue = PlayerPrefs.GetInt(key, 1);
-            return keyValue == 1 ? true : false;
+            return keyValue == 1;
         }
 
         /// <summary>

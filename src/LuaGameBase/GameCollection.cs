@@ -12,14 +12,12 @@ namespace LuaGameBase
         /// </summary>
         public static GameObject[] GetGOArray(int num)
         {
-            GameObject[] go = new GameObject[num];
-            return go;
+            return new GameObject[num];
         }
 
         public static byte[] JsonToBytes(string json)
         {
-            byte[] dat = Encoding.UTF8.GetBytes(json);
-            return dat;
+            return Encoding.UTF8.GetBytes(json);
         }
 
         /// <summary>

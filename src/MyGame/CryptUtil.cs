@@ -177,8 +177,6 @@ namespace MyGame
 		/// </summary>
 		public static byte[] hexStringToByte(string hex) 
 		{
-			Encoding UTF8 = Encoding.UTF8;
-
 			byte[] bytes = new byte[hex.Length/2];
 
 			for(int i=0; i<bytes.Length; i++)
