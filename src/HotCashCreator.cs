@@ -37,8 +37,8 @@ public class HotCashCreator : MonoBehaviour
             Transform item = Object.Instantiate(this.prefab);
             item.gameObject.SetActive(true);
             item.SetParent(this.reel);
-            item.gameObject.transform.localScale = Vector3.one;
-            item.transform.localPosition = new Vector3(0, this.offset + ((i - 1) * this.height) + ((i - 1) * this.padding), 0);
+            item.localScale = Vector3.one;
+            item.localPosition = new Vector3(0, this.offset + ((i - 1) * this.height) + ((i - 1) * this.padding), 0);
             items.Add(item.gameObject);
         }
 
