@@ -49,7 +49,7 @@ public sealed class FacebookUtil {
     public void Init()
     {
         // The platform code passed to the login and refresh callbacks; it stays 0 until Init runs.
-        m_Platform = 1;
+        m_Platform = (int)AppConst.Platform.Facebook;
         if (!Facebook.Unity.FB.IsInitialized)
         {
             // OnHideUnity is registered here, so the SDK pauses and resumes the game through
