@@ -43,7 +43,7 @@ namespace LuaFramework
             // sourceNum is a local copy, so the caller's value never changes; Lua sees progress
             // only through callback.
             var tweenValue = DOTween.To(() => { return sourceNum; }, x => { sourceNum = x; }, targetNum, t);
-            TweenCallback temp = delegate ()
+            TweenCallback updateCallback = delegate ()
             {
                 if (callback != null)
                 {
@@ -51,7 +51,7 @@ namespace LuaFramework
                 }
             };
 
-            tweenValue.OnUpdate(temp);
+            tweenValue.OnUpdate(updateCallback);
 
             if (complete_callback != null)
             {
@@ -87,13 +87,13 @@ namespace LuaFramework
             {
                 sourceNum = x;
             }, targetNum, t);
-            TweenCallback temp = delegate ()
+            TweenCallback updateCallback = delegate ()
             {
                 // callback must not be null; it is called every update without a check.
                 callback.Call(sourceNum);
             };
 
-            tweenValue.OnUpdate(temp);
+            tweenValue.OnUpdate(updateCallback);
             return tweenValue;
         }
 
@@ -288,8 +288,7 @@ namespace LuaFramework
 
         public static Tweener DoFade(Image image, float to, float duration, LuaFunction callback)
         {
-            Tweener tweenValue = null;
-            tweenValue = image.DOFade(to, duration);
+            Tweener tweenValue = image.DOFade(to, duration);
             if (callback != null)
             {
                 tweenValue.OnComplete(callback.ToDelegate<TweenCallback>());
@@ -299,8 +298,7 @@ namespace LuaFramework
 
         public static Tweener DoFadeText(Text text, float to, float duration, LuaFunction callback)
         {
-            Tweener tweenValue = null;
-            tweenValue = text.DOFade(to, duration);
+            Tweener tweenValue = text.DOFade(to, duration);
 
             if (callback != null)
             {
@@ -311,8 +309,7 @@ namespace LuaFramework
 
         public static Tweener DoCanvasGroupFade(CanvasGroup canvasGroup, float to, float duration, float delay, LuaFunction callback)
         {
-            Tweener tweenValue = null;
-            tweenValue = canvasGroup.DOFade(to, duration);
+            Tweener tweenValue = canvasGroup.DOFade(to, duration);
             // Only a positive delay is applied; zero or negative starts at once.
             if (delay > 0)
             {

@@ -31,7 +31,7 @@ namespace LuaFramework {
         private float m_BGMFadeInTime = 1.0f;
         Hashtable sounds = new Hashtable();
         string backSoundKey = string.Empty;
-        private bool m_ChangingBGMVolumn = false;
+        private bool m_ChangingBGMVolume = false;
         /// <summary>
         /// 对象池可保存的最大数量，可根据项目类型不同来调节
         /// </summary>
@@ -223,7 +223,7 @@ namespace LuaFramework {
 
                     if (go != null)
                     {
-                        GetAudioSource(go, assetName, clip, mixType, false);
+                        PlayClipOn(go, assetName, clip, mixType, false);
                         // Only one-shot effects get the auto-recycle coroutine. Looping ones stay
                         // tracked until RemoveSound.
                         // Without a clip the coroutine recycles the player at once, leaving nothing to track.
@@ -259,7 +259,7 @@ namespace LuaFramework {
                 Get(abName, assetName, delegate (AudioClip clip,string key) {
                     if (go != null)
                     {
-                        GetAudioSource(go, assetName, clip, mixType, true);
+                        PlayClipOn(go, assetName, clip, mixType, true);
                     }
                 });
             }
@@ -272,7 +272,7 @@ namespace LuaFramework {
             return hash;
         }
 
-        GameObject GetAudioSource(GameObject obj, string objName,AudioClip clip, string mixType,bool isLoop)
+        GameObject PlayClipOn(GameObject obj, string objName,AudioClip clip, string mixType,bool isLoop)
         {
             // With no clip, nothing plays but the object stays tracked under its hash.
             if (clip == null)
@@ -436,7 +436,7 @@ namespace LuaFramework {
             string key = "MyPlugins/LuaFramework_SoundEffect";
             // Effects are enabled unless the stored value is something other than 1.
             int keyValue = PlayerPrefs.GetInt(key, 1);
-            return keyValue == 1 ? true : false;
+            return keyValue == 1;
         }
 
         /// <summary>
@@ -462,18 +462,18 @@ namespace LuaFramework {
             //如果池中没有对象，就生成对象
             if (m_AudioPool.Count == 0)
             {
-                GameObject tempit = new GameObject("SoundEffect");
-                tempit.AddComponent<AudioSource>();
-                tempit.transform.position = pos;
-                tempit.name = objName;
-                return tempit;
+                GameObject audioObj = new GameObject("SoundEffect");
+                audioObj.AddComponent<AudioSource>();
+                audioObj.transform.position = pos;
+                audioObj.name = objName;
+                return audioObj;
             }
             else
             {
-                GameObject tempObj = m_AudioPool.Dequeue();
-                tempObj.transform.position = pos;
-                tempObj.name = objName;
-                return tempObj;
+                GameObject audioObj = m_AudioPool.Dequeue();
+                audioObj.transform.position = pos;
+                audioObj.name = objName;
+                return audioObj;
             }
         }
 
