@@ -26,7 +26,7 @@ public static class AnimatorExt
  
 		for (int i = 0; i < clips.Length; ++i)
 		{
-            AnimationClip clipAC = controller.animationClips[i];
+            AnimationClip clipAC = clips[i];
 			if (null != clipAC && clipAC.name == clip)
 			{
 				return (clipAC.length);
